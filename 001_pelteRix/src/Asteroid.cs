@@ -61,7 +61,7 @@ namespace pelteRix
 					this.Radius = RADIUS_ASTEROID_KLEIN;
 					break;
 			}
-            target = new Target_new( x, y, frameNumber, FLUGOBJEPelteRix, this.Radius );
+            target = new Target_new( x, y, frameNumber, FLUGOBJECT.Asteroid, this.Radius );
             target.radius = Radius;
         }
         // ------------------------------------------------------------------------
@@ -144,20 +144,20 @@ namespace pelteRix
 				asteroid_Direction = DIRECTION.UNKNOWN;
 				if( this.dx > 0 )
 				{
-					asteroid_Direction += (int)DIRECTION.EAST;
+					asteroid_Direction += (int)DIRECTION.LEFT_TO_RIGHT;
 				}
 				else if( this.dx < 0 )
 				{
-					asteroid_Direction += (int)DIRECTION.WEST;
+					asteroid_Direction += (int)DIRECTION.RIGHT_TO_LEFT;
 				}
 				
 				if( this.dy > 0 )
 				{
-					asteroid_Direction += (int)DIRECTION.SOUTH;
+					asteroid_Direction += (int)DIRECTION.UP_DOWN;
 				}
 				else if( this.dy < 0 )
 				{
-					asteroid_Direction += (int)DIRECTION.NORD;
+					asteroid_Direction += (int)DIRECTION.DOWN_UP;
 				}
 				cls_directionDetected = true;
 			}
@@ -190,7 +190,7 @@ namespace pelteRix
             target.object_direction = asteroid_Direction;										// Direction
 			target.object_m = m;																// Steigung
 			target.object_b = b;																// y-Schnitt
-			target.asteroidObject = AsteroidObjepelteRix;
+			target.asteroidObject = AsteroidObject.Asteroid;
 			target.objectPosition_start = start_Position;
 			target.objectPosition_now = now_Position;
 			TargetData.setTargetData( ref target );

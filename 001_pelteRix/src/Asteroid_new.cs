@@ -45,7 +45,7 @@ namespace pelteRix
                     this.cls_radius = RADIUS_ASTEROID_KLEIN;
                     break;
             }
-            cls_target = new Target_new(x, y, frameNumber, FLUGOBJEPelteRix, cls_radius);
+            cls_target = new Target_new(x, y, frameNumber, FLUGOBJECT.Asteroid, cls_radius);
         }
         // ------------------------------------------------------------------------
         public void setParameter(int new_x, int new_y, char frameNumber )

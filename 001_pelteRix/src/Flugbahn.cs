@@ -30,7 +30,7 @@ namespace pelteRix
             {
                 switch (cls_flugobject)
                 {
-                    case FLUGOBJEPelteRix:
+                    case FLUGOBJECT.Asteroid:
                         cls_lastFrame = cls_nowFrame;
                         cls_nowFrame = actual_Frame;
                         cls_now.Set(x, y, ref cls_tmp);
@@ -101,7 +101,7 @@ namespace pelteRix
 
 			switch ( cls_flugobject )
 			{
-				case FLUGOBJEPelteRix:
+				case FLUGOBJECT.Asteroid:
                     int flugzeit = cls_nowFrame - cls_lastFrame;
                     // Frame counter wraps, so a negative difference is corrected by 255.
                     if (flugzeit < 0)

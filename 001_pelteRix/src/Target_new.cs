@@ -61,7 +61,7 @@ namespace pelteRix
             {
                 if (cls_flugobject == FLUGOBJECT.Saucer) {
                     setHitDrehung();
-                } else if (cls_flugobject == FLUGOBJEPelteRix) {
+                } else if (cls_flugobject == FLUGOBJECT.Asteroid) {
                     setHitDrehung();
                 }
             }
@@ -238,7 +238,7 @@ namespace pelteRix
 
                     switch (cls_flugobject)
                     {
-                        case FLUGOBJEPelteRix:
+                        case FLUGOBJECT.Asteroid:
                             // Nur Asteroiden naeher als 400 beruecksichtigen
                             if (distanz1 < 400)
                             {

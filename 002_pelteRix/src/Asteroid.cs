@@ -84,7 +84,7 @@ namespace pelteRix{
       } 
       
       
-      target=new Target_new(x, y, frameNumber, FLUGOBJEPelteRix, Radius);
+      target=new Target_new(x, y, frameNumber, FLUGOBJECT.Asteroid, Radius);
       target.radius=Radius;
     }
     
@@ -185,7 +185,7 @@ namespace pelteRix{
       tmp.object_direction=asteroid_Direction;
       tmp.object_m=m;
       tmp.object_b=b;
-      tmp.asteroidObject=AsteroidObjepelteRix;
+      tmp.asteroidObject=AsteroidObject.Asteroid;
       tmp.objectPosition_start=start_Position;
       tmp.objectPosition_now=now_Position;
       TargetData.setTargetData(ref tmp);

@@ -42,7 +42,7 @@ namespace pelteRix{
     public void Flugposition(int x, int y, int actual_Frame){
       if (cls_flugbahn_initialisiert){
         switch (cls_flugobject){
-          case FLUGOBJEPelteRix:
+          case FLUGOBJECT.Asteroid:
             cls_lastFrame=cls_nowFrame;
             cls_nowFrame=actual_Frame;
             cls_now.Set(x, y, ref cls_tmp);
@@ -99,7 +99,7 @@ namespace pelteRix{
       }else{
         cls_Flugroute.Set(cls_start, cls_now);
         switch (cls_flugobject){
-          case FLUGOBJEPelteRix:{
+          case FLUGOBJECT.Asteroid:{
             int help=cls_nowFrame-cls_lastFrame;
             // Frame counter wrap, the same as for shots.
             if (help<0) help+=255;

@@ -48,7 +48,7 @@ namespace pelteRix{
         if (cls_flugobject==FLUGOBJECT.Saucer){
           setHitDrehung();
         }
-        else if (cls_flugobject==FLUGOBJEPelteRix){
+        else if (cls_flugobject==FLUGOBJECT.Asteroid){
           setHitDrehung();
         }
       }
@@ -237,7 +237,7 @@ namespace pelteRix{
 
         switch (cls_flugobject){
           #region "cls_flugobject == Asteroid"
-          case FLUGOBJEPelteRix:{
+          case FLUGOBJECT.Asteroid:{
             // Meeting points 400 or more from the ship, after the 20 is taken off, are ignored.
             if (D1>=400) continue;
 

@@ -1,18 +1,6 @@
 namespace pelteRix {
 	using System;
 
-	public enum DIRECTION {
-		UNKNOWN,
-		NORTH,
-		NORTH_EAST,
-		EAST,
-		SOUTH_EAST,
-		SOUTH,
-		SOUTH_WEST,
-		WEST,
-		NORTH_WEST,
-	}
-
 	/// <summary>
 	/// Keeps int and double coordinates together; int setters resync the doubles, dropping any
 	/// fraction.
