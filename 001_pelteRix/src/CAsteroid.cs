@@ -94,9 +94,9 @@ namespace pelteRix
 				// Finds the first future step i at which the distance from the ship roughly equals
 				// i * 8, meaning a projectile at 8 units per frame would arrive together with the
 				// rock within Radius. It returns the heading toward that predicted point.
-				while(i < FuturePositions.Count && retDrehung == null)
+				while(i <= FuturePositions.Count && retDrehung == null)
 				{
-					Position_Asteroid = FuturePositions[i] as CPunkt;
+					Position_Asteroid = FuturePositions[i - 1] as CPunkt;
 
 					Distanz = Position_Asteroid.Entfernung_XY(Position_Ship);
 					Delta = Math.Abs(Distanz - max_delta * i);

@@ -74,11 +74,10 @@ namespace pelteRix
 						Startposition += delta;
 					}
 					// Frame numbers wrap around, so a negative difference is lifted back into
-					// range. This branch and the next add 255, while the steady-state branch adds
-					// 256.
+					// range by adding 256.
 					letzte_Flugzeit = frameNumber - AktuellerFrame;
 					if (letzte_Flugzeit < 0)
-						letzte_Flugzeit += 255;
+						letzte_Flugzeit += 256;
 					Flugzeit += letzte_Flugzeit;
 					AktuellerFrame = frameNumber;
 
@@ -104,7 +103,7 @@ namespace pelteRix
 					}
 					letzte_Flugzeit = frameNumber - AktuellerFrame;
 					if (letzte_Flugzeit < 0)
-						letzte_Flugzeit += 255;
+						letzte_Flugzeit += 256;
 					Flugzeit += letzte_Flugzeit;
 					AktuellerFrame = frameNumber;
 

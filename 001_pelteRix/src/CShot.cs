@@ -41,8 +41,7 @@ namespace pelteRix
 		}
 
 		/// <summary>
-		/// Unlike the base method, this overwrites Startposition's coordinates in place. Afterwards
-		/// the start point equals the prediction.
+		/// Unlike the base method, this returns a new point on every call.
 		/// </summary>
 		public CPunkt Berechneposition(int delta_frame)
 		{
@@ -91,6 +90,7 @@ namespace pelteRix
 			else if (Delta_y < -500)
 				Delta_y += 767;
 
+			Position_P1 = new CPunkt(0, 0);
 			Position_P1.x = Position_01.x + Delta_x;
 			Position_P1.y = Position_01.y + Delta_y;
 
@@ -127,9 +127,8 @@ namespace pelteRix
 				// Loop anstelle von Foreach, da bei Iteration von asteroids-List Insert ein Objekt ergibt
 				for(int i=1; Hit_Serialnummer == 0 && i < 80; i++)
 				{
-					// The shot position is always taken one step ahead, whatever i is. Only the
-					// rock prediction advances with i.
-					Position_Shot = Berechneposition(1);
+					// Shot and rock are both taken i steps ahead.
+					Position_Shot = Berechneposition(i);
 
 					if (Position_Shot == null)
 						return;

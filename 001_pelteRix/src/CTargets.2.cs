@@ -76,9 +76,9 @@ namespace pelteRix
 				tmpShot = Shots[nummer] as CShot;
 				int oldAge = frameNumber - tmpShot.AktuellerFrame;
 				// Frame numbers wrap around, so a negative difference means the counter rolled
-				// over. For example, frame 2 after frame 250 gives -248 + 255 = 7.
+				// over. For example, frame 2 after frame 250 gives -248 + 256 = 8.
 				if (oldAge < 0) 
-					oldAge += 0xff;
+					oldAge += 0x100;
 				// A null prediction means the shot has no usable velocity yet, so the fallbacks
 				// below compare distances instead.
 				tmpPunkt = tmpShot.Berechneposition(oldAge);
@@ -134,7 +134,7 @@ namespace pelteRix
 				if (oldAge != 0)
 				{
 					if (oldAge < 0) 
-						oldAge += 0xff;
+						oldAge += 0x100;
 					tmpPunkt = shot.Berechneposition(oldAge);
 					if (tmpPunkt != null)
 					{
@@ -163,7 +163,7 @@ namespace pelteRix
 				if (oldAge != 0)
 				{
 					if (oldAge < 0) 
-						oldAge += 0xff;
+						oldAge += 0x100;
 					if (shot.Fluggeschwindigkeit > 0) 
 					{
 						if (shot.Aktuelleposition != null) 
@@ -421,7 +421,7 @@ namespace pelteRix
 				newAsteroid = Asteroids[nummer] as CAsteroid;
 				int oldAge = frameNumber - newAsteroid.AktuellerFrame;
 				if (oldAge < 0) 
-					oldAge += 0xff;
+					oldAge += 0x100;
 				// An age of zero means the asteroid was already updated this frame. A match is
 				// only allowed when size and type agree as well.
 				if ((oldAge != 0)
@@ -485,7 +485,7 @@ namespace pelteRix
 				if (oldAge != 0)
 				{
 					if (oldAge < 0) 
-						oldAge += 0xff;
+						oldAge += 0x100;
 					if ((asteroid.groesse == aGroesse)
 						&&(asteroid.type == aType))
 					{
@@ -514,7 +514,7 @@ namespace pelteRix
 				if (oldAge != 0)
 				{
 					if (oldAge < 0) 
-						oldAge += 0xff;
+						oldAge += 0x100;
 					if ((asteroid.groesse == aGroesse)
 						&&(asteroid.type == aType))
 					{
@@ -867,9 +867,10 @@ namespace pelteRix
 					actHitShip = (int)(actHitShip*1.5);
 
 					// With exactly one threat, the saucer goes first when the rock's HitShip is
-					// larger than 1.5 times its rotation offset from the ship. The reasoning is
-					// that the turn and shot at the saucer finish before that rock arrives.
-					if ((tmpList.Count == 1)&&(collidingAsteroid.HitShip > Math.Abs(actHitShip)))
+					// larger than 1.5 times the saucer's rotation offset from the ship. The
+					// reasoning is that the turn and shot at the saucer finish before that rock
+					// arrives.
+					if ((tmpList.Count == 1)&&(collidingAsteroid.HitShip > Math.Abs(hitShip)))
 						HitList.Insert(0,Saucer);
 				}
 				else

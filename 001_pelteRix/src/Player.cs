@@ -244,7 +244,7 @@ namespace pelteRix
 
 
 							// fire cannon
-							if (Asteroidcounter%2 == 0 && shipShots <= CTargets.max_shots && minAsteroidSno != -1)
+							if (Asteroidcounter%2 == 0 && shipShots < CTargets.max_shots && minAsteroidSno != -1)
 							{
 								CTargets.hitSerialnummer = minAsteroidSno;
 								outgoing.fire(fire_off && clearToFire);
@@ -712,7 +712,7 @@ namespace pelteRix
 
 
 							// fire cannon
-							if (Asteroidcounter%2 == 0 && shipShots <= CTargets.max_shots && minAsteroidGr != -1)
+							if (Asteroidcounter%2 == 0 && shipShots < CTargets.max_shots && minAsteroidGr != -1)
 							{
 								CTargets.hitSerialnummer = minAsteroidGr;
 								outgoing.fire(fire_off && clearToFire);

@@ -76,6 +76,7 @@ namespace pelteRix
 				   dy += 767;
 
 
+			   pos = new CPunkt(0, 0);
 			   pos.x = pos_neu.x + dx;
 			   pos.y = pos_neu.y + dy;
 			   // Folds the result back onto the field, x 0..1023 and y 128..895.
@@ -113,7 +114,7 @@ namespace pelteRix
 					// matching rock in the list wins.
 					for (; Hit_Serialnummer == 0 && i < 80; i++)
 					{   
-						ShotPunkt = Berechneposition(1);
+						ShotPunkt = Berechneposition(i);
 						if (ShotPunkt == null)
 							return;
 

@@ -75,9 +75,9 @@ namespace pelteRix{
 
 				int dif = frameNumber - FutureShot.AktuellerFrame;
 				// Frame numbers wrap around, so a negative difference is brought back into range
-				// by adding 255: last seen in frame 250 and now frame 3 gives -247 + 255 = 8
+				// by adding 256: last seen in frame 250 and now frame 3 gives -247 + 256 = 9
 				// frames ahead.
-				if (dif < 0) dif +=255;
+				if (dif < 0) dif +=256;
 				FuturePos = FutureShot.Berechneposition(dif);
 				if (FuturePos != null) {
 					// Abstand - Soll etliches unter UnterkanteFluchtlinie liegen.
@@ -134,7 +134,7 @@ namespace pelteRix{
 				int differenz = frameNumber - aktuellerSchuss.AktuellerFrame;
 				if (differenz==0) continue; // es gibt kein naechstes FuturePosition sondern nur noch letzte
 
-				if (differenz<0) differenz +=255;
+				if (differenz<0) differenz +=256;
 				FuturePos = aktuellerSchuss.Berechneposition(differenz);
 				if (FuturePos == null) continue;
 
@@ -157,7 +157,7 @@ namespace pelteRix{
 					int differenz = frameNumber - aktuellerSchuss.AktuellerFrame;
 					if (differenz==0) continue; // es gibt kein naechstes FuturePosition sondern nur noch letzte
 
-					if (differenz<0) differenz +=255;
+					if (differenz<0) differenz +=256;
 
 					if (aktuellerSchuss.Fluggeschwindigkeit > 0) {
 						if (aktuellerSchuss.Aktuelleposition != null) {
@@ -427,7 +427,7 @@ namespace pelteRix{
 				FutureAsteroid = (Asteroids[nummer] as CAsteroid);
 				
 				int dif = frameNumber - FutureAsteroid.AktuellerFrame;
-				if (dif < 0) dif +=255;
+				if (dif < 0) dif +=256;
 
 				// A rock already updated this frame is never taken again by the fast path.
 				if (dif != 0) {
@@ -499,7 +499,7 @@ namespace pelteRix{
 					int differenz = frameNumber - aktuellerFelsen.AktuellerFrame;
 				if (differenz==0) continue; // es gibt kein naechstes FuturePosition sondern nur noch letzte
 
-				if (differenz<0) differenz +=255;
+				if (differenz<0) differenz +=256;
 				if (aktuellerFelsen.groesse != astGroesse)
 					continue;
 				if (aktuellerFelsen.type != astType) 
@@ -523,7 +523,7 @@ namespace pelteRix{
 					int differenz = frameNumber - aktuellerFelsen.AktuellerFrame;
 					if (differenz==0) continue; // es gibt kein naechstes FuturePosition sondern nur noch letzte
 
-					if (differenz<0) differenz +=255;
+					if (differenz<0) differenz +=256;
 					if (aktuellerFelsen.groesse != astGroesse) 
 						continue;
 					if (aktuellerFelsen.type != astType) 

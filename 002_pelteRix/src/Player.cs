@@ -206,6 +206,7 @@ namespace pelteRix
 					
 				
 					al.Clear();
+					foreach(int snr in CTargets.getCollisionObjects()) al.Add(CTargets.AsteroidsHash[snr]);
 
 					zaehler = CTargets.getCollisionObject(-1);
 
