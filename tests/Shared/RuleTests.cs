@@ -1,0 +1,282 @@
+// The rules that the jobs rest on, in-process on the program's own public classes. Compiled into
+// both test projects; CTargets' state is static, so each test starts from Zustand.Leeren().
+using Xunit;
+
+namespace pelteRix.Tests
+{
+	public class PacketTests
+	{
+		[Fact]
+		public void FramePacket_ReadsLittleEndianWordsThenFrameNumberAndPing()
+		{
+			byte[] daten = new byte[1026];
+			daten[0] = 0x01; daten[1] = 0xE0; daten[2] = 0x34; daten[3] = 0x12;
+			daten[1024] = 200; daten[1025] = 7;
+			FramePacket bild = FramePacket.FromByteArray(daten);
+			Assert.Equal(0xE001, bild.vectorram2[0]);
+			Assert.Equal(0x1234, bild.vectorram2[1]);
+			Assert.Equal(0xE0, bild.vectorram[1]);
+			Assert.Equal(200, bild.frameno);
+			Assert.Equal(7, bild.ping);
+		}
+
+		[Fact]
+		public void KeysPacket_LeftAndRightExcludeEachOther_ClearKeeps0x40()
+		{
+			KeysPacket tasten = new KeysPacket();
+			tasten.ping = (char)9;
+			tasten.fire(true);
+			tasten.thrust(true);
+			tasten.left(true);
+			tasten.right(true);
+			Assert.Equal(0x40 | 0x02 | 0x04 | 0x08, tasten.keys);
+			tasten.left(true);
+			Assert.Equal(0x40 | 0x02 | 0x04 | 0x10, tasten.keys);
+			Assert.Equal(new byte[] { (byte)'c', (byte)'t', (byte)'m', (byte)'a', (byte)'m', (byte)'e', 0x56, 9 }, tasten.ToByteArray());
+			tasten.hyperspace(true);
+			tasten.clear();
+			Assert.Equal(0x40, tasten.keys);
+		}
+	}
+
+	public class DrehungTests
+	{
+		[Fact]
+		public void HeadingFromNoseVector_TableOrNearestAngle()
+		{
+			Assert.Equal(1, CDrehung.getDrehung(0, 1536).Nummer);
+			Assert.Equal(17, CDrehung.getDrehung(1536, 0).Nummer);
+			Assert.Equal(49, CDrehung.getDrehung(-1536, 0).Nummer);
+			Assert.Equal(17, CDrehung.getDrehung(1000, 10).Nummer);
+		}
+
+		[Fact]
+		public void Difference_IsFoldedIntoMinus31To32()
+		{
+			CDrehung zwei = CDrehung.getDrehung(152, 1528), dreiundsechzig = CDrehung.getDrehung(-296, 1504);
+			CDrehung eins = CDrehung.getDrehung(0, 1536), dreiunddreissig = CDrehung.getDrehung(0, -1536);
+			Assert.Equal(3, zwei - dreiundsechzig);
+			Assert.Equal(-3, dreiundsechzig - zwei);
+			Assert.Equal(32, eins - dreiunddreissig);
+			Assert.Equal(32, dreiunddreissig - eins);
+		}
+	}
+
+	public class FlugobjektTests
+	{
+		static CFlugobject Gesehen(int x, int y, int dx, int dy, params int[] frames)
+		{
+			CFlugobject objekt = new CFlugobject();
+			foreach (int frame in frames)
+			{
+				objekt.SetPosition(x, y, frame);
+				x += dx;
+				y += dy;
+			}
+			return objekt;
+		}
+
+		[Fact]
+		public void Berechneposition_ExtrapolatesAndWrapsAtTheEdges()
+		{
+			CPunkt p = Gesehen(500, 500, 6, -3, 10, 11, 12).Berechneposition(4);
+			Assert.Equal(512 + 24, p.x);
+			Assert.Equal(494 - 12, p.y);
+			p = Gesehen(1000, 500, 10, 5, 10, 11, 12).Berechneposition(2);
+			Assert.Equal(16, p.x);
+			Assert.Equal(520, p.y);
+			p = Gesehen(500, 140, 0, -5, 10, 11, 12).Berechneposition(2);
+			Assert.Equal(120 + 767, p.y);
+		}
+
+		[Fact]
+		public void FrameNumberWrap_255To0_IsOneFrame()
+		{
+			CFlugobject felsen = Gesehen(300, 300, 6, 0, 254, 255, 0);
+			Assert.Equal(1, felsen.letzte_Flugzeit);
+			Assert.Equal(6, felsen.Fluggeschwindigkeit);
+			Assert.Equal(318, felsen.Berechneposition(1).x);
+		}
+	}
+
+	public class TargetsTests
+	{
+		static void Felsen(int x, int y, int frame, int skala)
+		{
+			CTargets.setAsteroid(x, y, frame, skala, 1, 0);
+			CTargets.CleanUpAsteroids(frame);
+		}
+
+		static void Schiff(int x, int y, int frame)
+		{
+			CTargets.setShip(x, y, 1536, 0, frame);
+		}
+
+		[Fact]
+		public void RockAndShotKeepTheirSerials_OverGapsAndTheFrameWrap()
+		{
+			Zustand.Leeren();
+			// A gap of two frames within the range (252 -> 254) and across the wrap (255 -> 1).
+			int[] frames = { 249, 250, 251, 252, 254, 255, 1, 2 };
+			int felsen = 0, schuss = 0, t = 0, letzter = frames[0];
+			foreach (int frame in frames)
+			{
+				t += (frame - letzter + 256) % 256;
+				letzter = frame;
+				Schiff(900, 800, frame);
+				Felsen(100 + 6 * t, 300, frame, 0);
+				CTargets.setShot(150 + 8 * t, 500, frame, 0);
+				CTargets.CleanUpShots(frame);
+				Assert.Single(CTargets.Asteroids);
+				Assert.Single(CTargets.Shots);
+				if (felsen == 0)
+				{
+					felsen = ((CAsteroid)CTargets.Asteroids[0]).Serialnummer;
+					schuss = ((CShot)CTargets.Shots[0]).Serialnummer;
+				}
+				Assert.Equal(felsen, ((CAsteroid)CTargets.Asteroids[0]).Serialnummer);
+				Assert.Equal(schuss, ((CShot)CTargets.Shots[0]).Serialnummer);
+			}
+		}
+
+		[Fact]
+		public void SizeAndPointsComeFromTheScale()
+		{
+			Zustand.Leeren();
+			int[] skalen = { 0, 15, 14, 3 };
+			AsteroidGroesse[] groessen = { AsteroidGroesse.GROSS, AsteroidGroesse.MITTEL, AsteroidGroesse.KLEIN, AsteroidGroesse.UNKNOWN };
+			int[] punkte = { 520, 250, 100, 0 };
+			for (int i = 0; i < 4; i++)
+				CTargets.setAsteroid(100 + 200 * i, 300, 10, skalen[i], 2, i);
+			for (int i = 0; i < 4; i++)
+			{
+				CAsteroid felsen = (CAsteroid)CTargets.Asteroids[i];
+				Assert.Equal(groessen[i], felsen.groesse);
+				Assert.Equal(punkte[i], felsen.Punktwert);
+				Assert.Equal((int)groessen[i], felsen.Radius);
+				Assert.Equal(AsteroidType.ZWEI, felsen.type);
+			}
+		}
+
+		[Fact]
+		public void VanishedRockPassesItsSerialToItsFragments()
+		{
+			Zustand.Leeren();
+			for (int frame = 10; frame < 13; frame++)
+				Felsen(300, 300, frame, 0);
+			CAsteroid gross = (CAsteroid)CTargets.Asteroids[0];
+			Assert.Equal(gross.Serialnummer, gross.Parentnummer);
+			CTargets.setAsteroid(290, 300, 13, 15, 1, 0);
+			CTargets.setAsteroid(310, 300, 13, 15, 1, 1);
+			CTargets.CleanUpAsteroids(13);
+			Assert.Equal(2, CTargets.Asteroids.Count);
+			foreach (CAsteroid mittel in CTargets.Asteroids)
+				Assert.Equal(gross.Serialnummer, mittel.Parentnummer);
+		}
+
+		[Fact]
+		public void NewShotIsTheSaucersWhenNearerToItThanToTheShip()
+		{
+			Zustand.Leeren();
+			for (int frame = 10; frame < 13; frame++)
+			{
+				Schiff(200, 200, frame);
+				CTargets.setSaucer(800, 800, 15, frame);
+			}
+			CTargets.setShot(780, 790, 13, 0);
+			CTargets.setShot(220, 210, 13, 1);
+			Assert.Equal(ShotType.SAUCER, ((CShot)CTargets.Shots[0]).type);
+			Assert.Equal(ShotType.SHIP, ((CShot)CTargets.Shots[1]).type);
+		}
+
+		[Fact]
+		public void SaucerShot_HitShipCountsDownOnALevelFlightLine()
+		{
+			Zustand.Leeren();
+			for (int frame = 1; frame < 4; frame++)
+			{
+				Schiff(600, 500, frame);
+				CTargets.setSaucer(480, 500, 15, frame);
+			}
+			int[] erwartet = { 7, 6, 5, 4 };
+			for (int frame = 4; frame < 11; frame++)
+			{
+				Schiff(600, 500, frame);
+				CTargets.setShot(500 + 8 * (frame - 4), 500, frame, 0);
+				CTargets.CleanUpShots(frame);
+				CShot schuss = (CShot)CTargets.Shots[0];
+				Assert.Equal(ShotType.SAUCER, schuss.type);
+				if (frame >= 7)
+				{
+					Assert.Equal(erwartet[frame - 7], schuss.HitShip);
+					Assert.Equal(500, schuss.Flugbahn.Fx(700));
+				}
+			}
+		}
+
+		[Fact]
+		public void ShipShot_TargetIsTheRockItMeetsFramesAhead()
+		{
+			Zustand.Leeren();
+			for (int frame = 1; frame < 6; frame++)
+				Felsen(301 - frame, 500, frame, 0);
+			CShot schuss = new CShot();
+			schuss.type = ShotType.SHIP;
+			for (int frame = 1; frame < 6; frame++)
+				schuss.SetPosition(100 + 8 * frame, 500, frame);
+			Assert.Equal(((CAsteroid)CTargets.Asteroids[0]).Serialnummer, schuss.Hit_Serialnummer);
+		}
+
+		[Fact]
+		public void RockOnCourseIntoTheShip_FramesToHitAndHeading()
+		{
+			Zustand.Leeren();
+			for (int frame = 1; frame < 6; frame++)
+			{
+				Schiff(512, 512, frame);
+				Felsen(512, 716 - 4 * frame, frame, 0);
+			}
+			// Seen at y 712 down to 696, 4 a frame: the circle of ship and rock radius (20 + 40) is
+			// met at y 572, and less the two radii that leaves 64, or 16 frames.
+			CAsteroid felsen = (CAsteroid)CTargets.Asteroids[0];
+			Assert.Equal(16, felsen.HitShip);
+			Assert.Equal(1, felsen.HitDrehung.Nummer);
+		}
+
+		[Fact]
+		public void HitDrehung_LeadsTheRockForAShotOfEightUnitsAFrame()
+		{
+			Zustand.Leeren();
+			// Seen at x 203, 206, 209 (y 500): 24 frames ahead, at (281,500), the rock is 8 * 24
+			// away within its radius, on heading 49 from the ship; a frame later it is on 48.
+			for (int frame = 1; frame < 4; frame++)
+			{
+				Schiff(512, 512, frame);
+				Felsen(200 + 3 * frame, 500, frame, 0);
+			}
+			Assert.Equal(49, ((CAsteroid)CTargets.Asteroids[0]).HitDrehung.Nummer);
+		}
+
+		[Fact]
+		public void ShipMove_ThrustsOnlyFarFromTheTargetWithTheNoseTowardIt()
+		{
+			Zustand.Leeren();
+			CPunkt mitte = new CPunkt(524, 524);
+			for (int frame = 1; frame < 4; frame++)
+				Schiff(124, 524, frame);
+			KeysPacket tasten = new KeysPacket();
+			CTargets.Ship.Move(ref tasten, mitte);
+			Assert.Equal(0x44, tasten.keys);
+
+			tasten.clear();
+			CTargets.Ship.Drehung = CDrehung.getDrehung(-1536, 0);
+			CTargets.Ship.Move(ref tasten, mitte);
+			Assert.Equal(0x40, tasten.keys);
+
+			tasten.clear();
+			CTargets.Ship.Drehung = CDrehung.getDrehung(1536, 0);
+			CTargets.Ship.Move(ref tasten, new CPunkt(134, 534));
+			Assert.Equal(0x40, tasten.keys);
+		}
+	}
+}
