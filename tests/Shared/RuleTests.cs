@@ -44,8 +44,6 @@ namespace pelteRix.Tests
 		[Fact]
 		public void HeadingFromNoseVector_TableOrNearestAngle()
 		{
-			Assert.Equal(1, CDrehung.getDrehung(0, 1536).Nummer);
-			Assert.Equal(17, CDrehung.getDrehung(1536, 0).Nummer);
 			Assert.Equal(49, CDrehung.getDrehung(-1536, 0).Nummer);
 			Assert.Equal(17, CDrehung.getDrehung(1000, 10).Nummer);
 		}

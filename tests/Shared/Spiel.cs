@@ -61,7 +61,6 @@ namespace pelteRix.Tests
 			foreach (string a in args)
 				info.ArgumentList.Add(a);
 			info.RedirectStandardOutput = true;
-			info.RedirectStandardInput = true;
 			prozess = Process.Start(info);
 			prozess.OutputDataReceived += (s, e) => { lock (Ausgabe) Ausgabe.AppendLine(e.Data); };
 			prozess.BeginOutputReadLine();
