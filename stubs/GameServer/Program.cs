@@ -210,10 +210,9 @@ namespace GameServer
 				Untertasse.Bewegen();
 				if (weg == 0 && Untertasse.intervall > 0 && (frame + 1) % Untertasse.intervall == 0)
 				{
-					Objekt ziel = new Objekt { x = schiffX, y = schiffY };
-					double d = ziel.Abstand(Untertasse.x, Untertasse.y);
 					double rx = Objekt.Umbruch(schiffX - Untertasse.x + 512, 0, 1024) - 512;
 					double ry = Objekt.Umbruch(schiffY - Untertasse.y + 384, 0, 768) - 384;
+					double d = Math.Sqrt(rx * rx + ry * ry);
 					if (d > 0)
 						Schuesse.Add(new Objekt { x = Untertasse.x, y = Untertasse.y, dx = rx / d * 6, dy = ry / d * 6, leben = SCHUSSLEBEN });
 				}

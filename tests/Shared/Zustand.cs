@@ -1,5 +1,3 @@
-using System.Collections;
-
 namespace pelteRix.Tests
 {
 	/// <summary>
