@@ -115,9 +115,9 @@ namespace pelteRix
 			}
 			this.fn = frameNumber;
 			this.dfn = this.fn - this.fn1;
-			// Frame numbers wrap, a negative difference is corrected by 255.
+			// Frame numbers wrap, a negative difference is corrected by 256.
 			if (this.dfn < 0)
-				this.dfn += 255;
+				this.dfn += 256;
 
 			this.fn2 += this.dfn;
 			this.fn1 = this.fn;
@@ -166,8 +166,7 @@ namespace pelteRix
 			// dy 40 over 10 frames gives 5 per frame.
 			this.asteroid_speed = Math.Sqrt( dx*dx + dy*dy) / this.fn2;
 			this.asteroid_kumulate_speed += this.asteroid_speed;
-            // internalCounter is incremented here a second time in the same update.
-            this.asteroid_speed2 = (double)this.asteroid_kumulate_speed / (double)internalCounter++;
+            this.asteroid_speed2 = (double)this.asteroid_kumulate_speed / (double)internalCounter;
             this.b = new_y - ( m * new_x );
             this.x2 = this.x;
 			this.y2 = this.y;

@@ -137,7 +137,7 @@ namespace pelteRix
 			
 			// A negative HitShip marks an asteroid with no collision; two such asteroids compare
 			// equal here before the sign checks.
-			if (asteroid_1.HitShip == asteroid_2.HitShip)
+			if (asteroid_1.HitShip == asteroid_2.HitShip || (asteroid_1.HitShip < 0 && asteroid_2.HitShip < 0))
 			{
 				return 0;
 			}

@@ -164,7 +164,7 @@ namespace pelteRix
 			else
 			{
 				// Endpunkte werden hochskaliert!!!! (für Zeichneoperationen)
-				cls_ende_punkt = new CPunkt((diff - cls_b) / cls_m, diff);
+				cls_ende_punkt = new CPunkt(diff / cls_m, cls_b + diff);
 			}
 		}
 		/// <summary>

@@ -245,7 +245,7 @@ namespace pelteRix
 		/// <returns><see cref="CPunkt">Referenz auf CPunkt</see> Punkt 3.</returns>
 		public static CPunkt operator+(CPunkt punkt1, CPunkt punkt2)
 		{
-			return new CPunkt(punkt1.x + punkt2.x, punkt1.y + punkt2.y);
+			return new CPunkt(punkt1.x_double + punkt2.x_double, punkt1.y_double + punkt2.y_double);
 		}
 		/// <summary>
 		/// Multiplizieren von Punkt1 auf Punkt2.
@@ -366,15 +366,13 @@ namespace pelteRix
 			return 0;
 		}
 		/// <summary>
-		/// Nicht verwendete Hilfsfunktion - nur zur Vereinheitlichung erforderlich.
+		/// Vergleicht wie der Operator ==.
 		/// </summary>
 		/// <param name="o">Referenz auf Punkt</param>
-		/// <returns>immer true</returns>
+		/// <returns>true, wenn o ein Punkt mit gleichen Ganzzahlkoordinaten ist</returns>
 		public override bool Equals(object o)
 		{
-			// Returns true for any argument, so Equals and collection lookups treat all objects as
-			// equal to a point, unlike ==.
-			return true;
+			return this == (o as CPunkt);
 		}
 
 		#endregion

@@ -237,7 +237,7 @@ namespace pelteRix
 				tmpShot = Shots[nummer] as CShot;
 				int oldAge = frameNumber - tmpShot.AktuellerFrame;
 				if (oldAge < 0) 
-					oldAge += 0xff;
+					oldAge += 0x100;
 				tmpPunkt = tmpShot.Berechneposition(oldAge);
 				if (tmpPunkt != null) 
 				{
@@ -292,7 +292,7 @@ namespace pelteRix
 				if (oldAge != 0)
 				{
 					if (oldAge < 0) 
-						oldAge += 0xff;
+						oldAge += 0x100;
 					tmpPunkt = shot.Berechneposition(oldAge);
 					if (tmpPunkt != null)
 					{
@@ -317,7 +317,7 @@ namespace pelteRix
 				if (oldAge != 0)
 				{
 					if (oldAge < 0) 
-						oldAge += 0xff;
+						oldAge += 0x100;
 					if (shot.Fluggeschwindigkeit > 0) 
 					{
 						if (shot.Aktuelleposition != null) 

@@ -134,6 +134,9 @@ namespace pelteRix
 		/// </summary>
 		public static CDrehung getDrehung(int winkel)
 		{
+			if (!is_initialized)
+				init();
+
 			CDrehung erg = null;
 			int i;
 

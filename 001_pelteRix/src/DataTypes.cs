@@ -321,11 +321,11 @@ namespace pelteRix
 
             dfn = fn - fn1;
 
-            // The frame number is one byte and wraps; adding 255 recovers the gap, e.g. fn1 = 250
-            // and fn = 3 give 3 - 250 + 255 = 8.
+            // The frame number is one byte and wraps; adding 256 recovers the gap, e.g. fn1 = 250
+            // and fn = 3 give 3 - 250 + 256 = 9.
             if (dfn < 0)
             {
-                dfn += 255;
+                dfn += 256;
             }
 
             fn2 += dfn;

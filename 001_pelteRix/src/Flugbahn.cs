@@ -89,11 +89,12 @@ namespace pelteRix
 		private void set_speed()
 		{
 			Sprung_erkannt = Positionssprung();
-			// On the first measurement the line is created; speed and heading are computed only
-			// from the next call on.
+			// On the first measurement the line is created and the first frame interval counted;
+			// speed and heading are computed only from the next call on.
 			if ( cls_flugbahn_bekannt == false )
 			{
 				cls_Flugroute = new Gerade_new( cls_start, cls_now );
+				cls_flugzeit = (cls_nowFrame - cls_lastFrame + 256) % 256;
 				return;
 			}
 
@@ -103,20 +104,20 @@ namespace pelteRix
 			{
 				case FLUGOBJECT.Asteroid:
                     int flugzeit = cls_nowFrame - cls_lastFrame;
-                    // Frame counter wraps, so a negative difference is corrected by 255.
+                    // Frame counter wraps, so a negative difference is corrected by 256.
                     if (flugzeit < 0)
-                        flugzeit += 255;
+                        flugzeit += 256;
                     cls_flugzeit += flugzeit;
 					break;
 				case FLUGOBJECT.Saucer:
                     cls_flugzeit = cls_nowFrame - cls_startFrame;
                     if (cls_flugzeit < 0)
-                        cls_flugzeit += 255;
+                        cls_flugzeit += 256;
 					break;
 				case FLUGOBJECT.Ship:
                     cls_flugzeit = cls_nowFrame - cls_startFrame;
                     if (cls_flugzeit < 0)
-                        cls_flugzeit += 255;
+                        cls_flugzeit += 256;
 					break;
 			}
 			// If the frame difference is 0 this divides by zero.

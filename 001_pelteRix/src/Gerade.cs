@@ -32,15 +32,18 @@ namespace pelteRix
 			y_punkt1 = punkt1.y;
 			x_punkt2 = punkt2.x;
 			y_punkt2 = punkt2.y;
+			cls_startPoint = new Punkt( punkt1.x_dbl, punkt1.y_dbl );
+			cls_endPoint = new Punkt( punkt2.x_dbl, punkt2.y_dbl );
 			cls_dx = x_punkt2 - x_punkt1;
 			cls_dy = y_punkt2 - y_punkt1;
-			// parallele_X_Achse is set when dx is 0 and parallele_Y_Achse when dy is 0; y() and
-			// x() return the stored cls_fxy in those cases, and m and b stay 0.
-			this.parallele_X_Achse = (cls_dx == 0);
-			this.parallele_Y_Achse = (cls_dy == 0);
+			// parallele_X_Achse is set when dy is 0 and parallele_Y_Achse when dx is 0; y() and
+			// x() return the stored cls_fxy in those cases. m stays 0, and b is the height of a
+			// line along the x axis.
+			this.parallele_X_Achse = (cls_dy == 0);
+			this.parallele_Y_Achse = (cls_dx == 0);
 			if( this.parallele_X_Achse )
 			{
-				cls_fxy = y_punkt2;
+				cls_b = cls_fxy = y_punkt2;
 				return;
 			}
 			if(this.parallele_Y_Achse )
@@ -66,11 +69,11 @@ namespace pelteRix
 			y_punkt2 = cls_endPoint.y_dbl;
 			this.cls_dx = x_punkt2 - x_punkt1;
 			this.cls_dy = y_punkt2 - y_punkt1;
-			this.parallele_X_Achse = ( cls_dx == 0 );
-			this.parallele_Y_Achse = ( cls_dy == 0 );
+			this.parallele_X_Achse = ( cls_dy == 0 );
+			this.parallele_Y_Achse = ( cls_dx == 0 );
 			if( this.parallele_X_Achse )
 			{
-				cls_fxy = y_punkt2;
+				cls_b = cls_fxy = y_punkt2;
 				return;
 			}
 			if(this.parallele_Y_Achse )

@@ -194,8 +194,7 @@ namespace pelteRix {
 
              double zaehler  = this.b - gerade.b;
              double nenner = gerade.m - this.m;
-            // Also returns null when the b values match, although the lines then cross at x = 0.
-            if (zaehler == 0 || nenner == 0) {
+            if (nenner == 0) {
                 return null;
             } else {
                 schnittpunktX = zaehler / nenner;

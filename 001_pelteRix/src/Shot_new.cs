@@ -40,12 +40,12 @@ namespace pelteRix
             if (actual_frame != frameNumber)
             {
                 actual_frame = frameNumber;
-                // Frame numbers wrap; adding 255 after a negative difference keeps the step
-                // positive. Example: 250 to 3 gives -247 + 255 = 8.
+                // Frame numbers wrap; adding 256 after a negative difference keeps the step
+                // positive. Example: 250 to 3 gives -247 + 256 = 9.
                 delta_Frame = actual_frame - last_frame;
                 if (delta_Frame < 0)
                 {
-                    delta_Frame += 255;
+                    delta_Frame += 256;
                 }
             }
 

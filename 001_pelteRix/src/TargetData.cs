@@ -74,7 +74,7 @@ namespace pelteRix {
         private static int  cls_shipWinkelNumber = -1;
         
         /// <summary>
-        /// Frame numbers arrive as char and wrap; setShipSpeed adds 255 when the difference goes
+        /// Frame numbers arrive as char and wrap; setShipSpeed adds 256 when the difference goes
         /// negative.
         /// </summary>
         private static int cls_actualFrameNumber = -1;
@@ -375,9 +375,11 @@ namespace pelteRix {
                             if (distance < hit_winkel)
                                 continue;
                             else {
+                                bestesZiel = new Target();
                                 bestesZiel.hit_drehung_ship          = drehung;
                                 bestesZiel.objectPosition_now        = target.objectPosition_now;
                                 bestesZiel.object_speed = target.object_speed;
+                                bestesZiel.object_radius = target.object_radius;
                                 bestesZiel.hit_point             = schnittpunkt;
                                 bestesZiel.delta_Drehung             = hit_winkel;
                                 bestesZiel.asteroid_erreicht_Ziel    = target_flugzeit;
@@ -571,8 +573,9 @@ namespace pelteRix {
                 for (int step = 0; step < cls_winkel_step * 2; step++) {
                     drehung = (Drehungen)cls_DrehungHash[winkelLinks];
                     diff = Math.Abs(shipWinkel - drehung.Winkel);
-                    // Stops as soon as the difference stops shrinking; no wrap to the short way is
-                    // applied here, unlike getDrehung.
+                    if (diff > 180)
+                        diff = 360 - diff;
+                    // Stops as soon as the difference, taken the short way round, stops shrinking.
                     if (!(diff < winkelDiff))
                         break;
                     winkelDiff = diff;
@@ -651,7 +654,7 @@ namespace pelteRix {
                 // an infinite or NaN speed from the double division.
                 cls_frameRate = cls_actualFrameNumber - cls_lastFrameNumber;
                 if (cls_frameRate < 0) 
-                    cls_frameRate = cls_frameRate + 255;
+                    cls_frameRate = cls_frameRate + 256;
                
                 // Axis-aligned moves are handled separately but give the same result as the
                 // general formula below.

@@ -36,12 +36,6 @@ namespace pelteRix
                 // update.
                 if (start_x == 0) start_x = 1;
                 if (start_y == 0) start_y = 1;
-            } else {
-                // Non-ship objects are stored relative to the ship position held in TargetData at
-                // creation time, so this constructor must run after that position is updated for
-                // the frame.
-                start_x -= TargetData.ship_x;
-                start_y -= TargetData.ship_y;
             }
             cls_Flugbahn = new Flugbahn(start_x, start_y, frameNumber, flugobject);
         }

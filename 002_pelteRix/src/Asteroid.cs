@@ -129,9 +129,9 @@ namespace pelteRix{
 
       
       fn=frameNumber;
-      // Frames wrap with +255, and fn2 sums all frames since set.
+      // Frames wrap with +256, and fn2 sums all frames since set.
       dfn=fn-fn1;
-      if (dfn<0) dfn+=255;
+      if (dfn<0) dfn+=256;
       fn2+=dfn;
       fn1=fn;
 
@@ -161,7 +161,7 @@ namespace pelteRix{
       // Total displacement over total frames. Example: dx 30 and dy 40 over 10 frames give 5.
       asteroid_speed=Math.Sqrt(dx*dx+dy*dy)/fn2;
       asteroid_kumulate_speed+=asteroid_speed;
-      asteroid_speed2=asteroid_kumulate_speed/internalCounter++;
+      asteroid_speed2=asteroid_kumulate_speed/internalCounter;
 
 
       b=new_y-m*new_x;

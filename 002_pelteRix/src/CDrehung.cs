@@ -102,6 +102,8 @@ namespace pelteRix
 		/// </summary>
 		public static CDrehung getDrehung(int winkel)
 		{
+			if (!is_initialized)
+				init();
 			CDrehung dr = null;
 			int counter = 0;
 			while(dr == null && counter < 10)

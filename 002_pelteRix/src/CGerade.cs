@@ -63,7 +63,7 @@ namespace pelteRix
 			{	cls_ende_punkt = new CPunkt(stretch, stretch*cls_m + cls_b);
 			}
 			else
-			{	cls_ende_punkt = new CPunkt((stretch - cls_b) / cls_m , stretch);
+			{	cls_ende_punkt = new CPunkt(stretch / cls_m , cls_b + stretch);
 			}
 		}
 

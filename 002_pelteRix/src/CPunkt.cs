@@ -198,7 +198,7 @@ namespace pelteRix
 		#region Operators / User defined Eperators
 				public static CPunkt operator +(CPunkt punkt1, CPunkt punkt2)
 		{
-			return new CPunkt(punkt1.x + punkt2.x, punkt1.y + punkt2.y);
+			return new CPunkt(punkt1.x_double + punkt2.x_double, punkt1.y_double + punkt2.y_double);
 		}
 
 		/// <summary>
@@ -250,7 +250,7 @@ namespace pelteRix
 		}
 
 		public override bool Equals(object o)
-		{	return true;
+		{	return this == (o as CPunkt);
 		}
 
 		public int x

@@ -244,7 +244,7 @@ namespace pelteRix{
 				FutureShot = (Shots[nummer] as CShot);
 
 				int dif = frameNumber - FutureShot.AktuellerFrame;
-				if (dif < 0) dif +=255;
+				if (dif < 0) dif +=256;
 				FuturePos = FutureShot.Berechneposition(dif);
 				if (FuturePos != null) {
 					// Abstand - Soll etliches unter UnterkanteFluchtlinie liegen.
@@ -304,7 +304,7 @@ namespace pelteRix{
 				int differenz = frameNumber - aktuellerSchuss.AktuellerFrame;
 				if (differenz==0) continue; // es gibt kein naechstes FuturePosition sondern nur noch letzte
 
-				if (differenz<0) differenz +=255;
+				if (differenz<0) differenz +=256;
 				FuturePos = aktuellerSchuss.Berechneposition(differenz);
 				if (FuturePos == null) continue;
 
@@ -325,7 +325,7 @@ namespace pelteRix{
 				int differenz = frameNumber - aktuellerSchuss.AktuellerFrame;
 				if (differenz==0) continue; // es gibt kein naechstes FuturePosition sondern nur noch letzte
 
-				if (differenz<0) differenz +=255;
+				if (differenz<0) differenz +=256;
 
 				if (aktuellerSchuss.Fluggeschwindigkeit > 0) {
 					if (aktuellerSchuss.Aktuelleposition != null) {

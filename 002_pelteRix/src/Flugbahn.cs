@@ -96,23 +96,24 @@ namespace pelteRix{
 
       if (!cls_flugbahn_bekannt){
         cls_Flugroute=new Gerade_new(cls_start, cls_now);
+        cls_flugzeit=(cls_nowFrame-cls_lastFrame+256)%256;
       }else{
         cls_Flugroute.Set(cls_start, cls_now);
         switch (cls_flugobject){
           case FLUGOBJECT.Asteroid:{
             int help=cls_nowFrame-cls_lastFrame;
             // Frame counter wrap, the same as for shots.
-            if (help<0) help+=255;
+            if (help<0) help+=256;
             cls_flugzeit+=help;
             break;
           }
           case FLUGOBJECT.Saucer:
             cls_flugzeit=cls_nowFrame-cls_startFrame;
-            if (cls_flugzeit<0) cls_flugzeit+=255;
+            if (cls_flugzeit<0) cls_flugzeit+=256;
             break;
           case FLUGOBJECT.Ship:
             cls_flugzeit=cls_nowFrame-cls_startFrame;
-            if (cls_flugzeit<0) cls_flugzeit+=255;
+            if (cls_flugzeit<0) cls_flugzeit+=256;
             break;
         }
         // Example: start-to-now distance 30 over 10 frames gives 3 per frame. Equal frames give a

@@ -120,9 +120,9 @@ namespace pelteRix
 
 			fn = frameNumber;
 
-			// A negative frame difference gets 255 added, e.g. 250 then 2 gives 7.
+			// A negative frame difference gets 256 added, e.g. 250 then 2 gives 8.
 			dfn = fn - fn1;
-			if(dfn < 0) dfn += 255;
+			if(dfn < 0) dfn += 256;
 			fn2 += dfn;
 			fn1 = fn;
 

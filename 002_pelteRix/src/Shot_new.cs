@@ -29,14 +29,14 @@ namespace pelteRix{
 
 
     /// <summary>
-    /// Frame counter wrap: last 250 and now 3 give -247+255=8. The key x*1000+y (512,300 gives
+    /// Frame counter wrap: last 250 and now 3 give -247+256=9. The key x*1000+y (512,300 gives
     /// 512300) stays unique only for y in 0..999, and duplicate positions in a frame are dropped.
     /// </summary>
     public void set(int x, int y, int frameNumber){
       if (actual_frame!=frameNumber){
         actual_frame=frameNumber;
         delta_Frame=actual_frame-last_frame;
-        if (delta_Frame<0)delta_Frame+=255;
+        if (delta_Frame<0)delta_Frame+=256;
       }
       int newKey=x*1000+y;
       if (!tmpHash.ContainsKey(newKey)) tmpHash.Add(newKey, new_Position);

@@ -136,6 +136,7 @@ namespace pelteRix {
 
 									newtarget.objectPosition_now = target.objectPosition_now;
 									newtarget.object_speed = target.object_speed;
+									newtarget.object_radius = target.object_radius;
 									newtarget.hit_point = point;
 									newtarget.delta_Drehung = delta_Winkel;
 									newtarget.asteroid_erreicht_Ziel = w1;
@@ -384,8 +385,8 @@ namespace pelteRix {
 			double s = 0;
 			if (cls_lastFrameNumber > 0) {
 				cls_frameRate = cls_actualFrameNumber - cls_lastFrameNumber;
-				// E.g. last frame 250, now 3: -247+255 = 8.
-				if (cls_frameRate < 0) cls_frameRate = cls_frameRate + 255;
+				// E.g. last frame 250, now 3: -247+256 = 9.
+				if (cls_frameRate < 0) cls_frameRate = cls_frameRate + 256;
 				if (cls_ship_x == cls_ship_x1 & cls_ship_y == cls_ship_y1) cls_shipSpeed = 0;
 				else if (cls_ship_x == cls_ship_x1) {
 					s = (double)(cls_ship_y - cls_ship_y1);
@@ -465,6 +466,7 @@ namespace pelteRix {
 				for (int j = 0; j < (cls_winkel_step * 2); j++) {
 					drehung = (Drehungen)cls_DrehungHash[i];
 					ds = Math.Abs(v - drehung.Winkel);
+					if (ds > 180) ds = 360 - ds;
 					if (ds < Winkelmax) {
 						Winkelmax = ds;
 						k = i;

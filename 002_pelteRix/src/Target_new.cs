@@ -19,8 +19,8 @@ namespace pelteRix{
     public bool CollisionCourse=false;
     
     /// <summary>
-    /// Ship positions stay absolute, with zero coordinates replaced by 1. All other objects start
-    /// relative to the ship, because TargetData.ship_x and ship_y are subtracted.
+    /// Positions are absolute, like those MoveTarget passes on; a ship's zero coordinates are
+    /// replaced by 1.
     /// </summary>
     public Target_new(int start_x, int start_y, int frameNumber, FLUGOBJECT flugobject, int object_radius){
       cls_flugobject=flugobject;
@@ -29,9 +29,6 @@ namespace pelteRix{
         if (start_x==0) start_x=1;
         if (start_y==0) start_y=1;
               
-      }else{
-        start_x-=TargetData.ship_x;
-        start_y-=TargetData.ship_y;
       }
       cls_Flugbahn=new Flugbahn(start_x, start_y, frameNumber, flugobject);
     }

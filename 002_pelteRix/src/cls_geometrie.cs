@@ -2,8 +2,8 @@ using System;
 
 namespace pelteRix{
   /// <summary>
-  /// Line in y=m*x+b form. parallele_X_Achse is set when dx is 0 and parallele_Y_Achse when dy is
-  /// 0. In those cases m and b stay 0 and cls_fxy holds y2 or x2.
+  /// Line in y=m*x+b form. parallele_X_Achse is set when dy is 0 and parallele_Y_Achse when dx is
+  /// 0. In those cases m stays 0, cls_fxy holds y2 or x2, and b is y2 along the x axis.
   /// </summary>
   public class Gerade
   {
@@ -31,16 +31,18 @@ namespace pelteRix{
 
     public Gerade(Punkt_new punkt1, Punkt_new punkt2){
       double x1, y1, x2, y2;
+      cls_startPoint=new Punkt(punkt1.x_dbl, punkt1.y_dbl);
+      cls_endPoint=new Punkt(punkt2.x_dbl, punkt2.y_dbl);
       x1=(double)punkt1.x;
       y1=(double)punkt1.y;
       x2=(double)punkt2.x;
       y2=(double)punkt2.y;
       cls_dx=x2-x1;
       cls_dy=y2-y1;
-      parallele_X_Achse=(cls_dx==0);
-      parallele_Y_Achse=(cls_dy==0);
+      parallele_X_Achse=(cls_dy==0);
+      parallele_Y_Achse=(cls_dx==0);
       if (parallele_X_Achse){
-        cls_fxy=y2;
+        cls_b=cls_fxy=y2;
       }else if (parallele_Y_Achse){
         cls_fxy=x2;
       }else{
@@ -59,10 +61,10 @@ namespace pelteRix{
       cls_dx=x2-x1;
       cls_dy=y2-y1;
       
-      parallele_X_Achse=(cls_dx==0);
-      parallele_Y_Achse=(cls_dy==0);
+      parallele_X_Achse=(cls_dy==0);
+      parallele_Y_Achse=(cls_dx==0);
       if (parallele_X_Achse){
-        cls_fxy=y2;
+        cls_b=cls_fxy=y2;
       }else if (parallele_Y_Achse){
         cls_fxy=x2;
       }else{

@@ -140,7 +140,7 @@ namespace pelteRix {
 			double px, py;
 			double b = cls_b - gerade.b;
 			double m = gerade.m - cls_m;
-			if (b == 0 || m == 0) return null;
+			if (m == 0) return null;
 			px = b / m;
 			py = y(px);
 			return new Punkt_new(px, py);

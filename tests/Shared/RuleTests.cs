@@ -1,5 +1,8 @@
 // The rules that the jobs rest on, in-process on the program's own public classes. Compiled into
 // both test projects; CTargets' state is static, so each test starts from Zustand.Leeren().
+using System;
+using System.Collections;
+using System.Runtime.Loader;
 using Xunit;
 
 namespace pelteRix.Tests
@@ -57,6 +60,122 @@ namespace pelteRix.Tests
 			Assert.Equal(-3, dreiundsechzig - zwei);
 			Assert.Equal(32, eins - dreiunddreissig);
 			Assert.Equal(32, dreiunddreissig - eins);
+		}
+
+		[Fact]
+		public void HeadingByAngle_FillsTheTableOnFirstUse()
+		{
+			// A fresh copy of the program, in which no other lookup has filled the table yet.
+			AssemblyLoadContext kontext = new AssemblyLoadContext("frisch", true);
+			Type drehung = kontext.LoadFromAssemblyPath(typeof(CDrehung).Assembly.Location).GetType("pelteRix.CDrehung");
+			object erg = drehung.GetMethod("getDrehung", new[] { typeof(int) }).Invoke(null, new object[] { 90 });
+			Assert.NotNull(erg);
+			Assert.Equal(17, drehung.GetField("Nummer").GetValue(erg));
+			kontext.Unload();
+		}
+	}
+
+	public class GeometrieTests
+	{
+		[Fact]
+		public void PunktEquals_AgreesWithTheOperator()
+		{
+			ArrayList punkte = new ArrayList { new CPunkt(1, 2) };
+			Assert.Equal(-1, punkte.IndexOf(new CPunkt(3, 4)));
+			Assert.Equal(0, punkte.IndexOf(new CPunkt(1, 2)));
+		}
+
+		[Fact]
+		public void Gerade_AlongTheXAxis_AndBuiltFromPunktNew()
+		{
+			Gerade waagrecht = new Gerade(new Punkt(100, 300), new Punkt(400, 300));
+			Assert.Equal(300, waagrecht.y(250));
+			Assert.True(waagrecht.schneidet_Kreis(new Kreis(new Punkt(250, 320), 30)) > 0);
+			Punkt schnitt = new Gerade(new Punkt(0, 0), new Punkt(10, 10)).schneidet_Gerade(waagrecht);
+			Assert.Equal(300, schnitt.x_dbl, 6);
+			Assert.Equal(300, schnitt.y_dbl, 6);
+
+			Gerade diagonal = new Gerade(new Punkt_new(0, 0), new Punkt_new(10, 10));
+			Assert.True(diagonal.Punkt_auf_Gerade(new Punkt(5, 5)));
+			Assert.True(diagonal.Punkt_verlaengert_Gerade(new Punkt(20, 20)));
+		}
+
+		[Fact]
+		public void GeradeNew_LinesWithEqualInterceptMeetOnTheYAxis()
+		{
+			Punkt_new schnitt = new Gerade_new(0, 100, 10, 120).schneidet_Gerade(new Gerade_new(0, 100, 10, 90));
+			Assert.Equal(0, schnitt.x_dbl, 6);
+			Assert.Equal(100, schnitt.y_dbl, 6);
+		}
+	}
+
+	public class ZielDatenTests
+	{
+		[Fact]
+		public void ShipSpeed_FrameWrap255To0_IsOneFrame()
+		{
+			Zustand.Schiff(500, 500, 254);
+			Zustand.Schiff(500, 500, 255);
+			Zustand.Schiff(506, 500, 0);
+			Assert.Equal(6, TargetData.shipSpeed);
+		}
+
+		/// <summary>
+		/// Hands TargetData a target seen at (x0, y0) and now at (x, y).
+		/// </summary>
+		static Target Ziel(int x0, int y0, int x, int y, double speed, int radius)
+		{
+			Target ziel = new Target();
+			ziel.object_x = x;
+			ziel.object_y = y;
+			ziel.object_speed = speed;
+			ziel.object_radius = radius;
+			ziel.objectPosition_start = new Punkt(x0, y0);
+			ziel.objectPosition_now = new Punkt(x, y);
+			TargetData.setTargetData(ref ziel);
+			return ziel;
+		}
+
+		[Fact]
+		public void TargetJustRightOfNorth_GetsHeading1()
+		{
+			// At 1.7 degrees: the search starts two steps below, at 348.75 degrees, and must take
+			// the difference the short way round.
+			Zustand.Schiff(500, 500, 10);
+			Assert.Equal(1, Ziel(493, 590, 503, 600, 1, 8).hit_drehung_ship.Nummer);
+		}
+
+		[Fact]
+		public void ShotLineThroughTheTargetCircle_IsFiledUnderKey0()
+		{
+			Zustand.Schiff(500, 500, 20);
+			Ziel(398, 699, 400, 700, 0.5, 40);
+			Assert.True(TargetData.TargetObjects.ContainsKey(0));
+		}
+
+		[Fact]
+		public void TargetNew_PathFromAbsolutePositions_SpeedOverAllFrames()
+		{
+			Zustand.Schiff(500, 500, 1);
+			Target_new felsen = new Target_new(600, 400, 1, FLUGOBJECT.Asteroid, 40);
+			felsen.MoveTarget(600, 400, 1);
+			felsen.MoveTarget(606, 400, 2);
+			felsen.MoveTarget(612, 400, 3);
+			Assert.Equal(600, felsen.Flugbahn.Startposition.x);
+			Assert.Equal(6, felsen.Speed, 6);
+		}
+
+		[Fact]
+		public void Asteroid_DirectionIsFixedAfterMoreThanFiveUpdates()
+		{
+			Zustand.Schiff(500, 500, 1);
+			Asteroid felsen = new Asteroid();
+			felsen.set(300, 300, 1, 0, 1, 0);
+			for (int frame = 2; frame < 6; frame++)
+				felsen.setParameter(300 + 2 * frame, 300, (char)frame);
+			Assert.Equal(default(DIRECTION), felsen.asteroid_Direction);
+			felsen.setParameter(312, 300, (char)6);
+			Assert.Equal(DIRECTION.LEFT_TO_RIGHT, felsen.asteroid_Direction);
 		}
 	}
 

@@ -15,5 +15,15 @@ namespace pelteRix.Tests
 			CTargets.Ship = new CShip();
 			CTargets.hitSerialnummer = 0;
 		}
+
+		/// <summary>
+		/// Lets TargetData fill its turn table (its getter does so once) and puts the ship at (x, y)
+		/// in the given frame, which also empties the frame's targets.
+		/// </summary>
+		public static void Schiff(int x, int y, int frame)
+		{
+			_ = TargetData.DrehungHash;
+			TargetData.setShipPosition(x, y, (char)frame);
+		}
 	}
 }
