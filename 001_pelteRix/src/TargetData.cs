@@ -336,7 +336,7 @@ namespace pelteRix {
             Drehungen    drehung;
             int drehungsnummer;
             int hit_winkel, target_flugzeit, schuss_flugzeit;
-            Target bestesZiel = new Target();
+            Target bestesZiel;
             double distance;
             int dk;
             Kreis targetKreis;
