@@ -246,7 +246,7 @@ namespace pelteRix
             dx = dy = ship_old_x = ship_old_y = 0;
 
             fn = fn1 = frameNumber;
-            dfn = fn2 = 0;
+            dfn = fn2 = internalCounter = 0;
 
             saucer_speed = 0;
 
@@ -331,10 +331,12 @@ namespace pelteRix
             fn2 += dfn;
             fn1 = fn;
 
-            // Without accumulated motion no slope or direction can be derived; m, b, speed and x/y
-            // keep their old values.
+            // Without accumulated motion no slope or direction can be derived; m, b and speed keep
+            // their old values, while x/y take the new position for the next step.
             if ((dx == 0) && (dy == 0))
             {
+                x = new_x;
+                y = new_y;
                 return;
             }
 
@@ -543,9 +545,10 @@ namespace pelteRix
             for (; index < 513; index++)
             {
                 // Each 16-bit word is stored little-endian, low byte first; 513 words read bytes 0
-                // to 1025. vectorram copies only the first 513 raw bytes.
+                // to 1025, and vectorram keeps the same bytes raw.
                 result.vectorram2[index] = (ushort)(array[2 * index] + array[2 * index + 1] * 256);
-                result.vectorram[index] = array[index];
+                result.vectorram[2 * index] = array[2 * index];
+                result.vectorram[2 * index + 1] = array[2 * index + 1];
             }
 
             // The last two bytes of the 1026-byte packet hold the frame number and the ping value.

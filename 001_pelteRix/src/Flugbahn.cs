@@ -125,9 +125,14 @@ namespace pelteRix
 			cls_flugdistanz += cls_now.Distance( cls_last );
 
 			cls_flugwinkel = TargetData.Winkel( cls_start , cls_now );
-            // Heading change is only computed once a previous heading exists, NaN marks none yet.
+            // Heading change is only computed once a previous heading exists, NaN marks none yet;
+            // it is taken the short way round.
             if (!double.IsNaN(cls_flugwinkel_alt))
+            {
                 cls_Winkel_Delta = Math.Abs(cls_flugwinkel_alt - cls_flugwinkel);
+                if (cls_Winkel_Delta > 180)
+                    cls_Winkel_Delta = 360 - cls_Winkel_Delta;
+            }
             cls_flugwinkel_alt = cls_flugwinkel;
         }
 		/* ---------------------------------------------------------------------------------------------

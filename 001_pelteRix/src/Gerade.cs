@@ -199,14 +199,18 @@ namespace pelteRix
 		{
 			Punkt result;
 			double nmzaehler, nmnenner, x, y;
+			// A line along the y axis (dx 0, dy not 0) has no m; it meets any other line at its x.
+			bool senkrecht = parallele_Y_Achse && !parallele_X_Achse, gerade_senkrecht = gerade.parallele_Y_Achse && !gerade.parallele_X_Achse;
 			nmzaehler = this.cls_b - gerade.b;
 			nmnenner = gerade.m - this.cls_m;
+			if( senkrecht != gerade_senkrecht )
+				x = senkrecht ? this.cls_fxy : gerade.cls_fxy;
 			// Parallel lines have equal slopes and no single crossing, so null is returned.
-			if( nmnenner == 0 )
+			else if( nmnenner == 0 )
 				return null;
-
-			x = nmzaehler / nmnenner;		// Schnittpunkte der Geraden
-			y = this.y( x );
+			else
+				x = nmzaehler / nmnenner;		// Schnittpunkte der Geraden
+			y = senkrecht ? gerade.y( x ) : this.y( x );
 			// Bounds are only checked when both limits are non-zero; the overload without limits
 			// never filters.
 			if( x_max != 0 && y_max != 0 )
@@ -229,7 +233,9 @@ namespace pelteRix
 		 * ---------------------------------------------------------------------------*/
         public static double Diskriminante( Gerade gerade, Kreis kreis )
 		{
-			double fxa = ( gerade.y( kreis.mittelpunkt.x_dbl ) - kreis.mittelpunkt.y_dbl );
+			// A line along the y axis has m 0; its gap to the centre is taken along x.
+			double fxa = ( gerade.parallele_Y_Achse && !gerade.parallele_X_Achse ) ? gerade.cls_fxy - kreis.mittelpunkt.x_dbl
+				: ( gerade.y( kreis.mittelpunkt.x_dbl ) - kreis.mittelpunkt.y_dbl );
 			double fxab = fxa * fxa;
 			double ebene = 1 + ( gerade.m * gerade.m );
 			// For y = m*x + b and a circle of radius r, the line meets the circle when r²(1+m²) -

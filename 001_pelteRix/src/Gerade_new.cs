@@ -99,7 +99,7 @@ namespace pelteRix {
         }
 
 
-        public static Punkt[] Schnittpunkte_Gerade_mit_Kreis(Gerade gerade, Kreis kreis) {
+        public static Punkt[] Schnittpunkte_Gerade_mit_Kreis(Gerade_new gerade, Kreis kreis) {
             double yDelta, yDeltaP2, PowM, radiusSquare, diskriminante;   
             double schnittpunktX, schnittpunktY, wurzel;
             Punkt[] p = null;
@@ -175,11 +175,12 @@ namespace pelteRix {
             bool punkt_auf_gerade = false;
             double px, py;
 
-            // Same sign test from the start point: true for any point on the start's forward side,
-            // not only between start and end.
+            // Same sign test from the start point, and reversed from the end point, so the point
+            // must lie between start and end on both axes.
             px = point.x_dbl - cls_startPoint.x_dbl;
             py = point.y_dbl - cls_startPoint.y_dbl;
-            punkt_auf_gerade = (((px * cls_dx) >= 0) && ((py * cls_dy) >= 0)) ? true : false;
+            punkt_auf_gerade = (((px * cls_dx) >= 0) && ((py * cls_dy) >= 0)
+                && ((point.x_dbl - cls_endPoint.x_dbl) * cls_dx <= 0) && ((point.y_dbl - cls_endPoint.y_dbl) * cls_dy <= 0)) ? true : false;
             return punkt_auf_gerade;
         }
             
@@ -194,11 +195,12 @@ namespace pelteRix {
 
              double zaehler  = this.b - gerade.b;
              double nenner = gerade.m - this.m;
-            if (nenner == 0) {
+            // A vertical line has m NaN: two of them are parallel, one meets the other line at its x.
+            if (nenner == 0 || double.IsNaN(this.m) && double.IsNaN(gerade.m)) {
                 return null;
             } else {
-                schnittpunktX = zaehler / nenner;
-                schnittpunktY = y(schnittpunktX);
+                schnittpunktX = double.IsNaN(this.m) ? cls_fxy : double.IsNaN(gerade.m) ? gerade.cls_fxy : zaehler / nenner;
+                schnittpunktY = double.IsNaN(this.m) ? gerade.y(schnittpunktX) : y(schnittpunktX);
 
                 return new Punkt_new(schnittpunktX, schnittpunktY);
             }
@@ -216,9 +218,8 @@ namespace pelteRix {
             Punkt_new p;
             double schnittpunktX=0, schnittpunktY=0;
 
-            // Equal slopes mean parallel lines; two vertical lines give NaN, which never compares
-            // equal, and fall through to the branches below.
-            if (gerade.m == this.m) {   // Berechnung nicht moeglich
+            // Equal slopes mean parallel lines; so do two vertical lines, whose m is NaN.
+            if (gerade.m == this.m || double.IsNaN(gerade.m) && double.IsNaN(this.m)) {   // Berechnung nicht moeglich
                 return null;
             } else if (this.b == gerade.b) {
                 schnittpunktX = 0;
@@ -272,7 +273,9 @@ namespace pelteRix {
             double yDelta, yDeltaP2, PowM, PowR, radiusPowM, erg;
 
             // Returns the discriminant alone, without the crossing points; callers only test its
-            // sign.
+            // sign. A vertical line (m NaN) meets the circle where its x lies within the radius.
+            if (double.IsNaN(gerade.m))
+                return kreis.radius * kreis.radius - (gerade.cls_fxy - kreis.mittelpunkt.x_dbl) * (gerade.cls_fxy - kreis.mittelpunkt.x_dbl);
             yDelta = gerade.y(kreis.mittelpunkt.x_dbl) - kreis.mittelpunkt.y_dbl;
             yDeltaP2 = (yDelta * yDelta);
             PowM = 1 + (gerade.m * gerade.m);

@@ -914,7 +914,7 @@ namespace pelteRix
 			EndPoint server = new IPEndPoint(server_ip, 1979);
 
 			// The buffer is sized to all bytes pending on the socket. If ReceiveFrom throws, the
-			// exception is only logged and the zero-filled buffer is still parsed.
+			// exception is logged and no frame is returned.
 			byte[] buffer = new byte[mySocket.Available]; // make big enough to hold datagram
 
 			// Get data from socket object and populate buffer
@@ -925,6 +925,7 @@ namespace pelteRix
 			catch (Exception e)
 			{
 				Console.WriteLine("Exception in ReceivePacket():" + e.Message);
+				return null;
 			}
 
 			// Create new FramePacket object from data in buffer

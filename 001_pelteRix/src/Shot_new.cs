@@ -85,11 +85,11 @@ namespace pelteRix
 
                 for (int ixx = 0; ixx < MAX_SHOTS; ixx++)
                 {
-                    if (cls_shots[ixx].last_Position != null)
+                    if (cls_shots[ixx].is_active && cls_shots[ixx].last_Position != null)
                     {
                         sDistance = help_Position.Distance(cls_shots[ixx].last_Position);
-                        // A point belongs to a slot when it moved less than 12 units per elapsed
-                        // frame from that slot's last position; the first matching slot wins.
+                        // A point belongs to an active slot when it moved less than 12 units per
+                        // elapsed frame from that slot's last position; the first matching slot wins.
                         point_found = (sDistance / delta_Frame) < 12;
                         if (point_found)
                         {

@@ -287,9 +287,10 @@ namespace pelteRix {
             Kreis beo = new Kreis(cls_ship_Position, targetSumRadius);
             Gerade targetFlugBahn = new Gerade(target.objectPosition_start, target.objectPosition_now);
             // Uses the target's infinite flight line through start and now; a result >= 0 means
-            // the line touches the circle, whatever the direction of travel.
+            // the line touches the circle. A target moving away from the ship does not count.
             collisionPoint = targetFlugBahn.schneidet_Kreis(beo);
-            if (collisionPoint >= 0) {
+            if (collisionPoint >= 0 && (cls_ship_Position.x_dbl - target.objectPosition_now.x_dbl) * targetFlugBahn.dx
+                                     + (cls_ship_Position.y_dbl - target.objectPosition_now.y_dbl) * targetFlugBahn.dy >= 0) {
                 collisionExists = true;
                 // Frames until collision as straight distance over speed, e.g. 200 px / 4 px per
                 // frame = 50; a speed of 0 makes the double division infinite before the cast.
@@ -369,10 +370,9 @@ namespace pelteRix {
 
                         distance = target_flugzeit - schuss_flugzeit;
                         if (distance > 0) {
-                            // Requires the slack in frames to be at least the signed rotation
-                            // count; a negative count (turning the other way) always passes this
-                            // test.
-                            if (distance < hit_winkel)
+                            // Requires the slack in frames to be at least the number of
+                            // rotation steps, whichever way the ship turns.
+                            if (distance < Math.Abs(hit_winkel))
                                 continue;
                             else {
                                 bestesZiel = new Target();
@@ -402,11 +402,11 @@ namespace pelteRix {
                                         // target's current circle.
                                         bestesZiel.delta_hit_frame = 0;
                                     }
-                                    // Per slack value only the rotation with the smaller
-                                    // delta_Drehung is kept.
+                                    // Per slack value only the rotation with fewer steps to
+                                    // turn, either way, is kept.
                                     if (cls_TargetObjects.ContainsKey(bestesZiel.delta_hit_frame)) {
                                         dk = ((Target)cls_TargetObjects[bestesZiel.delta_hit_frame]).delta_Drehung;
-                                        if (bestesZiel.delta_Drehung < dk) {
+                                        if (Math.Abs(bestesZiel.delta_Drehung) < Math.Abs(dk)) {
                                             cls_TargetObjects.Remove(bestesZiel.delta_hit_frame);
                                             cls_TargetObjects.Add(   bestesZiel.delta_hit_frame, bestesZiel);
                                         }

@@ -69,8 +69,13 @@ namespace pelteRix
             // closest to the ship.
             Punkt_new result = new Punkt_new(0, 0);
 			double newX, newY;  
-			// Perpendicular slope is -1/m; with m = 0 this is infinite and the result is not a
-			// usable point.
+			// A route along an axis (m 0, or NaN when vertical) has no finite perpendicular: the
+			// foot keeps the point's other coordinate.
+			if (G0.m == 0)
+				return new Punkt_new(referencePoint.x_dbl, G0.b);
+			if (double.IsNaN(G0.m))
+				return new Punkt_new(G0.x(0), referencePoint.y_dbl);
+			// Perpendicular slope is -1/m.
 			double m_New = - (1/G0.m);				// Senkrechte auf G0
 			double b_New = referencePoint.y_dbl - m_New * referencePoint.x_dbl;
 			double delta_b = G0.b - b_New ;
@@ -264,7 +269,7 @@ namespace pelteRix
                                         saucerDrehung.P1_hit_P1 = deltaFrames;
                                         saucerDrehung.P4_hit_P6 = deltaFrames1;
                                         saucerDrehung.P5_hit_P7 = deltaFrames2;
-                                        saucerDrehung.Zieldauer = deltaFrames1 > deltaFrames2 ? deltaFrames1 : deltaFrames2;
+                                        saucerDrehung.Zieldauer = dauer;
                                         saucerDrehung.Winkel = drehung.Winkel;
                                         saucerWinklemoeglich = true;
                                     }

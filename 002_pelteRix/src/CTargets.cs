@@ -176,9 +176,9 @@ namespace pelteRix{
 							// The test dist - d < d amounts to dist < 2d. A last position 6 away
 							// from start accepts a new point up to 12 away from that last
 							// position.
-							distTreffer = aktuellerSchuss.Letzteposition.Entfernung_XY(
+							double distTest = aktuellerSchuss.Letzteposition.Entfernung_XY(
 								aktuellerSchuss.Startposition);
-							if (dist-distTreffer < distTreffer) {
+							if (dist-distTest < distTest) {
 								// naechste naechste Position
 								aktuellerSchuss.SetPosition(x,y,frameNumber);
 								return;
@@ -339,9 +339,9 @@ namespace pelteRix{
 						}
 					} else if (aktuellerSchuss.Letzteposition != null) {  // Startpunkt gleich letzte - also geschossen iDS
 						dist = p.Entfernung_XY(aktuellerSchuss.Letzteposition);
-						distTreffer = aktuellerSchuss.Letzteposition.Entfernung_XY(
+						double distTest = aktuellerSchuss.Letzteposition.Entfernung_XY(
 								aktuellerSchuss.Startposition);
-						if (dist-distTreffer < distTreffer) {
+						if (dist-distTest < distTest) {
 							// naechste naechste Position
 							aktuellerSchuss.SetPosition(x,y,frameNumber);
 							return;
@@ -549,8 +549,8 @@ namespace pelteRix{
 							// und der Abstand sollte in der Entfernung proportional zur
 							// Flugzeit sein - wird fuer den Ausschluss der Bereich Art
 							
-							distTreffer = aktuellerFelsen.Letzteposition.Entfernung_XY(aktuellerFelsen.Startposition);
-							if (dist-distTreffer < distTreffer) {
+							double distTest = aktuellerFelsen.Letzteposition.Entfernung_XY(aktuellerFelsen.Startposition);
+							if (dist-distTest < distTest) {
 								// naechste naechste Position
 								aktuellerFelsen.SetPosition(x,y,frameNumber);
 								return;

@@ -121,9 +121,11 @@ namespace pelteRix{
         cls_geschwindigkeit=(cls_start.Distance(cls_now)/cls_flugzeit);
         cls_flugdistanz+=cls_now.Distance(cls_last);
         cls_flugwinkel=TargetData.Winkel(cls_start, cls_now);
-        // NaN marks that no earlier angle exists, so the first delta is skipped.
+        // NaN marks that no earlier angle exists, so the first delta is skipped. The delta is
+        // taken the short way round.
         if (!Double.IsNaN(cls_flugwinkel_alt)){
           cls_Winkel_Delta=Math.Abs(cls_flugwinkel_alt-cls_flugwinkel);
+          if (cls_Winkel_Delta>180) cls_Winkel_Delta=360-cls_Winkel_Delta;
         }
         cls_flugwinkel_alt=cls_flugwinkel;
       }

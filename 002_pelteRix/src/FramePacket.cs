@@ -26,7 +26,8 @@ namespace pelteRix
 			{
 				// Low byte first, e.g. 0x34 then 0x12 gives 0x1234.
 				fp.vectorram2[i] = (ushort)(array[2*i] + array[2*i + 1] * 256);
-				fp.vectorram[i] = array[i];
+				fp.vectorram[2*i] = array[2*i];
+				fp.vectorram[2*i + 1] = array[2*i + 1];
 			}
 			fp.frameno = (char)array[1024];
 			fp.ping = (char)array[1025];

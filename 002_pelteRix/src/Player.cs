@@ -455,7 +455,7 @@ namespace pelteRix
 						my_packet.fire(shoot);
 						if(frames>999999) frames-=999999;
 					}
-					if(al_asteroid!=null && al_asteroid.groesse==AsteroidGroesse.GROSS && shoot)
+					if(zaehler>0 && al_asteroid!=null && al_asteroid.groesse==AsteroidGroesse.GROSS && shoot)
 					{
 						if(CTargets.Ship.Fluggeschwindigkeit<1 && al_asteroid.ShipDistance>200)
 							my_packet.thrust(true);
@@ -680,6 +680,7 @@ namespace pelteRix
 			catch(Exception ex)
 			{
 				Console.WriteLine("Exception in ReceivePacket():"+ex.Message);	
+				return null;
 			}
 
 			return FramePacket.FromByteArray(buff);

@@ -53,7 +53,7 @@ namespace pelteRix
 			now_Position = new Punkt(x,y);
 			this.dy = this.dx = ship_old_y = ship_old_x = 0;
 			this.fn = this.fn1 = frameNumber;
-			this.fn2 = this.dfn = 0;
+			this.fn2 = this.dfn = internalCounter = 0;
 			saucer_speed = 0;
 			this.b = this.m = 0;
 			this.determinate = double.NaN;
@@ -126,9 +126,13 @@ namespace pelteRix
 			fn2 += dfn;
 			fn1 = fn;
 
-			// Without any movement yet, slope, direction and speed stay unchanged and no target is
-			// sent.
-			if(dx == 0 && dy == 0) return;
+			// Without any net movement, slope, direction and speed stay unchanged and no target is
+			// sent; x and y still take the new position for the next step.
+			if(dx == 0 && dy == 0)
+			{
+				x = new_x; y = new_y;
+				return;
+			}
 
 			// Purely vertical motion gives a NaN slope, which also makes b NaN.
 			if(dx == 0)

@@ -60,10 +60,9 @@ namespace pelteRix{
         tmpY=tmpKey-tmpX*1000;
         help_Position.Set(tmpX, tmpY);
         for (j=0; j<MAX_SHOTS; j++){
-          if (cls_shots[j].last_Position!=null){
+          if (cls_shots[j].is_active && cls_shots[j].last_Position!=null){
             tmpDistance=help_Position.Distance(cls_shots[j].last_Position);
-            // The first slot within 12 units per frame wins, not the nearest one. Inactive slots
-            // that still hold a last position can match too.
+            // The first active slot within 12 units per frame wins, not the nearest one.
             matchingShot=(((tmpDistance)/delta_Frame)<12);
             if (matchingShot){
               setShotParameter(j, tmpX, tmpY);

@@ -71,8 +71,10 @@ namespace pelteRix {
 			Gerade g_dx_dy = new Gerade(target.objectPosition_start, target.objectPosition_now);
 			inVektor = g_dx_dy.schneidet_Kreis(ship_circle);
 			// A negative result means the target's line of travel misses the circle of combined
-			// radii (27 plus the target radius).
+			// radii (27 plus the target radius); a target moving away from the ship misses too.
 			if (inVektor < 0) return false;
+			if ((cls_ship_Position.x_dbl - target.objectPosition_now.x_dbl) * g_dx_dy.dx
+				+ (cls_ship_Position.y_dbl - target.objectPosition_now.y_dbl) * g_dx_dy.dy < 0) return false;
 			returnvalue = true;
 			// Truncated frames until impact, e.g. distance 200 at speed 4 gives 50.
 			target.ship_collision_frame = (int)(target.object_distance / target.object_speed);
@@ -128,9 +130,8 @@ namespace pelteRix {
 							while (delta_Winkel > 31) delta_Winkel -= 64;
 							rest = w1 - w2;
 							if (rest > 0) {
-								// Spare frames must cover the steps to turn; since rest > 0 here,
-								// a negative delta always passes.
-								if (rest >= delta_Winkel) {
+								// Spare frames must cover the steps to turn, whichever way.
+								if (rest >= Math.Abs(delta_Winkel)) {
 									newtarget = new Target();
 									newtarget.hit_drehung_ship = drehung;
 
@@ -158,11 +159,11 @@ namespace pelteRix {
 										if (Gerade.Schnittpunkte_Gerade_mit_Kreis(ship_gerade, kreis) != null) {
 											newtarget.delta_hit_frame = 0;
 										}
-										// For each hit-frame key, the entry with the smaller
-										// signed delta_Drehung is kept, so -5 wins over 2.
+										// For each hit-frame key, the entry with fewer steps to
+										// turn, either way, is kept, so 2 wins over -5.
 										if (cls_TargetObjects.ContainsKey(newtarget.delta_hit_frame)) {
 											s1 = ((Target)cls_TargetObjects[newtarget.delta_hit_frame]).delta_Drehung;
-											if (newtarget.delta_Drehung < s1) {
+											if (Math.Abs(newtarget.delta_Drehung) < Math.Abs(s1)) {
 												cls_TargetObjects.Remove(newtarget.delta_hit_frame);
 												cls_TargetObjects.Add(newtarget.delta_hit_frame, newtarget);
 											}

@@ -53,11 +53,14 @@ namespace pelteRix{
 
     /// <summary>
     /// Foot of the perpendicular from referencePoint onto G0, using slope -1/m through the point.
-    /// Example: G0 y=x and point (2,0) give Mlot=-1, B1=2, x=(-2)/(-2)=1, foot (1,1).
+    /// Example: G0 y=x and point (2,0) give Mlot=-1, B1=2, x=(-2)/(-2)=1, foot (1,1). A route
+    /// along an axis (m 0, or NaN when vertical) keeps the point's other coordinate.
     /// </summary>
     private Punkt_new getClossedPoint(Gerade_new G0, Punkt referencePoint){
       Punkt_new schnittpunkt=new Punkt_new(0, 0);
       double new_Punkt_x, new_Punkt_y;
+      if (G0.m==0) return new Punkt_new(referencePoint.x_dbl, G0.b);
+      if (double.IsNaN(G0.m)) return new Punkt_new(G0.x(0), referencePoint.y_dbl);
       double Mlot=-(1.0/G0.m);
       double B1=referencePoint.y_dbl-Mlot*referencePoint.x_dbl;
       double deltaB=G0.b-B1;
@@ -271,7 +274,7 @@ namespace pelteRix{
                 hit_Drehung.P1_hit_P1=P1_Zielzeit;
                 hit_Drehung.P4_hit_P6=P4_Zielzeit;
                 hit_Drehung.P5_hit_P7=P5_Zielzeit;
-                hit_Drehung.Zieldauer=(P4_Zielzeit>P5_Zielzeit)?P4_Zielzeit:P5_Zielzeit;
+                hit_Drehung.Zieldauer=feuer_frei_frames;
                 hit_Drehung.Winkel=drehung.Winkel;
                 do_Analyse=true;
               }

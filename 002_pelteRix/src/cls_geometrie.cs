@@ -169,16 +169,19 @@ namespace pelteRix{
 
     /// <summary>
     /// When x_max and y_max are both nonzero, the result must lie within 0..x_max and 0..y_max.
-    /// Equal slopes return null. Example: y=x and y=-x+4 meet at (2,2).
+    /// Parallel lines return null. Example: y=x and y=-x+4 meet at (2,2).
     /// </summary>
     public Punkt schneidet_Gerade(Gerade gerade, int x_max, int y_max){
       Punkt schnittPunkt;
       double schnittPunkt_x, schnittPunkt_y;
       double deltaB=b-gerade.b;
       double deltaM=gerade.m-m;
-      if (deltaM==0)return null;
-      schnittPunkt_x=deltaB/deltaM;
-      schnittPunkt_y=y(schnittPunkt_x);
+      // A line along the y axis (dx 0, dy not 0) has no m; it meets any other line at its x.
+      bool senkrecht=parallele_Y_Achse && !parallele_X_Achse, gerade_senkrecht=gerade.parallele_Y_Achse && !gerade.parallele_X_Achse;
+      if (senkrecht!=gerade_senkrecht) schnittPunkt_x=senkrecht ? cls_fxy : gerade.cls_fxy;
+      else if (deltaM==0)return null;
+      else schnittPunkt_x=deltaB/deltaM;
+      schnittPunkt_y=senkrecht ? gerade.y(schnittPunkt_x) : y(schnittPunkt_x);
       if(x_max!=0 && y_max!=0){
         if (schnittPunkt_x<0 || schnittPunkt_y<0 || schnittPunkt_x>x_max || schnittPunkt_y>y_max)return null;
       }
@@ -187,11 +190,13 @@ namespace pelteRix{
     }
 
     /// <summary>
-    /// r²(1+m²) minus the squared vertical gap from line to centre. A negative value means the line
-    /// misses the circle.
+    /// r²(1+m²) minus the squared vertical gap from line to centre (the horizontal one for a line
+    /// along the y axis). A negative value means the line misses the circle.
     /// </summary>
     static public double Diskriminante(Gerade gerade, Kreis kreis){
-      double y1=gerade.y(kreis.mittelpunkt.x_dbl)-kreis.mittelpunkt.y_dbl;
+      // A line along the y axis has m 0; its gap to the centre is taken along x.
+      double y1=(gerade.parallele_Y_Achse && !gerade.parallele_X_Achse) ? gerade.cls_fxy-kreis.mittelpunkt.x_dbl
+        : gerade.y(kreis.mittelpunkt.x_dbl)-kreis.mittelpunkt.y_dbl;
       double yq=y1*y1;
       
       double steigungsQuadratPlus1=1.0+gerade.m*gerade.m;

@@ -75,7 +75,7 @@ namespace pelteRix {
 		/// Returns null with no contact, one point when tangent and two points otherwise, all
 		/// shifted back by the circle centre.
 		/// </summary>
-		public static Punkt[] Schnittpunkte_Gerade_mit_Kreis(Gerade gerade, Kreis kreis) {
+		public static Punkt[] Schnittpunkte_Gerade_mit_Kreis(Gerade_new gerade, Kreis kreis) {
 			double yDiff, ydsquare, factor, ddsquare, disrimi;
 			Punkt[] points=null;
 			yDiff = gerade.y(kreis.mittelpunkt.x_dbl) - kreis.mittelpunkt.y_dbl;
@@ -126,13 +126,15 @@ namespace pelteRix {
 		}
 
 		/// <summary>
-		/// Same test, measured from the start point.
+		/// Same test, measured from the start point, and reversed from the end point: the point
+		/// must lie between start and end.
 		/// </summary>
 		public bool Punkt_auf_Gerade(Punkt point) {
 			bool result;
 			double v = point.x_dbl - cls_startPoint.x_dbl;
 			double u = point.y_dbl - cls_startPoint.y_dbl;
-			result = v * cls_dx >= 0 && u * cls_dy >= 0;
+			result = v * cls_dx >= 0 && u * cls_dy >= 0
+				&& (point.x_dbl - cls_endPoint.x_dbl) * cls_dx <= 0 && (point.y_dbl - cls_endPoint.y_dbl) * cls_dy <= 0;
 			return result;
 		}
 
@@ -140,16 +142,18 @@ namespace pelteRix {
 			double px, py;
 			double b = cls_b - gerade.b;
 			double m = gerade.m - cls_m;
-			if (m == 0) return null;
-			px = b / m;
-			py = y(px);
+			// A vertical line has m NaN: two of them are parallel, one meets the other line at its x.
+			if (m == 0 || double.IsNaN(cls_m) && double.IsNaN(gerade.m)) return null;
+			px = double.IsNaN(cls_m) ? cls_fxy : double.IsNaN(gerade.m) ? gerade.cls_fxy : b / m;
+			py = double.IsNaN(cls_m) ? gerade.y(px) : y(px);
 			return new Punkt_new(px, py);
 		}
 
 		public Punkt_new schneidet_Gerade(Gerade_new gerade, int x_max, int y_max) {
 			Punkt_new p;
 			double px = 0d, py = 0d;
-			if (gerade.m == cls_m) return null;
+			// Equal slopes mean parallel lines; so do two vertical lines, whose m is NaN.
+			if (gerade.m == cls_m || double.IsNaN(gerade.m) && double.IsNaN(cls_m)) return null;
 			// Equal intercepts mean the lines cross at x = 0.
 			if (cls_b == gerade.b) {
 				// fall bzw. fast(gg Rundungsungenauigkeit!) Mittelpunkt Das entspricht dem Kreismittelpunkt liegt auf Gerade
@@ -192,6 +196,9 @@ namespace pelteRix {
 		}
 
 		public static double Diskriminante(Gerade_new gerade, Kreis kreis) {
+			// A vertical line (m NaN) meets the circle where its x lies within the radius.
+			if (double.IsNaN(gerade.m))
+				return kreis.radius * kreis.radius - (gerade.cls_fxy - kreis.mittelpunkt.x_dbl) * (gerade.cls_fxy - kreis.mittelpunkt.x_dbl);
 			double yDiff = gerade.y(kreis.mittelpunkt.x_dbl) - kreis.mittelpunkt.y_dbl;
 			double ydsquare = yDiff * yDiff;
 			double factor = 1 + (gerade.m * gerade.m);

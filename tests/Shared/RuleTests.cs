@@ -101,6 +101,36 @@ namespace pelteRix.Tests
 		}
 
 		[Fact]
+		public void Gerade_AlongTheYAxis_CrossesLinesAndCircles()
+		{
+			Gerade senkrecht = new Gerade(new Punkt(300, 100), new Punkt(300, 400));
+			Assert.Equal(300, senkrecht.x(250));
+			Punkt schnitt = new Gerade(new Punkt(0, 0), new Punkt(10, 10)).schneidet_Gerade(senkrecht);
+			Assert.Equal(300, schnitt.x_dbl, 6);
+			Assert.Equal(300, schnitt.y_dbl, 6);
+			schnitt = senkrecht.schneidet_Gerade(new Gerade(new Punkt(100, 500), new Punkt(400, 500)));
+			Assert.Equal(300, schnitt.x_dbl, 6);
+			Assert.Equal(500, schnitt.y_dbl, 6);
+			Assert.True(senkrecht.schneidet_Kreis(new Kreis(new Punkt(310, 600), 30)) > 0);
+			Assert.True(senkrecht.schneidet_Kreis(new Kreis(new Punkt(350, 300), 30)) < 0);
+		}
+
+		[Fact]
+		public void GeradeNew_AlongTheYAxis_ParallelsCrossingsCirclesAndTheSegment()
+		{
+			Gerade_new senkrecht = new Gerade_new(100, 200, 100, 400), zweite = new Gerade_new(300, 200, 300, 400);
+			Assert.Null(senkrecht.schneidet_Gerade(zweite, 1024, 768));
+			Assert.Null(senkrecht.schneidet_Gerade(zweite));
+			Punkt_new schnitt = new Gerade_new(0, 0, 10, 10).schneidet_Gerade(senkrecht);
+			Assert.Equal(100, schnitt.x_dbl, 6);
+			Assert.Equal(100, schnitt.y_dbl, 6);
+			Assert.True(senkrecht.schneidet_Kreis(new Kreis(new Punkt(120, 300), 30)) > 0);
+			Assert.True(senkrecht.schneidet_Kreis(new Kreis(new Punkt(200, 300), 30)) < 0);
+			Assert.True(senkrecht.Punkt_auf_Gerade(new Punkt(100, 300)));
+			Assert.False(senkrecht.Punkt_auf_Gerade(new Punkt(100, 500)));
+		}
+
+		[Fact]
 		public void GeradeNew_LinesWithEqualInterceptMeetOnTheYAxis()
 		{
 			Punkt_new schnitt = new Gerade_new(0, 100, 10, 120).schneidet_Gerade(new Gerade_new(0, 100, 10, 90));
@@ -151,6 +181,51 @@ namespace pelteRix.Tests
 			Zustand.Schiff(500, 500, 20);
 			Ziel(398, 699, 400, 700, 0.5, 40);
 			Assert.True(TargetData.TargetObjects.ContainsKey(0));
+		}
+
+		[Fact]
+		public void TurningEitherWay_NeedsAFrameOfSlackPerStep()
+		{
+			// No ship heading is set, so heading n lies n + 1 steps away, folded into -32..31: the
+			// rock's path west of the ship is met from headings 49-54, 14 to 9 steps to the left,
+			// with 4 to 34 frames of slack.
+			Zustand.Schiff(500, 500, 30);
+			Ziel(299, 449, 300, 450, 3, 8);
+			Assert.NotEmpty(TargetData.TargetObjects);
+			foreach (Target ziel in TargetData.TargetObjects.Values)
+				Assert.InRange(Math.Abs(ziel.delta_Drehung), 0, ziel.asteroid_erreicht_Ziel - ziel.shot_erreicht_Ziel);
+		}
+
+		[Fact]
+		public void TargetNew_RouteAlongAnAxisThroughTheShip_IsCollisionCourse()
+		{
+			Zustand.Schiff(500, 500, 1);
+			Target_new waagrecht = new Target_new(300, 500, 1, FLUGOBJECT.Asteroid, 40);
+			Target_new senkrecht = new Target_new(500, 300, 1, FLUGOBJECT.Asteroid, 40);
+			for (int frame = 1; frame < 4; frame++)
+			{
+				waagrecht.MoveTarget(294 + 6 * frame, 500, frame);
+				senkrecht.MoveTarget(500, 294 + 6 * frame, frame);
+			}
+			Assert.True(waagrecht.CollisionCourse);
+			Assert.True(senkrecht.CollisionCourse);
+		}
+
+		[Fact]
+		public void Saucer_ANewSaucerCountsItsUpdatesAfresh()
+		{
+			Saucer untertasse = new Saucer();
+			untertasse.set(300, 300, 15, 1);
+			for (int frame = 2; frame < 9; frame++)
+			{
+				Zustand.Schiff(500, 500, frame);
+				untertasse.setParameter(300 + 3 * frame, 300, (char)frame);
+			}
+			Assert.Equal(DIRECTION.LEFT_TO_RIGHT, untertasse.saucer_direction);
+			untertasse.set(700, 400, 15, 9);
+			Zustand.Schiff(500, 500, 10);
+			untertasse.setParameter(697, 400, (char)10);
+			Assert.Equal(DIRECTION.UNKNOWN, untertasse.saucer_direction);
 		}
 
 		[Fact]
