@@ -31,10 +31,10 @@ namespace pelteRix
 			switch( saucerSize )
 			{
 				case 15:
-                    radius = 25;
+                    radius = (int)SaucerGroesse.GROSS;
 					break;
 				case 14:
-                    radius = 10;
+                    radius = (int)SaucerGroesse.MITTEL;
 					break;
                 // Unknown sizes get radius 40 so the saucer is still treated as a target.
                 default:

@@ -149,10 +149,10 @@ namespace pelteRix{
       // 4; positive dy adds 1 and negative adds 2. Example: dx>0 with dy<0 gives UNKNOWN+10.
       if ((!cls_directionDetected) && internalCounter>5){
         asteroid_Direction=DIRECTION.UNKNOWN;
-        if (dx>0) asteroid_Direction+=8;
-        else if (dx<0) asteroid_Direction+=4;
-        if (dy>0) asteroid_Direction+=1;
-        else if (dy<0) asteroid_Direction+=2;
+        if (dx>0) asteroid_Direction+=(int)DIRECTION.LEFT_TO_RIGHT;
+        else if (dx<0) asteroid_Direction+=(int)DIRECTION.RIGHT_TO_LEFT;
+        if (dy>0) asteroid_Direction+=(int)DIRECTION.UP_DOWN;
+        else if (dy<0) asteroid_Direction+=(int)DIRECTION.DOWN_UP;
         cls_directionDetected=true;
       }
 

@@ -125,8 +125,8 @@ namespace pelteRix
 			{
 				if   (temp_m < -10000)
 					temp_m = -10000;
-				else if (temp_m > -0.0001)
-					temp_m = -0.0001;
+				else if (temp_m > -AUFLOESUNG_M)
+					temp_m = -AUFLOESUNG_M;
 			}
 			else
 			{

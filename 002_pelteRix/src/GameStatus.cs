@@ -30,10 +30,10 @@ namespace pelteRix
 			nasteroids = 0;
 			nshots = 0;
 
-			for(int i = 0; i < 100; i++)
+			for(int i = 0; i < asteroids.Length; i++)
 				asteroids[i] = new Asteroid();
 
-			for(int i = 0; i < 10; i++)
+			for(int i = 0; i < shots.Length; i++)
 				shots[i] = new Shot();
 
 			saucer[0] = new Saucer_new();

@@ -9,8 +9,8 @@ namespace pelteRix{
       TargetData.SaucerObjects.Clear();
       int radius=0;
       switch (saucerSize){
-        case 15: radius=25; break;
-        case 14: radius=10; break;
+        case 15: radius=(int)SaucerGroesse.GROSS; break;
+        case 14: radius=(int)SaucerGroesse.MITTEL; break;
         default: 
           radius=40;
           Console.WriteLine(String.Format("Unbekannte Saucer-Size: {0}",saucerSize));

@@ -12,8 +12,8 @@ namespace pelteRix{
     private Target_Shot[] cls_shots;
     private Punkt_new new_Position=null;
     private Punkt_new help_Position=null;
-    private ArrayList tmpShots= new ArrayList(8);
-    private Hashtable tmpHash=new Hashtable(8);
+    private ArrayList tmpShots= new ArrayList(MAX_SHOTS);
+    private Hashtable tmpHash=new Hashtable(MAX_SHOTS);
     
     public Shot_new(){
       cls_shots=new Target_Shot[MAX_SHOTS];
