@@ -73,7 +73,6 @@ namespace pelteRix
 
 			  double delta_y = 8.0;      // 1/60s * 8 Meilen/s
 			  double delta_weite_mid, delta_weite;
-			  double delta_drehung = 2*1024*1024 - 1;
 			  int i = 1;
 
 
@@ -109,7 +108,6 @@ namespace pelteRix
 
 			  double delta_y = 8.0;      // 1/60s * 8 Meilen/s
 			  double delta_weite_mid, delta_weite;
-			  double delta_drehung = 2*1024*1024 - 1;
 			  int i = 1;
 
 
@@ -143,10 +141,6 @@ namespace pelteRix
 		public CAsteroidTarget   targetAsteroid
 		  { get
 				{	asteroidTarget.abs_delta_drehung = 1000;
-					double delta_y = 8.0;      // 1/60s * 8 Meilen/s
-					double delta_weite_mid, delta_weite;
-
-					double delta_drehung = 2*1024*1024 - 1;
 					bool   nix_gefunden  = true;
 					int i = 1;
 						

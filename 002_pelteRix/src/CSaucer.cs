@@ -27,7 +27,6 @@ namespace pelteRix
 			  double delta_y = 8.0;      // 1/60s * 8 Meilen/s
 			  double delta_weite_mid, delta_weite;
 
-			  double delta_drehung = 2*1024*1024 - 1;
 			  int i = 1;
 						
 

@@ -101,13 +101,12 @@ namespace pelteRix
 			{
 				if (this.Flugbahn != null)
 				{
-					int  i = 1, ii = 131071;
+					int  i = 1;
 
 			        CPunkt ShotPunkt;
 					CPunkt AstroPunkt;
 					CAsteroid asteroid;
 					int	 Hitframe;
-					int	 LeftHitframe = 0;
 					Hit_Serialnummer = 0;
 
 					// Stops once a rock is marked or after 79 frames. Within one frame the last

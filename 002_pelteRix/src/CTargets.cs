@@ -616,7 +616,6 @@ namespace pelteRix{
 			CAsteroid aktuelleAsteroid;
 			AsteroidGroesse ast_groesse=AsteroidGroesse.UNKNOWN;
 			int ast_SNR=0;
-			int nummer = 0;
 
 			// Any rock not updated in actualFrame is dropped from the list and from the hashtable.
 			for (int i = Asteroids.Count-1; i>-1;i--) {
