@@ -25,37 +25,29 @@ namespace pelteRix
 		{
 			FramePacket packet;
 			KeysPacket outgoing = new KeysPacket();
-			KeysPacket incoming = new KeysPacket();
 			GameStatus game = new GameStatus();
 			int cannon = 1;
-			packet = new FramePacket();
-			CDrehung drehung = new CDrehung(1,1);
 			CAsteroid tgrAsteroid = null;
-			ArrayList sortedList = new ArrayList(128); // grosse Zuerst 
-			Hashtable hasting = new Hashtable();
 			CSaucer tgrSaucer;
 			CPunkt shipTarget = new CPunkt(524,524);
 			Hashtable AsteroidDeleted = new Hashtable();
-			int sauper = 0;
 			int shipShots = 0;
-			int	psnr = 0;
+			int	frameNumber = 0;
 			int i = 0;
-			int clear5 = 0;
+			int hyperspaceWait = 0;
 
-			int iT;
+			int abstand;
 			int frameCounter = 0;
-			int Asteroidcounter = 0;
 
 			char previousFrameno = '\0';
 			bool fire_off = false;
 			Random rand = new Random();
 			int	target_angle = rand.Next(0, 359);
-			CDrehung target_angleDeg = CDrehung.getDrehung(target_angle);
+			CDrehung zielDrehung = CDrehung.getDrehung(target_angle);
 
 			while(true)
 			{
 				Thread.Sleep(1);
-				frameCounter++;
 				outgoing.ping++;
 				// ping is a char, so it is wrapped by hand to stay within one byte, 0 to 255.
 				if (outgoing.ping > 255) outgoing.ping = (char)0;
@@ -64,36 +56,36 @@ namespace pelteRix
 				packet = ReceivePacket();
 				if(packet!=null)
 				{ 
-					Asteroidcounter ++;
-					CTargets.Internal_counter = Asteroidcounter;
+					frameCounter ++;
+					CTargets.Internal_counter = frameCounter;
 					previousFrameno ++;
 					// previousFrameno resyncs to the frame number received whenever a frame is
 					// skipped or the ping echo lags more than two packets behind.
 					if (packet.frameno != previousFrameno || ((int)outgoing.ping - (int)packet.ping > 2))
 						previousFrameno = packet.frameno;
-					psnr = packet.frameno;
+					frameNumber = packet.frameno;
 					InterpretScreen(packet,game);
 					outgoing.clear();
-					// Asteroids are registered before CleanUpAsteroids(psnr), so the cleanup can
+					// Asteroids are registered before CleanUpAsteroids(frameNumber), so the cleanup can
 					// drop objects that were not refreshed with this frame number.
 					for(i = 0; i < game.nasteroids; i++)
-						CTargets.setAsteroid(game.asteroids[i].x,game.asteroids[i].y,psnr,game.asteroids[i].sf,game.asteroids[i].type,i);
-					CTargets.CleanUpAsteroids(psnr);
+						CTargets.setAsteroid(game.asteroids[i].x,game.asteroids[i].y,frameNumber,game.asteroids[i].sf,game.asteroids[i].type,i);
+					CTargets.CleanUpAsteroids(frameNumber);
 					// Hier die Hitlist clearen, wenn das Schiff nicht im Spiel is.
 					if(!game.ship_present) CTargets.clearHitlist();
 					if(game.ship_present)
 					{
-						CTargets.setShip(game.ship_x,game.ship_y,game.ship_dx,game.ship_dy,psnr);
+						CTargets.setShip(game.ship_x,game.ship_y,game.ship_dx,game.ship_dy,frameNumber);
 						CTargets.Saucer.Saucer_Present = false;
 						if(game.saucer_present) 
 						{
-							CTargets.setSaucer(game.saucer_x,game.saucer_y,game.saucer_size,psnr);
+							CTargets.setSaucer(game.saucer_x,game.saucer_y,game.saucer_size,frameNumber);
 							CTargets.Saucer.Saucer_Present = true;
 						}
 
 						for(i = 0; i < game.nshots; i++)
-							CTargets.setShot(game.shots[i].x,game.shots[i].y,psnr,i);
-						CTargets.CleanUpShots(psnr);
+							CTargets.setShot(game.shots[i].x,game.shots[i].y,frameNumber,i);
+						CTargets.CleanUpShots(frameNumber);
 
 						// Prüft auf gelöschte Asteroiden
 						AsteroidDeleted.Clear();				
@@ -124,7 +116,6 @@ namespace pelteRix
 							}
 						}
 
-						sauper = 0;
 						shipShots = 0;
 
 						
@@ -137,7 +128,6 @@ namespace pelteRix
 							switch(tgrShot.type )
 							{
 								case ShotType.SAUCER:
-									sauper++;
 									// HitShip is read as the number of frames until this saucer
 									// shot reaches the ship; negative means no hit, and only hits
 									// under 10 frames are checked.
@@ -158,15 +148,15 @@ namespace pelteRix
                                                 || shipNextEntf < 30
                                                 || shipOverNextEntf < 20) // Nur bei kurzer Distanz
 											{
-                                                TargetData.ConsoleWriteLine("{5} [{3}] Hit:{4} Aktuell:{0:#.0} Next:{1:#.0} OverNext:{2:#.0} HYPERSPAZI!! ", shipEntf,shipNextEntf,shipOverNextEntf, tgrShot.Serialnummer, i,Asteroidcounter);
+                                                TargetData.ConsoleWriteLine("{5} [{3}] Hit:{4} Aktuell:{0:#.0} Next:{1:#.0} OverNext:{2:#.0} HYPERSPAZI!! ", shipEntf,shipNextEntf,shipOverNextEntf, tgrShot.Serialnummer, i,frameCounter);
 												inDirectShot = true;
 
 											}
 											else
-												TargetData.ConsoleWriteLine("{5} [{3}] Hit:{4} Aktuell:{0:#.0} Next:{1:#.0} OverNext:{2:#.0}",  shipEntf,shipNextEntf,shipOverNextEntf, tgrShot.Serialnummer, i,Asteroidcounter);
+												TargetData.ConsoleWriteLine("{5} [{3}] Hit:{4} Aktuell:{0:#.0} Next:{1:#.0} OverNext:{2:#.0}",  shipEntf,shipNextEntf,shipOverNextEntf, tgrShot.Serialnummer, i,frameCounter);
 										}
 										// Wenn der Schuss überfällig ist, soll er gelöscht werden
-										tgrShot.AktuellerFrame = psnr-1;
+										tgrShot.AktuellerFrame = frameNumber-1;
 									}
 									break;
 								case ShotType.SHIP:
@@ -186,7 +176,7 @@ namespace pelteRix
 						}
 						else
 						{
-							int minAsteroidSno = -1;
+							int hitSerialnummer = -1;
 							CTargets.updateHitlist();
 
 							// Prio-Einschub: wenn ein Asteroid in Spiel kommt, der 
@@ -197,23 +187,23 @@ namespace pelteRix
 								if (CTargets.HitList[0] is CAsteroid)
 								{
 									tgrAsteroid = CTargets.HitList[0] as CAsteroid;
-									target_angleDeg = tgrAsteroid.HitDrehung;
-									minAsteroidSno = tgrAsteroid.Serialnummer;
+									zielDrehung = tgrAsteroid.HitDrehung;
+									hitSerialnummer = tgrAsteroid.Serialnummer;
 								}
 								else
 								{
 									tgrSaucer = CTargets.HitList[0] as CSaucer;
-									target_angleDeg = tgrSaucer.HitDrehung;
+									zielDrehung = tgrSaucer.HitDrehung;
 									// -999 marks the saucer as the target; any value other than -1
 									// allows firing below.
-									minAsteroidSno = -999;
+									hitSerialnummer = -999;
 								}
 							}
 
 							bool clearToFire = true;			
 							// The difference of the two rotations is used as signed steps;
 							// positive turns right and negative turns left.
-							target_angle = (int)(target_angleDeg - CTargets.Ship.Drehung) ;
+							target_angle = (int)(zielDrehung - CTargets.Ship.Drehung) ;
 							// When the wanted turn is over 100 steps the ship neither turns nor
 							// fires this frame.
 							if ( target_angle > 100) // negative Steuerung möglich
@@ -244,52 +234,52 @@ namespace pelteRix
 
 
 							// fire cannon
-							if (Asteroidcounter%2 == 0 && shipShots < CTargets.max_shots && minAsteroidSno != -1)
+							if (frameCounter%2 == 0 && shipShots < CTargets.max_shots && hitSerialnummer != -1)
 							{
-								CTargets.hitSerialnummer = minAsteroidSno;
+								CTargets.hitSerialnummer = hitSerialnummer;
 								outgoing.fire(fire_off && clearToFire);
-								if (Asteroidcounter > 999999 ) Asteroidcounter -= 999999;
+								if (frameCounter > 999999 ) frameCounter -= 999999;
 							}
 
 							// thrust ship in direction of target
 							CTargets.Ship.Move(ref outgoing, shipTarget);
 
-							// With no ship, every key is dropped; with a ship, a nonzero clear5
+							// With no ship, every key is dropped; with a ship, a nonzero hyperspaceWait
 							// skips the hyperspace check for that many frames.
 							if(!game.ship_present) outgoing.clear();
 							// Notfall
-							else if (clear5 > 0 )
+							else if (hyperspaceWait > 0 )
 							{
-								clear5--;
+								hyperspaceWait--;
 							}
 							else
 							{
-								clear5 = inDirectShot?1:0;
+								hyperspaceWait = inDirectShot?1:0;
 
-								if (clear5 == 0)
+								if (hyperspaceWait == 0)
 								{
 									// The loop stops at the first asteroid inside its radius, and
 									// at most one hyperspace is triggered per frame.
-									for (i = 0; i < CTargets.Asteroids.Count && clear5 == 0; i++)
+									for (i = 0; i < CTargets.Asteroids.Count && hyperspaceWait == 0; i++)
 									{
 										tgrAsteroid = CTargets.Asteroids[i] as CAsteroid;
 										// Distances use positions predicted one frame ahead; the
 										// hyperspace radius is 50 for large, 30 for medium and 25
 										// for small asteroids.
-										iT = (int)tgrAsteroid.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));			
+										abstand = (int)tgrAsteroid.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));			
 										switch(tgrAsteroid.groesse)
 										{
 											case AsteroidGroesse.GROSS:
-												clear5 = iT <= 50?1:0;
+												hyperspaceWait = abstand <= 50?1:0;
 												break;
 											case AsteroidGroesse.MITTEL:
-												clear5 = iT <= 30?1:0;
+												hyperspaceWait = abstand <= 30?1:0;
 												break;
 											case AsteroidGroesse.KLEIN:
-												clear5 = iT <= 25?1:0;
+												hyperspaceWait = abstand <= 25?1:0;
 												break;
 										}
-										if (clear5 == 1) 	
+										if (hyperspaceWait == 1) 	
 										{
 											outgoing.clear();
 											outgoing.hyperspace(true);
@@ -318,43 +308,37 @@ namespace pelteRix
 		{
 			FramePacket packet;
 			KeysPacket outgoing = new KeysPacket();
-			KeysPacket incoming = new KeysPacket();
 			GameStatus game = new GameStatus();
 			int i = 0;
 			int cannon = 1;
-			packet = new FramePacket();
-			CDrehung drehung = new CDrehung(1,1);
+			CDrehung shipDrehung;
 			CAsteroid tgrAsteroid = null;
 			CAsteroidTarget tgrTarget;
-			ArrayList sortedList = new ArrayList(128); // grosse Zuerst 
-			Hashtable hasting = new Hashtable();
+			ArrayList collisionAsteroids;
 			CSaucer tgrSaucer;
 			CPunkt shipTarget = new CPunkt(524,524);
 			CPunkt tgrPunkt;
 			Hashtable AsteroidDeleted = new Hashtable();
-			int sauper = 0;
 			int shipShots = 0;
-			int	psnr = 0;
-			int clear5 = 0;
+			int	frameNumber = 0;
+			int hyperspaceWait = 0;
+			int abstand;
 			int frameCounter = 0;
-			int iT;
-			int Asteroidcounter = 0;
 
-			int tgtAsteroidWinkel=0;
-			int deltaWinkel=8191;
-			int sauForce = 0;
-			int lastSauForce = 0;
+			int score=0;
+			int entfernung=8191;
+			int hitParentnummer = 0;
+			int lastHitParentnummer = 0;
 			
 			char previousFrameno = '\0';
 			bool fire_off = false;
 			Random rand = new Random();
 			int	target_angle = rand.Next(0, 359);
-			CDrehung target_angleDeg = CDrehung.getDrehung(target_angle);
+			CDrehung zielDrehung = CDrehung.getDrehung(target_angle);
 
 			while(true)
 			{
 				Thread.Sleep(1);
-				frameCounter++;
 				outgoing.ping++;
 				if (outgoing.ping > 255) outgoing.ping = (char)0;
 				SendPacket(outgoing);
@@ -362,17 +346,17 @@ namespace pelteRix
 				packet = ReceivePacket();
 				if(packet!=null)
 				{ 
-					Asteroidcounter ++;
-					CTargets.Internal_counter = Asteroidcounter;
+					frameCounter ++;
+					CTargets.Internal_counter = frameCounter;
 					previousFrameno ++;
 					if (packet.frameno != previousFrameno || ((int)outgoing.ping - (int)packet.ping > 2))
 						previousFrameno = packet.frameno;
-					psnr = packet.frameno;
+					frameNumber = packet.frameno;
 					InterpretScreen(packet,game);
 					outgoing.clear();
 					for(i = 0; i < game.nasteroids; i++)
-						CTargets.setAsteroid(game.asteroids[i].x,game.asteroids[i].y,psnr,game.asteroids[i].sf,game.asteroids[i].type,i);
-					CTargets.CleanUpAsteroids(psnr);
+						CTargets.setAsteroid(game.asteroids[i].x,game.asteroids[i].y,frameNumber,game.asteroids[i].sf,game.asteroids[i].type,i);
+					CTargets.CleanUpAsteroids(frameNumber);
                     // Hier die Hitlist clearen, wenn das Schiff nicht im Spiel is.
                     if (!game.ship_present)
                     {
@@ -380,17 +364,17 @@ namespace pelteRix
                     }
                     if(game.ship_present)
 					{
-						CTargets.setShip(game.ship_x,game.ship_y,game.ship_dx,game.ship_dy,psnr);
+						CTargets.setShip(game.ship_x,game.ship_y,game.ship_dx,game.ship_dy,frameNumber);
 						CTargets.Saucer.Saucer_Present = false;
 						if(game.saucer_present) 
 						{
-							CTargets.setSaucer(game.saucer_x,game.saucer_y,game.saucer_size,psnr);
+							CTargets.setSaucer(game.saucer_x,game.saucer_y,game.saucer_size,frameNumber);
 							CTargets.Saucer.Saucer_Present = true;
 						}
 
 						for(i = 0; i < game.nshots; i++)
-							CTargets.setShot(game.shots[i].x,game.shots[i].y,psnr,i);
-						CTargets.CleanUpShots(psnr);
+							CTargets.setShot(game.shots[i].x,game.shots[i].y,frameNumber,i);
+						CTargets.CleanUpShots(frameNumber);
 
 						// Prüft auf gelöschte Asteroiden
 						AsteroidDeleted.Clear();				
@@ -418,7 +402,6 @@ namespace pelteRix
 							}
 						}
 
-						sauper = 0;
 						shipShots = 0;
 
 						
@@ -430,7 +413,6 @@ namespace pelteRix
 							switch(tgrShot.type )
 							{
 								case ShotType.SAUCER:
-									sauper++;
 									i = tgrShot.HitShip;
 									// Here any saucer shot under 10 frames from a hit triggers
 									// hyperspace, with no distance check.
@@ -457,108 +439,107 @@ namespace pelteRix
 						else
 						{
 							int minAsteroidWinkel = 8191; // max Winkelabweichung
-							int minAsteroidGr = -1;
-							int hyperThrust = 0;
+							int hitSerialnummer = -1;
+							int minScore = 0;
 	
 							// Variante Soundbasiertes Fadenkreuz
-							sortedList.Clear();
 							CTargets.updateHitlist();
-							sortedList = CTargets.getCollisionObjects();
+							collisionAsteroids = CTargets.getCollisionObjects();
 							if (CTargets.Saucer.Saucer_Present && CTargets.Saucer.Flugbahn != null) // Neytralisierung des Saucers
 								if (inDirectShot && minAsteroidWinkel > 50 || !inDirectShot) 
 									// Einfachheit halber, eigene asteroiden bei direktbedrohung nicht verwenden
 								{
-									minAsteroidGr = -999;
+									hitSerialnummer = -999;
 								}
 							
 							// Sofort den gleichen Zielasteroiden nehmen:
-							if (sauForce >0)
+							if (hitParentnummer >0)
 							{
 								fire_off = false;
-								if(lastSauForce!=sauForce)
+								if(lastHitParentnummer!=hitParentnummer)
 								{
-									TargetData.ConsoleWriteLine("PSNR:{0}",sauForce);
-									lastSauForce=sauForce;
+									TargetData.ConsoleWriteLine("PSNR:{0}",hitParentnummer);
+									lastHitParentnummer=hitParentnummer;
 								}
 
 								if (inDirectShot)
 								{
-									// Reads the hash at key minAsteroidGr, which at this point may
+									// Reads the hash at key hitSerialnummer, which at this point may
 									// be -1 or -999.
-									tgrAsteroid = CTargets.AsteroidsHash[minAsteroidGr] as CAsteroid;
-									if (tgrAsteroid.Parentnummer != sauForce && tgrAsteroid.HitShip>40)
+									tgrAsteroid = CTargets.AsteroidsHash[hitSerialnummer] as CAsteroid;
+									if (tgrAsteroid.Parentnummer != hitParentnummer && tgrAsteroid.HitShip>40)
 									{
 										foreach(CAsteroid testAsteroid in CTargets.Asteroids)
 										{
 											if(!fire_off)
 											{
-												fire_off = testAsteroid.Parentnummer == sauForce;
+												fire_off = testAsteroid.Parentnummer == hitParentnummer;
 												if (fire_off)
 												{
-													minAsteroidGr = testAsteroid.Serialnummer;
+													hitSerialnummer = testAsteroid.Serialnummer;
 													minAsteroidWinkel = testAsteroid.HitShip;
 												}
 
 											}
-											else if (testAsteroid.Parentnummer == sauForce && testAsteroid.HitShip < minAsteroidWinkel)
+											else if (testAsteroid.Parentnummer == hitParentnummer && testAsteroid.HitShip < minAsteroidWinkel)
 											{
-												minAsteroidGr = testAsteroid.Serialnummer;
+												hitSerialnummer = testAsteroid.Serialnummer;
 												minAsteroidWinkel = testAsteroid.HitShip;
 											}
 										}
 									}
 									else
 										if(tgrAsteroid.groesse != AsteroidGroesse.KLEIN)
-											sauForce = tgrAsteroid.Parentnummer;
+											hitParentnummer = tgrAsteroid.Parentnummer;
 										else
-											sauForce = 0;
+											hitParentnummer = 0;
 								}
 								else
 								{
-									hyperThrust = 1000;
-									foreach (CAsteroid testAst in sortedList)
+									minScore = 1000;
+									foreach (CAsteroid testAst in collisionAsteroids)
 									{
 										if(!fire_off)
 										{
-											fire_off = testAst.Parentnummer == sauForce;
+											fire_off = testAst.Parentnummer == hitParentnummer;
 											if (fire_off)
 											{
 												tgrTarget = testAst.targetAsteroid;
-												tgtAsteroidWinkel = tgrTarget.abs_delta_drehung;
-												hyperThrust = tgtAsteroidWinkel;
-												minAsteroidGr = testAst.Serialnummer;
+												score = tgrTarget.abs_delta_drehung;
+												minScore = score;
+												hitSerialnummer = testAst.Serialnummer;
 											}
 											else
 											{
 												tgrTarget = testAst.targetAsteroid;
-												tgtAsteroidWinkel = tgrTarget.abs_delta_drehung;
-												if (tgtAsteroidWinkel < hyperThrust)
+												score = tgrTarget.abs_delta_drehung;
+												if (score < minScore)
 												{
-													hyperThrust = tgtAsteroidWinkel;
-													minAsteroidGr = testAst.Serialnummer;
+													minScore = score;
+													hitSerialnummer = testAst.Serialnummer;
 												}
 											}
 										}
 									}
 								}
 
-								if(!fire_off) sauForce = 0;
+								if(!fire_off) hitParentnummer = 0;
 							}
-							if (minAsteroidGr>0)
+							if (hitSerialnummer>0)
 							{
-								tgrAsteroid = CTargets.AsteroidsHash[minAsteroidGr] as CAsteroid;
+								tgrAsteroid = CTargets.AsteroidsHash[hitSerialnummer] as CAsteroid;
 
 								// A single collision candidate that would hit the ship in more
 								// than 40 frames is dropped, which forces the fallback search.
-								if (sortedList.Count == 1 && tgrAsteroid.HitShip > 40)
-									minAsteroidGr = -1; // erzwungene Suche
+								if (collisionAsteroids.Count == 1 && tgrAsteroid.HitShip > 40)
+									hitSerialnummer = -1; // erzwungene Suche
 							}
-							// Notfallsuche (nix in sortedList)
-							if (minAsteroidGr == -1)
+							// Notfallsuche (nix in collisionAsteroids)
+							if (hitSerialnummer == -1)
 							{
 								// Variante: geringster Winkel + abstand:
-								tgtAsteroidWinkel = 0;
-								hyperThrust = 1000;
+								score = 0;
+								minScore = 1000;
 								minAsteroidWinkel = 8191;
 								foreach(CAsteroid tgrAst in CTargets.Asteroids)
 								{
@@ -584,30 +565,30 @@ namespace pelteRix
 										tgrTarget = tgrAst.targetAsteroid;
 										if (tgrTarget.P1!=null)
 										{
-											tgtAsteroidWinkel = tgrTarget.abs_delta_drehung;
+											score = tgrTarget.abs_delta_drehung;
 											// den Abstand zum vorgeflogenen Zielpunkt (P1) 
 											// berechnen;
-											deltaWinkel = (int)tgrTarget.P1.Entfernung(CTargets.Ship.Position);
+											entfernung = (int)tgrTarget.P1.Entfernung(CTargets.Ship.Position);
 
 											// Score is angle plus the square root of the distance
 											// to the lead point divided by the radius. For
 											// example, angle 10, distance 400 and radius 4 give 10
 											// + 20/4 = 15; the lowest score wins.
-											tgtAsteroidWinkel += (int)(Math.Sqrt(deltaWinkel) / tgrAst.Radius);
+											score += (int)(Math.Sqrt(entfernung) / tgrAst.Radius);
 
-											if(tgtAsteroidWinkel < hyperThrust)
+											if(score < minScore)
 											{
-												hyperThrust = tgtAsteroidWinkel;
-												minAsteroidGr = tgrAst.Serialnummer;
+												minScore = score;
+												hitSerialnummer = tgrAst.Serialnummer;
 											}
 										}
 									}
 								}
 								// Variante: geringster Winkel + abstand:
-								if (minAsteroidGr == -1)
+								if (hitSerialnummer == -1)
 								{
-									tgtAsteroidWinkel = 0;
-									hyperThrust = 100;
+									score = 0;
+									minScore = 100;
 									minAsteroidWinkel = 8191;
 									foreach(CAsteroid tgrAst in CTargets.Asteroids)
 									{
@@ -625,43 +606,43 @@ namespace pelteRix
 										}
 										// hier: ermittle den geringsten Winkel zum Ast auf der 
 										// Bahn des Raumschiffgebietes
-										drehung = CTargets.Ship.Drehung;
-										tgrPunkt = drehung.Peilpunkt.geringsteEntfernung(drehung.Drehlinie.Kreisschnittpunkt(CTargets.Ship.Shipgebiet));
+										shipDrehung = CTargets.Ship.Drehung;
+										tgrPunkt = shipDrehung.Peilpunkt.geringsteEntfernung(shipDrehung.Drehlinie.Kreisschnittpunkt(CTargets.Ship.Shipgebiet));
 										if (tgrPunkt == null)
-											deltaWinkel = (int)CTargets.Ship.Position.Entfernung_XY(tgrAst.Position);
+											entfernung = (int)CTargets.Ship.Position.Entfernung_XY(tgrAst.Position);
 										else
-											deltaWinkel = (int)tgrPunkt.Entfernung_XY(tgrAst.Position);
+											entfernung = (int)tgrPunkt.Entfernung_XY(tgrAst.Position);
 										// Larger asteroids get a bonus of four units per size
 										// step, so they are picked first at equal distance.
-										deltaWinkel-= (int)tgrAst.groesse*4;
+										entfernung-= (int)tgrAst.groesse*4;
 
-										if (deltaWinkel<minAsteroidWinkel)
+										if (entfernung<minAsteroidWinkel)
 										{
-											minAsteroidWinkel = deltaWinkel;
-											minAsteroidGr = tgrAst.Serialnummer;
+											minAsteroidWinkel = entfernung;
+											hitSerialnummer = tgrAst.Serialnummer;
 										}
 
 									}
 								}
 							}
 							else
-								sauForce = 0;
+								hitParentnummer = 0;
 
 							// cannon is reused above as a shot counter, so it is set back to 1
 							// before it is used as the fire tolerance.
 							cannon = 1;
 
-							if (minAsteroidGr > 0)
+							if (hitSerialnummer > 0)
 							{
 								// jedenfalls ist jetzt der Targetwinkel ein anderer 
-								tgrAsteroid = CTargets.AsteroidsHash[minAsteroidGr] as CAsteroid;
-								target_angleDeg = tgrAsteroid.HitDrehung;
+								tgrAsteroid = CTargets.AsteroidsHash[hitSerialnummer] as CAsteroid;
+								zielDrehung = tgrAsteroid.HitDrehung;
 							}
 							else 
-								if (minAsteroidGr == -999)
+								if (hitSerialnummer == -999)
 							{
 								tgrSaucer = CTargets.Saucer;
-								target_angleDeg = tgrSaucer.HitDrehung;
+								zielDrehung = tgrSaucer.HitDrehung;
 							}
 
 							// Prio-Einschub: wenn ein Asteroid in Spiel kommt, der 
@@ -670,22 +651,22 @@ namespace pelteRix
 							if (CTargets.HitList.Count > 0 )
 							{
 								// The hit list overrides every earlier target choice, but
-								// minAsteroidGr still decides whether firing is allowed.
+								// hitSerialnummer still decides whether firing is allowed.
 								inDirectShot = false;
 								if (CTargets.HitList[0] is CAsteroid)
 								{
 									tgrAsteroid = CTargets.HitList[0] as CAsteroid;
-									target_angleDeg = tgrAsteroid.HitDrehung;
+									zielDrehung = tgrAsteroid.HitDrehung;
 								}
 								else
 								{
 									tgrSaucer = CTargets.HitList[0] as CSaucer;
-									target_angleDeg = tgrSaucer.HitDrehung;
+									zielDrehung = tgrSaucer.HitDrehung;
 								}
 							}
 
 							bool clearToFire = true;			
-							target_angle = (int)(target_angleDeg - CTargets.Ship.Drehung) ;
+							target_angle = (int)(zielDrehung - CTargets.Ship.Drehung) ;
 							if ( target_angle > 100) // negative Steuerung möglich
 							{
 								target_angle = 0; // sonst Schuß aufhalten
@@ -712,11 +693,11 @@ namespace pelteRix
 
 
 							// fire cannon
-							if (Asteroidcounter%2 == 0 && shipShots < CTargets.max_shots && minAsteroidGr != -1)
+							if (frameCounter%2 == 0 && shipShots < CTargets.max_shots && hitSerialnummer != -1)
 							{
-								CTargets.hitSerialnummer = minAsteroidGr;
+								CTargets.hitSerialnummer = hitSerialnummer;
 								outgoing.fire(fire_off && clearToFire);
-								if (Asteroidcounter > 999999 ) Asteroidcounter -= 999999;
+								if (frameCounter > 999999 ) frameCounter -= 999999;
 							}
 
 							// thrust ship in direction of target
@@ -724,33 +705,33 @@ namespace pelteRix
 
 							if(!game.ship_present) outgoing.clear();
 							// Notfall
-							else if (clear5 > 0)
+							else if (hyperspaceWait > 0)
 							{
-								clear5--;
+								hyperspaceWait--;
 							}
 							else
 							{
-								clear5 = inDirectShot?1:0;
+								hyperspaceWait = inDirectShot?1:0;
 
-								if (clear5 == 0)
+								if (hyperspaceWait == 0)
 								{
-									for (i = 0; i < CTargets.Asteroids.Count && clear5 == 0; i++)
+									for (i = 0; i < CTargets.Asteroids.Count && hyperspaceWait == 0; i++)
 									{
 										tgrAsteroid = CTargets.Asteroids[i] as CAsteroid;
-										iT = (int)tgrAsteroid.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));			
+										abstand = (int)tgrAsteroid.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));			
 										switch(tgrAsteroid.groesse)
 										{
 											case AsteroidGroesse.GROSS:
-												clear5 = iT <= 50?1:0;
+												hyperspaceWait = abstand <= 50?1:0;
 												break;
 											case AsteroidGroesse.MITTEL:
-												clear5 = iT <= 30?1:0;
+												hyperspaceWait = abstand <= 30?1:0;
 												break;
 											case AsteroidGroesse.KLEIN:
-												clear5 = iT <= 25?1:0;
+												hyperspaceWait = abstand <= 25?1:0;
 												break;
 										}
-										if (clear5 == 1) 	
+										if (hyperspaceWait == 1) 	
 										{
 											outgoing.clear();
 											outgoing.hyperspace(true);

@@ -26,14 +26,12 @@ namespace pelteRix
 			FramePacket packet = new FramePacket();
 
 			KeysPacket my_packet = new KeysPacket();
-			KeysPacket my_real_packet = new KeysPacket();
 
 			GameStatus ACTUAL_GAMESTATUS = new GameStatus();
-			CDrehung HitDrehung = new CDrehung(1, 1);
+			CDrehung shipDrehung = new CDrehung(1, 1);
 			CAsteroid al_asteroid = null;
 			CAsteroidTarget al_target;
-			ArrayList al = new ArrayList(128);
-			Hashtable all = new Hashtable();
+			ArrayList collisionAsteroids = new ArrayList(128);
 			CSaucer  aSaucer ;
 
 			CPunkt punkt_geradeaus = new CPunkt(524, 524);
@@ -42,31 +40,28 @@ namespace pelteRix
 			Hashtable AsterHits = new Hashtable();
 			int i ;
 			int frames = 0;
-			int deltadrehung;
+			int entfernung;
 			int frame_number=0;
-			int drehung, min, hit, zaehler;
-			int HitAsteroid = 0;
-			int bin_root, old_bin_root=0;
-			int zielen=0;
-			int anz_al=0;
+			int drehung, min, hitFrames, hitSerialnummer;
+			int hitParentnummer = 0;
+			int score, lastHitParentnummer=0;
 			int anz_shots=0;
 			bool shoot = false;
-			bool core = false;
+			bool childFound = false;
 			char last_framenumber=(char)0;
 			bool hyperspaz = false;
 			bool neues_Ziel = false;
-			bool saucer_treffer = false;
+			bool inDirectShot = false;
 			System.Random rand = new Random();
 
-			int samp =rand.Next(0,359);
+			int startWinkel =rand.Next(0,359);
 			int gegendrehung;
-			CDrehung CDrehung_ship =  CDrehung.getDrehung(samp) ;
+			CDrehung zielDrehung =  CDrehung.getDrehung(startWinkel) ;
 									
 
             while (true)
             {
                 Thread.Sleep(1);
-                zielen++;
 				my_packet.ping++;
 
 				if(my_packet.ping>255) my_packet.ping=(char)0; //	Wrap Around
@@ -149,34 +144,33 @@ namespace pelteRix
 					//
 					//	mein neuer Schuss und feindlicher Schuss
 					//
-					anz_al = anz_shots = 0;
-					saucer_treffer =false;
+					anz_shots = 0;
+					inDirectShot =false;
 					foreach( CShot cs in CTargets.Shots)
 					{
 						switch(cs.type)
 						{
 
 							case ShotType.SAUCER:
-								anz_al++;
-								hit = cs.HitShip;
-								if(hit>=0)
+								hitFrames = cs.HitShip;
+								if(hitFrames>=0)
 								{
-									if(hit<10)
+									if(hitFrames<10)
 									{
-										double size = cs.Position.Entfernung_XY(CTargets.Ship.Position);
-										double size1 = cs.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));
-										double size2 = cs.Berechneposition(2).Entfernung_XY(CTargets.Ship.Berechneposition(2));
+										double shipEntf = cs.Position.Entfernung_XY(CTargets.Ship.Position);
+										double shipNextEntf = cs.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));
+										double shipOverNextEntf = cs.Berechneposition(2).Entfernung_XY(CTargets.Ship.Berechneposition(2));
 
-										if(size<35 || size1<25 ||  size2<20)
+										if(shipEntf<35 || shipNextEntf<25 ||  shipOverNextEntf<20)
 										{
 											TargetData.ConsoleWriteLine("{5} [{3}] Hit:{4} Aktuell:{0:#.0} Next:{1:#.0} OverNext:{2:#.0} HYPERSPAZI!! ",
-												size,size1,size2,cs.Serialnummer,hit,frames);
-											saucer_treffer = true;
+												shipEntf,shipNextEntf,shipOverNextEntf,cs.Serialnummer,hitFrames,frames);
+											inDirectShot = true;
 										}
 										else
 										{
 											TargetData.ConsoleWriteLine("{5} [{3}] Hit:{4} Aktuell:{0:#.0} Next:{1:#.0} OverNext:{2:#.0}",
-												size,size1,size2,cs.Serialnummer,hit,frames);
+												shipEntf,shipNextEntf,shipOverNextEntf,cs.Serialnummer,hitFrames,frames);
 										}
 									}
 								}
@@ -185,7 +179,7 @@ namespace pelteRix
 								anz_shots++;
 								break;
 						}
-						if(saucer_treffer)
+						if(inDirectShot)
 						{
 							TargetData.ConsoleWrite("{0}",my_packet.keys);
 							my_packet.clear();	
@@ -199,52 +193,52 @@ namespace pelteRix
 					}
 
 					min=8191; 
-					zaehler=-1;
+					hitSerialnummer=-1;
 					neues_Ziel = false;
 					int closest=0;
 
 					
 				
-					al.Clear();
-					foreach(int snr in CTargets.getCollisionObjects()) al.Add(CTargets.AsteroidsHash[snr]);
+					collisionAsteroids.Clear();
+					foreach(int snr in CTargets.getCollisionObjects()) collisionAsteroids.Add(CTargets.AsteroidsHash[snr]);
 
-					zaehler = CTargets.getCollisionObject(-1);
+					hitSerialnummer = CTargets.getCollisionObject(-1);
 
 
 					//// Suche nach Aufteilung des letzt beschossenen Asteroiden
 
-					if(HitAsteroid >0)
+					if(hitParentnummer >0)
 					{
-						core=false;
-						if(old_bin_root!=HitAsteroid)
+						childFound=false;
+						if(lastHitParentnummer!=hitParentnummer)
 						{
-							TargetData.ConsoleWriteLine("PSNR:{0}",HitAsteroid);
-							old_bin_root=HitAsteroid;
+							TargetData.ConsoleWriteLine("PSNR:{0}",hitParentnummer);
+							lastHitParentnummer=hitParentnummer;
 						}
  						if(neues_Ziel)
 						{
-							al_asteroid = CTargets.AsteroidsHash[zaehler] as CAsteroid;
-							if(al_asteroid.Parentnummer!=HitAsteroid && al_asteroid.HitShip>40)
+							al_asteroid = CTargets.AsteroidsHash[hitSerialnummer] as CAsteroid;
+							if(al_asteroid.Parentnummer!=hitParentnummer && al_asteroid.HitShip>40)
 							{
-								foreach (CAsteroid tmph	in CTargets.Asteroids)
+								foreach (CAsteroid testAsteroid	in CTargets.Asteroids)
 								{
-									if(!core )
+									if(!childFound )
 									{
-										core = tmph.Parentnummer==HitAsteroid;
-										if(core)
+										childFound = testAsteroid.Parentnummer==hitParentnummer;
+										if(childFound)
 										{
-											zaehler = tmph.Serialnummer;
-											min = tmph.HitShip;
+											hitSerialnummer = testAsteroid.Serialnummer;
+											min = testAsteroid.HitShip;
 										}
 									}
 									else
 									{
-										if(tmph.Parentnummer==HitAsteroid)
+										if(testAsteroid.Parentnummer==hitParentnummer)
 										{
-											if(tmph.HitShip<min)
+											if(testAsteroid.HitShip<min)
 											{
-												zaehler = tmph.Serialnummer;
-												min = tmph.HitShip;
+												hitSerialnummer = testAsteroid.Serialnummer;
+												min = testAsteroid.HitShip;
 											}
 										}
 									}
@@ -253,42 +247,42 @@ namespace pelteRix
 							else
 							{
 								if(al_asteroid.groesse!=AsteroidGroesse.KLEIN)
-									HitAsteroid=al_asteroid.Parentnummer;
+									hitParentnummer=al_asteroid.Parentnummer;
 								else 
-									HitAsteroid=0;
+									hitParentnummer=0;
 							}
 						}
 						else
 						{
 							min=1000;
-							foreach (CAsteroid tmph	in al)
+							foreach (CAsteroid testAsteroid	in collisionAsteroids)
 							{
-								if(!core )
+								if(!childFound )
 								{
-									core = tmph.Parentnummer==HitAsteroid;
-									if(core)
+									childFound = testAsteroid.Parentnummer==hitParentnummer;
+									if(childFound)
 									{
-										al_target = tmph.targetAsteroid;
-										bin_root = al_target.abs_delta_drehung;
-										min = bin_root;
-										zaehler = tmph.Serialnummer;
+										al_target = testAsteroid.targetAsteroid;
+										score = al_target.abs_delta_drehung;
+										min = score;
+										hitSerialnummer = testAsteroid.Serialnummer;
 									}
 									else
 									{
-										al_target = tmph.targetAsteroid;
-										bin_root = al_target.abs_delta_drehung;
-										if(bin_root<min)
+										al_target = testAsteroid.targetAsteroid;
+										score = al_target.abs_delta_drehung;
+										if(score<min)
 										{
-											min = bin_root;
-											zaehler = tmph.Serialnummer;
+											min = score;
+											hitSerialnummer = testAsteroid.Serialnummer;
 										}
 									}
 								}
 							}
 						}
 						//
-						//	tmph existiert nicht mehr	- > Vorgänger löschen
-						if(!core) HitAsteroid=0;
+						//	testAsteroid existiert nicht mehr	- > Vorgänger löschen
+						if(!childFound) hitParentnummer=0;
 					}
 					//
 					//	Raumschiff nur verfolgen
@@ -301,14 +295,14 @@ namespace pelteRix
 						//
 						if ((neues_Ziel && min>50) || !neues_Ziel)
 						{
-							zaehler=-999;
+							hitSerialnummer=-999;
 						}
 					}
 						
-					if(zaehler>0)
+					if(hitSerialnummer>0)
 					{
-						al_asteroid = CTargets.AsteroidsHash[zaehler] as CAsteroid; 
-						if(al.Count==1 && al_asteroid.HitShip>40) zaehler=-1;
+						al_asteroid = CTargets.AsteroidsHash[hitSerialnummer] as CAsteroid; 
+						if(collisionAsteroids.Count==1 && al_asteroid.HitShip>40) hitSerialnummer=-1;
 					}
 
 
@@ -316,44 +310,44 @@ namespace pelteRix
 					//
 					//	Asteroid2 der mit dem kürzesten Weg
 					//
-					if(zaehler==-1)
+					if(hitSerialnummer==-1)
 					{
 						min=1000;
 
-                        foreach (CAsteroid tmph in CTargets.Asteroids) 
+                        foreach (CAsteroid testAsteroid in CTargets.Asteroids) 
 						{
 							if(CTargets.Asteroids.Count>4)
 							{
-								if(AsterHits.ContainsKey(tmph.Serialnummer))
+								if(AsterHits.ContainsKey(testAsteroid.Serialnummer))
 								{
 									continue;						
 								}
 								i=0;
 								foreach(CShot cs in CTargets.Shots)
 								{
-									if(cs.type==ShotType.SHIP && cs.Target_Serialnummer==tmph.Serialnummer) i++;	
+									if(cs.type==ShotType.SHIP && cs.Target_Serialnummer==testAsteroid.Serialnummer) i++;	
 								}
-								if(i==2 && tmph.groesse==AsteroidGroesse.KLEIN)
+								if(i==2 && testAsteroid.groesse==AsteroidGroesse.KLEIN)
 								{
 									continue;
 								}
-								if(i==3 && tmph.groesse==AsteroidGroesse.MITTEL)
+								if(i==3 && testAsteroid.groesse==AsteroidGroesse.MITTEL)
 								{
 									continue;
 								}
 							}
-							if(tmph.HitDrehung!=null)
+							if(testAsteroid.HitDrehung!=null)
 							{
-								al_target = tmph.targetAsteroid;
+								al_target = testAsteroid.targetAsteroid;
 								if(al_target.P1!=null)
 								{
-									bin_root = al_target.abs_delta_drehung;
+									score = al_target.abs_delta_drehung;
 									closest=(int)al_target.P1.Entfernung(CTargets.Ship.Position);
-									bin_root+=(int)(Math.Sqrt(closest)/tmph.Radius);
-                                    if (bin_root < min)
+									score+=(int)(Math.Sqrt(closest)/testAsteroid.Radius);
+                                    if (score < min)
                                     {
-                                        min = bin_root;
-                                        zaehler = tmph.Serialnummer;
+                                        min = score;
+                                        hitSerialnummer = testAsteroid.Serialnummer;
                                     }
                                 }
                                 else
@@ -362,78 +356,78 @@ namespace pelteRix
 							}
 							else
 							{
-								if(tmph.Aktuelleposition!=null)
+								if(testAsteroid.Aktuelleposition!=null)
 								{
-									al_target = tmph.targetAsteroid;
+									al_target = testAsteroid.targetAsteroid;
 								}
-				   				TargetData.ConsoleWriteLine(" [{0}]al_asteroid.HitDrehung != null",tmph.Serialnummer);
+				   				TargetData.ConsoleWriteLine(" [{0}]al_asteroid.HitDrehung != null",testAsteroid.Serialnummer);
 							}
 						}
 						//
 						//	besten Asteroid eliminieren
 						//	Kürzeste Entfernung zu einem der Asteroiden
-						if(zaehler==-1)
+						if(hitSerialnummer==-1)
 						{
 							min=100;
 							closest=8191;
-							foreach (CAsteroid tmph in CTargets.Asteroids)
+							foreach (CAsteroid testAsteroid in CTargets.Asteroids)
 							{
 								if(CTargets.Asteroids.Count>4)
 								{
-									if(AsterHits.ContainsKey( tmph.Serialnummer))
+									if(AsterHits.ContainsKey( testAsteroid.Serialnummer))
 									{
 										continue;						
 									}
 									i=0;
 									foreach(CShot cs in CTargets.Shots)
 									{
-										if(cs.type==ShotType.SHIP && cs.Target_Serialnummer==tmph.Serialnummer) i++;	
+										if(cs.type==ShotType.SHIP && cs.Target_Serialnummer==testAsteroid.Serialnummer) i++;	
 									}
-									if(i==1 && tmph.groesse==AsteroidGroesse.KLEIN)
+									if(i==1 && testAsteroid.groesse==AsteroidGroesse.KLEIN)
 									{
 										continue;
 									}
-									if(i==2 && tmph.groesse==AsteroidGroesse.MITTEL)
+									if(i==2 && testAsteroid.groesse==AsteroidGroesse.MITTEL)
 									{
 										continue;
 									}
 								}
-								HitDrehung = CTargets.Ship.Drehung;
-								Peilpunkt = HitDrehung.Peilpunkt.geringsteEntfernung(HitDrehung.Drehlinie.Kreisschnittpunkt(CTargets.Ship.Shipgebiet));
+								shipDrehung = CTargets.Ship.Drehung;
+								Peilpunkt = shipDrehung.Peilpunkt.geringsteEntfernung(shipDrehung.Drehlinie.Kreisschnittpunkt(CTargets.Ship.Shipgebiet));
 								if(Peilpunkt == null)
-									deltadrehung = (int)CTargets.Ship.Position.Entfernung_XY(tmph.Position);
+									entfernung = (int)CTargets.Ship.Position.Entfernung_XY(testAsteroid.Position);
 								else
-									deltadrehung = (int)Peilpunkt.Entfernung_XY(tmph.Position);
-								deltadrehung -=(int)tmph.groesse*4; 
-								if(deltadrehung<closest)
+									entfernung = (int)Peilpunkt.Entfernung_XY(testAsteroid.Position);
+								entfernung -=(int)testAsteroid.groesse*4; 
+								if(entfernung<closest)
 								{
-									closest=deltadrehung;
-									zaehler=tmph.Serialnummer;
+									closest=entfernung;
+									hitSerialnummer=testAsteroid.Serialnummer;
 								}
 							}
 						}
 					}
 					
-					else HitAsteroid=0;
+					else hitParentnummer=0;
 
 					drehung=1;
-					if(zaehler>0)
+					if(hitSerialnummer>0)
 					{
-						al_asteroid =CTargets.AsteroidsHash[zaehler] as CAsteroid; 
-						CDrehung_ship = al_asteroid.HitDrehung;
-						if(CDrehung_ship==null)
-							CDrehung_ship = CDrehung.getDrehung((int)CDrehung.berechneWinkel(CTargets.Ship.Aktuelleposition,al_asteroid.Aktuelleposition));
+						al_asteroid =CTargets.AsteroidsHash[hitSerialnummer] as CAsteroid; 
+						zielDrehung = al_asteroid.HitDrehung;
+						if(zielDrehung==null)
+							zielDrehung = CDrehung.getDrehung((int)CDrehung.berechneWinkel(CTargets.Ship.Aktuelleposition,al_asteroid.Aktuelleposition));
 					}
-					else if(zaehler==-999)
+					else if(hitSerialnummer==-999)
 					{
 						aSaucer = CTargets.Saucer;
-						CDrehung_ship = aSaucer.HitDrehung;
-						if(CDrehung_ship==null)
+						zielDrehung = aSaucer.HitDrehung;
+						if(zielDrehung==null)
 						{
-							CDrehung_ship =CDrehung.getDrehung((int)CDrehung.berechneWinkel(CTargets.Ship.Aktuelleposition,aSaucer.Aktuelleposition));
+							zielDrehung =CDrehung.getDrehung((int)CDrehung.berechneWinkel(CTargets.Ship.Aktuelleposition,aSaucer.Aktuelleposition));
 						}
 					}
-					gegendrehung = CDrehung_ship - CTargets.Ship.Drehung;
+					gegendrehung = zielDrehung - CTargets.Ship.Drehung;
 				
 					if(gegendrehung>0)
 					{
@@ -449,13 +443,13 @@ namespace pelteRix
 					}
 					else shoot =true;
 				
-					if((frames%2)==0 && anz_shots<4 && zaehler!=-1)
+					if((frames%2)==0 && anz_shots<4 && hitSerialnummer!=-1)
 					{
-						CTargets.hitSerialnummer= zaehler;	
+						CTargets.hitSerialnummer= hitSerialnummer;	
 						my_packet.fire(shoot);
 						if(frames>999999) frames-=999999;
 					}
-					if(zaehler>0 && al_asteroid!=null && al_asteroid.groesse==AsteroidGroesse.GROSS && shoot)
+					if(hitSerialnummer>0 && al_asteroid!=null && al_asteroid.groesse==AsteroidGroesse.GROSS && shoot)
 					{
 						if(CTargets.Ship.Fluggeschwindigkeit<1 && al_asteroid.ShipDistance>200)
 							my_packet.thrust(true);
@@ -478,33 +472,33 @@ namespace pelteRix
 						}
 						else
 						{
-							hyperspaz = saucer_treffer; 
+							hyperspaz = inDirectShot; 
 							if(!hyperspaz)
 							{
 								for(i=0; i<CTargets.Asteroids.Count && !hyperspaz; i++)
 								{
 									al_asteroid  = CTargets.Asteroids[i] as CAsteroid;
-									int x1=(int)al_asteroid.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));
+									int abstand=(int)al_asteroid.Berechneposition(1).Entfernung_XY(CTargets.Ship.Berechneposition(1));
 					
 									switch(al_asteroid.groesse)
 									{
 										case AsteroidGroesse.GROSS:
-											if(x1<=50)
+											if(abstand<=50)
 												hyperspaz=true;
 											break;
 										case AsteroidGroesse.MITTEL:
-											if(x1<=30)
+											if(abstand<=30)
 												hyperspaz=true;
 											break;
 										case AsteroidGroesse.KLEIN:
-											if(x1<=25)
+											if(abstand<=25)
 												hyperspaz=true;
 											break;
 									}
 					
 									if(hyperspaz)
 									{
-										TargetData.ConsoleWriteLine("Hyperspace: {0} {1}",x1,al_asteroid.groesse);
+										TargetData.ConsoleWriteLine("Hyperspace: {0} {1}",abstand,al_asteroid.groesse);
 										my_packet.clear();	
 										my_packet.hyperspace(true);
 									}
@@ -526,10 +520,9 @@ namespace pelteRix
 		{
 			ushort[] regs = packet.vectorram2;
 
-			int x,y,i;
-			int dx=0, dy=0;
+			int x=0, y=0;
 			int type_race=0;
-			int shipdy=0,shipdx=0,shipsv=0;
+			int shipdy=0,shipdx=0;
 			int ship_data = 0;
 			int frame_number = packet.frameno;
 
@@ -539,14 +532,13 @@ namespace pelteRix
 			if(packet.vectorram[1] != 224 && packet.vectorram[1] != 226) return;
 			for(int PC = 1; PC < 513; PC++)
 			{
-				int dat = regs[PC];
-				int data = dat >> 12;
+				int data = regs[PC] >> 12;
 				switch(data)
 				{
 //XY
 					case 10:
-						dy = regs[PC]&1023;
-						dx = regs[PC + 1]&1023;
+						y = regs[PC]&1023;
+						x = regs[PC + 1]&1023;
 						type_race = regs[PC + 1] >> 12;
 						break;
 //STOP
@@ -561,25 +553,25 @@ namespace pelteRix
 								//
 								//	Groesster Asteroid
 								//
-								game.asteroids[game.nasteroids].set(dx, dy,1,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,1,type_race,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 							case 0x8FF:
 								//
 								//	Mittlerer Asteroid
 								//
-								game.asteroids[game.nasteroids].set(dx, dy,2,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,2,type_race,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 							case 0x90D:
 								//
 								//	Kleiner Asteroid
 								//
-								game.asteroids[game.nasteroids].set(dx, dy,3,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,3,type_race,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 							case 0x91A:
-								game.asteroids[game.nasteroids].set(dx, dy,4,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,4,type_race,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 
@@ -588,8 +580,8 @@ namespace pelteRix
 								//	Neues Raumschiff
 								//
 								game.saucer_present=true;
-								game.saucer_x=dx;						
-								game.saucer_y=dy;						
+								game.saucer_x=x;						
+								game.saucer_y=y;						
 								game.saucer_size=type_race;
 								break;
 						}
@@ -613,21 +605,20 @@ namespace pelteRix
 					default:
 						int sy = regs[PC]&1023         ;if((regs[PC]&1024)!=0) sy = -sy;
 						int sx = regs[PC+1]&1023 ;if((regs[PC+1]&1024)!=0) sx = -sx;
-						int data3 = data;
-						int data2 =(regs[PC+1])>>12        ;       /* Intensity */
+						int brightness =(regs[PC+1])>>12        ;       /* Intensity */
 
-						if (sx==0 && sy==0 && data2 == 15)
+						if (sx==0 && sy==0 && brightness == 15)
 						{
-							game.shots[game.nshots].set(dx,dy,frame_number);
+							game.shots[game.nshots].set(x,y,frame_number);
 							game.nshots++;
 						}
 
-						if(data == 6 && data2 ==12  && sx !=0 && sy != 0)
+						if(data == 6 && brightness ==12  && sx !=0 && sy != 0)
 						{
 							switch(ship_data)
 							{
 								case 0:
-									shipsv = sx;
+									shipdx = sx;
 									shipdy = sy;
 									ship_data++;
 									break;
@@ -640,9 +631,9 @@ namespace pelteRix
 									//						  von Y-Werten
 									//
 									game.ship_present = true;
-									game.ship_x = dx;
-									game.ship_y = dy;
-									game.ship_dx = shipsv - sx;
+									game.ship_x = x;
+									game.ship_y = y;
+									game.ship_dx = shipdx - sx;
 									game.ship_dy = shipdy - sy;
 								
 									ship_data++;
@@ -670,12 +661,11 @@ namespace pelteRix
 		{
 
 			if(mySocket.Available==0) return null;
-			int bytes=0;
 			EndPoint sender = new IPEndPoint(server_ip,1979);
 			byte[] buff=new Byte[mySocket.Available];
 			try
 			{
-				bytes = mySocket.ReceiveFrom(buff,ref sender); 
+				mySocket.ReceiveFrom(buff,ref sender); 
 			}
 			catch(Exception ex)
 			{
@@ -690,7 +680,7 @@ namespace pelteRix
 		{
 
 			byte[] data = packet.ToByteArray();
-			int ret=mySocket.SendTo(data, data.Length, SocketFlags.None, new IPEndPoint(server_ip, 1979));
+			mySocket.SendTo(data, data.Length, SocketFlags.None, new IPEndPoint(server_ip, 1979));
 		}
 	} // Ende Player-Class
 
