@@ -134,7 +134,7 @@ namespace pelteRix
 			else if( dy == 0)
 				m = 0;
 			else 
-				m = (double)dy /(double)dx;
+				m = dy / dx;
 
 			internalCounter++;
 			// Direction is fixed once after more than five updates, then kept for the asteroid's
@@ -166,7 +166,7 @@ namespace pelteRix
 			// dy 40 over 10 frames gives 5 per frame.
 			this.asteroid_speed = Math.Sqrt( dx*dx + dy*dy) / this.fn2;
 			this.asteroid_kumulate_speed += this.asteroid_speed;
-            this.asteroid_speed2 = (double)this.asteroid_kumulate_speed / (double)internalCounter;
+            this.asteroid_speed2 = this.asteroid_kumulate_speed / internalCounter;
             this.b = new_y - ( m * new_x );
             this.x2 = this.x;
 			this.y2 = this.y;

@@ -89,7 +89,7 @@ namespace pelteRix
 		{
 			double Winkel;
 
-			Winkel = (Math.Atan2((double)delta_y,(double)delta_x)) * Bogenmass;
+			Winkel = (Math.Atan2(delta_y,delta_x)) * Bogenmass;
 			if (Winkel <= 90)
 				Winkel = 90 - Winkel;
 			else

@@ -247,8 +247,8 @@ namespace pelteRix
 
 			// This variant divides by the frame gap before multiplying by the step, so per-frame
 			// speed is truncated to a whole number. Berechneposition multiplies first.
-			Delta_x = (int) (Position_01.x - Position_00.x) / letzte_Flugzeit;
-			Delta_y = (int) (Position_01.y - Position_00.y) / letzte_Flugzeit;
+			Delta_x = (Position_01.x - Position_00.x) / letzte_Flugzeit;
+			Delta_y = (Position_01.y - Position_00.y) / letzte_Flugzeit;
 
 			Delta_x = Delta_x * delta_frame;
 			Delta_y = Delta_y * delta_frame;
@@ -311,8 +311,8 @@ namespace pelteRix
 
 			// Linear extrapolation from the last two samples. For example, a move of (+6, -3) over
 			// 2 frames with delta_frame 4 gives (+12, -6).
-			Delta_x = (int) (Aktuelleposition.x - Letzteposition.x) * delta_frame / letzte_Flugzeit;
-			Delta_y = (int) (Aktuelleposition.y - Letzteposition.y) * delta_frame / letzte_Flugzeit;
+			Delta_x = (Aktuelleposition.x - Letzteposition.x) * delta_frame / letzte_Flugzeit;
+			Delta_y = (Aktuelleposition.y - Letzteposition.y) * delta_frame / letzte_Flugzeit;
 
 			if (Delta_x > 500)
 				Delta_x -= 1024;

@@ -74,8 +74,8 @@ namespace pelteRix
 			if (Fluggeschwindigkeit == 0)
 				return Position_01;
 
-			Delta_x = (int) (Position_01.x - Position_00.x) / letzte_Flugzeit;
-			Delta_y = (int) (Position_01.y - Position_00.y) / letzte_Flugzeit;
+			Delta_x = (Position_01.x - Position_00.x) / letzte_Flugzeit;
+			Delta_y = (Position_01.y - Position_00.y) / letzte_Flugzeit;
 
 			Delta_x = Delta_x * delta_frame;
 			Delta_y = Delta_y * delta_frame;

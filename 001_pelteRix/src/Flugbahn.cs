@@ -121,7 +121,7 @@ namespace pelteRix
 					break;
 			}
 			// If the frame difference is 0 this divides by zero.
-			cls_geschwindigkeit = (double)( cls_start.Distance( cls_now ) / cls_flugzeit );
+			cls_geschwindigkeit = cls_start.Distance( cls_now ) / cls_flugzeit;
 			cls_flugdistanz += cls_now.Distance( cls_last );
 
 			cls_flugwinkel = TargetData.Winkel( cls_start , cls_now );

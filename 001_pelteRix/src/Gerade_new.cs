@@ -293,8 +293,7 @@ namespace pelteRix {
         /// <returns></returns>
         public double x(int  y) {
             // Vertical lines give the constant x, horizontal ones NaN, since no single x exists.
-            double y_dbl = (double)y;
-            return x(y_dbl);
+            return x((double)y);
         }
 
         public double x(double y) {
@@ -312,8 +311,7 @@ namespace pelteRix {
         }
 
         public double y(int x) {
-            double x_dbl = (double)x;
-            return y(x_dbl);
+            return y((double)x);
         }
 
 

@@ -61,7 +61,7 @@ namespace pelteRix
 					previousFrameno ++;
 					// previousFrameno resyncs to the frame number received whenever a frame is
 					// skipped or the ping echo lags more than two packets behind.
-					if (packet.frameno != previousFrameno || ((int)outgoing.ping - (int)packet.ping > 2))
+					if (packet.frameno != previousFrameno || (outgoing.ping - packet.ping > 2))
 						previousFrameno = packet.frameno;
 					frameNumber = packet.frameno;
 					InterpretScreen(packet,game);
@@ -203,7 +203,7 @@ namespace pelteRix
 							bool clearToFire = true;			
 							// The difference of the two rotations is used as signed steps;
 							// positive turns right and negative turns left.
-							target_angle = (int)(zielDrehung - CTargets.Ship.Drehung) ;
+							target_angle = zielDrehung - CTargets.Ship.Drehung;
 							// When the wanted turn is over 100 steps the ship neither turns nor
 							// fires this frame.
 							if ( target_angle > 100) // negative Steuerung möglich
@@ -349,7 +349,7 @@ namespace pelteRix
 					frameCounter ++;
 					CTargets.Internal_counter = frameCounter;
 					previousFrameno ++;
-					if (packet.frameno != previousFrameno || ((int)outgoing.ping - (int)packet.ping > 2))
+					if (packet.frameno != previousFrameno || (outgoing.ping - packet.ping > 2))
 						previousFrameno = packet.frameno;
 					frameNumber = packet.frameno;
 					InterpretScreen(packet,game);
@@ -666,7 +666,7 @@ namespace pelteRix
 							}
 
 							bool clearToFire = true;			
-							target_angle = (int)(zielDrehung - CTargets.Ship.Drehung) ;
+							target_angle = zielDrehung - CTargets.Ship.Drehung;
 							if ( target_angle > 100) // negative Steuerung möglich
 							{
 								target_angle = 0; // sonst Schuß aufhalten

@@ -264,7 +264,7 @@ namespace pelteRix {
             if (shipCollisionExist) {
                 // A target on a collision course is recorded only here and is never offered as a
                 // shooting target this frame.
-                cls_CollisionObjects.Add((int)(cls_CollisionObjects.Keys.Count + 1), target);
+                cls_CollisionObjects.Add(cls_CollisionObjects.Keys.Count + 1, target);
                 return;
             }
             setDrehungHitFrame(target);
@@ -540,8 +540,8 @@ namespace pelteRix {
             double deltaWinkel;
 
             // Direction from ship to target, in integer screen coordinates.
-            x = (double)target.object_x - (double)cls_ship_x;
-            y = (double)target.object_y - (double)cls_ship_y;
+            x = target.object_x - cls_ship_x;
+            y = target.object_y - cls_ship_y;
         
             shipWinkel = Math.Atan2(y, x) * cls_bogenmass;
             if (shipWinkel <= 90)

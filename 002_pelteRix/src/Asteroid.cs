@@ -141,7 +141,7 @@ namespace pelteRix{
       // Vertical motion gives m NaN, which makes b NaN as well.
       if (dx==0) m=Double.NaN;
       else if (dy==0) m=0;
-      else m=((double)dy)/dx;
+      else m=dy/dx;
       
       internalCounter++;
       

@@ -25,8 +25,7 @@ namespace pelteRix{
     }
 
     public void setParameter(int new_x, int new_y, char frameNumber){
-      int help=(int)frameNumber;
-      cls_target.MoveTarget(new_x, new_y, help);
+      cls_target.MoveTarget(new_x, new_y, frameNumber);
       // The key is the current count, so it is unique only while keys run 0..Count-1.
       TargetData.NewTargetObjects.Add(TargetData.NewTargetObjects.Keys.Count, cls_target);
     }

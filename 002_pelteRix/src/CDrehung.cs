@@ -30,7 +30,7 @@ namespace pelteRix
 			else if(dy == 0) 
 				m = 0.0001 / dx;
 			else
-				m = (double)dy / (double)dx;
+				m = dy / (double)dx;
 
 			this.Winkel = berechneWinkel(dx,dy);
 
@@ -64,7 +64,7 @@ namespace pelteRix
 		public CGerade Drehlinie;	// Peillinie
 
 		private static Hashtable DrehungenHash = new Hashtable();
-		private static double Bogenmass = (double)360 / (2 * Math.PI);
+		private static double Bogenmass = 360 / (2 * Math.PI);
 		private static bool is_initialized = false;
 		public static int Left_Margin = -31; // Abweichung nach links
 		public static int Right_Margin = 32; // Abweichung nach rechts

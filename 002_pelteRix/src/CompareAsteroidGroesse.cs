@@ -19,7 +19,7 @@ namespace pelteRix
 				return 0;
 			}
 
-			if ((int)asteroid1.groesse < (int)asteroid2.groesse)
+			if (asteroid1.groesse < asteroid2.groesse)
 				return -1;
 			if (asteroid1.groesse == asteroid2.groesse)
 				return 0;

@@ -19,7 +19,7 @@ namespace pelteRix
 				return 0;
 			}
 
-			if ((int)asteroid1.type < (int)asteroid2.type)
+			if (asteroid1.type < asteroid2.type)
 				return -1;
 			if (asteroid1.type == asteroid2.type)
 				return 0;

@@ -140,7 +140,7 @@ namespace pelteRix
 			else if(dy == 0)
 				m = 0;
 			else
-				m = (double)dy / (double)dx;
+				m = dy / (double)dx;
 
 			internalCounter++;
 
@@ -165,7 +165,7 @@ namespace pelteRix
 			
 			// Speed is the total displacement since the start over the total frames, e.g. dx 30
 			// and dy 40 over 10 frames gives 5 per frame.
-			saucer_speed = Math.Sqrt((double)(dx * dx + dy * dy)) / fn2;
+			saucer_speed = Math.Sqrt(dx * dx + dy * dy) / fn2;
 
 			// y = mx + b -> b = y - mx
 			b = new_y - m * new_x;

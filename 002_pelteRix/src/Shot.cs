@@ -75,7 +75,7 @@ namespace pelteRix
 					dy = this.y - y2;
 					// Distance from the measurement start over the frames since then, e.g. 12
 					// points in 3 frames gives 4.
-					speed = Math.Sqrt((double)(dx * dx + dy * dy)) / fn2;
+					speed = Math.Sqrt(dx * dx + dy * dy) / fn2;
 				}
 			}
 			x1 = x;

@@ -56,7 +56,7 @@ namespace pelteRix{
       for (int i=0; i<tmpShots.Count; i++){
         matchingShot=false;
         tmpKey=(int)tmpShots[i];
-        tmpX=(int)tmpKey/1000;
+        tmpX=tmpKey/1000;
         tmpY=tmpKey-tmpX*1000;
         help_Position.Set(tmpX, tmpY);
         for (j=0; j<MAX_SHOTS; j++){
@@ -86,7 +86,7 @@ namespace pelteRix{
           tmpShots.RemoveAt(0);
         }else{
           tmpKey=(int)tmpShots[0];
-          tmpX=(int)tmpKey/1000;
+          tmpX=tmpKey/1000;
           tmpY=tmpKey-tmpX*1000;
           for (j=0; j<MAX_SHOTS; j++){
             // When all 8 slots are active, the new shot is dropped.

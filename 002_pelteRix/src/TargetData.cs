@@ -390,18 +390,18 @@ namespace pelteRix {
 				if (cls_frameRate < 0) cls_frameRate = cls_frameRate + 256;
 				if (cls_ship_x == cls_ship_x1 & cls_ship_y == cls_ship_y1) cls_shipSpeed = 0;
 				else if (cls_ship_x == cls_ship_x1) {
-					s = (double)(cls_ship_y - cls_ship_y1);
+					s = cls_ship_y - cls_ship_y1;
 					if (s < 0) s = s * -1;
-					cls_shipSpeed = (double)s / cls_frameRate;
+					cls_shipSpeed = s / cls_frameRate;
 				} else if (cls_ship_y == cls_ship_y1) {
 					s = cls_ship_x - cls_ship_x1;
 					if (s < 0) s = s * -1;
-					cls_shipSpeed = (double)s / cls_frameRate;
+					cls_shipSpeed = s / cls_frameRate;
 				} else {
-					double dx = (double)(cls_ship_x - cls_ship_x1);
-					double dy = (double)(cls_ship_y - cls_ship_y1);
+					double dx = cls_ship_x - cls_ship_x1;
+					double dy = cls_ship_y - cls_ship_y1;
 					s = Math.Sqrt((dx * dx) + (dy * dy));
-					cls_shipSpeed = (double)s / cls_frameRate;
+					cls_shipSpeed = s / cls_frameRate;
 				}
 			}
 		}
@@ -445,8 +445,8 @@ namespace pelteRix {
 			Drehungen drehung = new Drehungen();
 			double dx, dy, v, w, ds;
 			double Winkelmax = 360;
-			dx = (double)target.object_x - (double)cls_ship_x;
-			dy = (double)target.object_y - (double)cls_ship_y;
+			dx = target.object_x - cls_ship_x;
+			dy = target.object_y - cls_ship_y;
 			v = Math.Atan2(dy, dx) * cls_bogenmass;
 			if (v <= 90) v = 90 - v;
 			else v = 450 - v;

@@ -33,10 +33,10 @@ namespace pelteRix{
       double x1, y1, x2, y2;
       cls_startPoint=new Punkt(punkt1.x_dbl, punkt1.y_dbl);
       cls_endPoint=new Punkt(punkt2.x_dbl, punkt2.y_dbl);
-      x1=(double)punkt1.x;
-      y1=(double)punkt1.y;
-      x2=(double)punkt2.x;
-      y2=(double)punkt2.y;
+      x1=punkt1.x;
+      y1=punkt1.y;
+      x2=punkt2.x;
+      y2=punkt2.y;
       cls_dx=x2-x1;
       cls_dy=y2-y1;
       parallele_X_Achse=(cls_dy==0);
@@ -53,10 +53,10 @@ namespace pelteRix{
 
     private void init_Gerade(){
       double x1, y1, x2, y2;
-      x1=(double)cls_startPoint.x_dbl;
-      y1=(double)cls_startPoint.y_dbl;
-      x2=(double)cls_endPoint.x_dbl;
-      y2=(double)cls_endPoint.y_dbl;
+      x1=cls_startPoint.x_dbl;
+      y1=cls_startPoint.y_dbl;
+      x2=cls_endPoint.x_dbl;
+      y2=cls_endPoint.y_dbl;
 
       cls_dx=x2-x1;
       cls_dy=y2-y1;
@@ -210,8 +210,7 @@ namespace pelteRix{
     }
 
     public double x(int y){
-      double db_y=(double)y;
-      return x(db_y);
+      return x((double)y);
     }
 
     public double x(double y){
@@ -221,13 +220,12 @@ namespace pelteRix{
     }
 
     public double y(int x){
-      double db_x=(double)x;
-      return y(db_x);
+      return y((double)x);
     }
 
     public double y(double x){
       if (parallele_X_Achse)return cls_fxy;
-      double rtc=(double)x*cls_m+cls_b;
+      double rtc=x*cls_m+cls_b;
       return rtc;
     }
     

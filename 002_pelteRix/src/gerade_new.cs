@@ -209,8 +209,7 @@ namespace pelteRix {
 		}
 
 		public double x(int y) {
-			double d = (double)y;
-			return x(d);
+			return x((double)y);
 		}
 
 		/// <summary>
@@ -219,19 +218,18 @@ namespace pelteRix {
 		public double x(double y) {
 			if (parallele_Y_Achse) return cls_fxy;      // Gerade ist parallele Y_Achse am Wert lässt sich die Methode erkennen
 			if (parallele_X_Achse) return double.NaN;	// normalerweise 0 bei X_Ache anstatt geht das NaN-Flag ein
-			double v = (double)(y - cls_b) / cls_m;		// y/m-b	
+			double v = (y - cls_b) / cls_m;		// y/m-b	
 			return v;
 		}
 
 		public double y(int x) {
-			double d = (double)x;
-			return y(d);
+			return y((double)x);
 		}
 
 		public double y(double x) {
 			if (parallele_X_Achse) return cls_fxy;      // Gerade ist parallele an X_Achse am Wert lässt sich die Methode erkennen
 			if (parallele_Y_Achse) return double.NaN;   // normalerweise 0 bei Y_Ache anstatt geht das NaN-Flag ein
-			double v = (double)((x * cls_m) + cls_b);	// x*m+b
+			double v = (x * cls_m) + cls_b;	// x*m+b
             return v;
 		}
 
