@@ -284,11 +284,11 @@ namespace pelteRix {
             // 27 + 16 = 43.
             int targetSumRadius = cls_ship_Radius + target.object_radius;
 
-            Kreis beo = new Kreis(cls_ship_Position, targetSumRadius);
+            Kreis ship_circle = new Kreis(cls_ship_Position, targetSumRadius);
             Gerade targetFlugBahn = new Gerade(target.objectPosition_start, target.objectPosition_now);
             // Uses the target's infinite flight line through start and now; a result >= 0 means
             // the line touches the circle. A target moving away from the ship does not count.
-            collisionPoint = targetFlugBahn.schneidet_Kreis(beo);
+            collisionPoint = targetFlugBahn.schneidet_Kreis(ship_circle);
             if (collisionPoint >= 0 && (cls_ship_Position.x_dbl - target.objectPosition_now.x_dbl) * targetFlugBahn.dx
                                      + (cls_ship_Position.y_dbl - target.objectPosition_now.y_dbl) * targetFlugBahn.dy >= 0) {
                 collisionExists = true;
@@ -336,16 +336,15 @@ namespace pelteRix {
             Gerade       drehungFlugLinie;
             Drehungen    drehung;
             int drehungsnummer;
-            int hit_winkel, target_flugzeit, schuss_flugzeit;
+            int delta_Winkel, target_flugzeit, schuss_flugzeit;
             Target bestesZiel;
-            double distance;
-            int dk;
+            double rest;
+            int alt_Drehung;
             Kreis targetKreis;
             
             // Tries every rotation 1..64 and keeps the ones where the shot line meets the target
             // path ahead of the target and ahead of the ship.
             targetFlugLinie   = new Gerade(target.objectPosition_start, target.objectPosition_now);
-            int drehung_start = target.hit_drehung_ship.Nummer;
             for (drehungsnummer = 1; drehungsnummer < 65; drehungsnummer++) {
                 if (cls_DrehungHash.ContainsKey(drehungsnummer)) {
                     drehung = (Drehungen)cls_DrehungHash[drehungsnummer];
@@ -362,17 +361,17 @@ namespace pelteRix {
                         schuss_flugzeit = (int)(Punkt.Distance(cls_ship_Position, schnittpunkt) / cls_shotSpeed);
                         // Rotation steps still needed, folded into -32..31; e.g. 60 - 2 = 58
                         // becomes -6.
-                        hit_winkel = drehungsnummer - shipWinkelNumber;
-                        while (hit_winkel < -32)
-                            hit_winkel = hit_winkel + 64;
-                        while (hit_winkel >31)
-                            hit_winkel = hit_winkel - 64;
+                        delta_Winkel = drehungsnummer - shipWinkelNumber;
+                        while (delta_Winkel < -32)
+                            delta_Winkel = delta_Winkel + 64;
+                        while (delta_Winkel >31)
+                            delta_Winkel = delta_Winkel - 64;
 
-                        distance = target_flugzeit - schuss_flugzeit;
-                        if (distance > 0) {
+                        rest = target_flugzeit - schuss_flugzeit;
+                        if (rest > 0) {
                             // Requires the slack in frames to be at least the number of
                             // rotation steps, whichever way the ship turns.
-                            if (distance < Math.Abs(hit_winkel))
+                            if (rest < Math.Abs(delta_Winkel))
                                 continue;
                             else {
                                 bestesZiel = new Target();
@@ -381,10 +380,9 @@ namespace pelteRix {
                                 bestesZiel.object_speed = target.object_speed;
                                 bestesZiel.object_radius = target.object_radius;
                                 bestesZiel.hit_point             = schnittpunkt;
-                                bestesZiel.delta_Drehung             = hit_winkel;
+                                bestesZiel.delta_Drehung             = delta_Winkel;
                                 bestesZiel.asteroid_erreicht_Ziel    = target_flugzeit;
                                 bestesZiel.shot_erreicht_Ziel        = schuss_flugzeit;
-                                distance = Punkt.Distance(schnittpunkt, target.objectPosition_now);
                                 bestesZiel.delta_hit_frame          = target_flugzeit - schuss_flugzeit;
                                 if (target.asteroidObject == AsteroidObject.Saucer) {
                                     // The saucer takes the first rotation that qualifies; a second
@@ -405,8 +403,8 @@ namespace pelteRix {
                                     // Per slack value only the rotation with fewer steps to
                                     // turn, either way, is kept.
                                     if (cls_TargetObjects.ContainsKey(bestesZiel.delta_hit_frame)) {
-                                        dk = ((Target)cls_TargetObjects[bestesZiel.delta_hit_frame]).delta_Drehung;
-                                        if (Math.Abs(bestesZiel.delta_Drehung) < Math.Abs(dk)) {
+                                        alt_Drehung = ((Target)cls_TargetObjects[bestesZiel.delta_hit_frame]).delta_Drehung;
+                                        if (Math.Abs(bestesZiel.delta_Drehung) < Math.Abs(alt_Drehung)) {
                                             cls_TargetObjects.Remove(bestesZiel.delta_hit_frame);
                                             cls_TargetObjects.Add(   bestesZiel.delta_hit_frame, bestesZiel);
                                         }
@@ -646,7 +644,7 @@ namespace pelteRix {
     
 
         private static void setShipSpeed() {
-            double deltaSpeed = 0;
+            double distanz = 0;
 
             // Needs a previous frame number above 0; until then the speed keeps its old value.
             if (cls_lastFrameNumber > 0) {
@@ -664,25 +662,25 @@ namespace pelteRix {
                 }
 
                 if (cls_ship_x == cls_ship_x1) {
-                    deltaSpeed = (cls_ship_y) - (cls_ship_y1);
-                    if (deltaSpeed < 0)
-                        deltaSpeed = deltaSpeed * -1;
-                    cls_shipSpeed = deltaSpeed / cls_frameRate;
+                    distanz = (cls_ship_y) - (cls_ship_y1);
+                    if (distanz < 0)
+                        distanz = distanz * -1;
+                    cls_shipSpeed = distanz / cls_frameRate;
                     return;
                 }
 
                 if (cls_ship_y == cls_ship_y1) {
-                    deltaSpeed = (cls_ship_x) - (cls_ship_x1);
-                    if (deltaSpeed < 0)
-                        deltaSpeed = deltaSpeed * -1;
-                    cls_shipSpeed = deltaSpeed / cls_frameRate;
+                    distanz = (cls_ship_x) - (cls_ship_x1);
+                    if (distanz < 0)
+                        distanz = distanz * -1;
+                    cls_shipSpeed = distanz / cls_frameRate;
                     return;
                 }
 
                 double d_x = cls_ship_x - cls_ship_x1;
                 double d_y = cls_ship_y - cls_ship_y1;
-                deltaSpeed = Math.Sqrt((d_x * d_x) + (d_y * d_y));
-                cls_shipSpeed = deltaSpeed / cls_frameRate;
+                distanz = Math.Sqrt((d_x * d_x) + (d_y * d_y));
+                cls_shipSpeed = distanz / cls_frameRate;
             }
         } //-- setShipSpeed --
 

@@ -46,15 +46,15 @@ namespace pelteRix {
 		public static double cls_bogenmass = 0;
 
 		public static void setTargetData(ref Target target) {
-			bool returnvalue = false;
+			bool shipCollisionExist = false;
 			int dx = cls_ship_x - target.object_x;
 			int dy = cls_ship_y - target.object_y;
 			target.object_distance = Math.Sqrt(dx*dx + dy*dy);
 			// Must run before setShipCollisionFrame, because setDeltaHitFrame reads
 			// target.hit_drehung_ship.
 			getTargetDrehung(ref target);
-			returnvalue = setShipCollisionFrame(ref target);
-			if (returnvalue) {
+			shipCollisionExist = setShipCollisionFrame(ref target);
+			if (shipCollisionExist) {
 				// Keys run 1..n in insertion order; Count+1 stays unique only because the table is
 				// cleared each frame and never shrinks in between.
 				cls_CollisionObjects.Add(cls_CollisionObjects.Keys.Count + 1, target);
@@ -68,13 +68,13 @@ namespace pelteRix {
 			double inVektor;
 			int target_radius = cls_ship_Radius + target.object_radius;
 			Kreis ship_circle = new Kreis(cls_ship_Position, target_radius);
-			Gerade g_dx_dy = new Gerade(target.objectPosition_start, target.objectPosition_now);
-			inVektor = g_dx_dy.schneidet_Kreis(ship_circle);
+			Gerade targetFlugBahn = new Gerade(target.objectPosition_start, target.objectPosition_now);
+			inVektor = targetFlugBahn.schneidet_Kreis(ship_circle);
 			// A negative result means the target's line of travel misses the circle of combined
 			// radii (27 plus the target radius); a target moving away from the ship misses too.
 			if (inVektor < 0) return false;
-			if ((cls_ship_Position.x_dbl - target.objectPosition_now.x_dbl) * g_dx_dy.dx
-				+ (cls_ship_Position.y_dbl - target.objectPosition_now.y_dbl) * g_dx_dy.dy < 0) return false;
+			if ((cls_ship_Position.x_dbl - target.objectPosition_now.x_dbl) * targetFlugBahn.dx
+				+ (cls_ship_Position.y_dbl - target.objectPosition_now.y_dbl) * targetFlugBahn.dy < 0) return false;
 			returnvalue = true;
 			// Truncated frames until impact, e.g. distance 200 at speed 4 gives 50.
 			target.ship_collision_frame = (int)(target.object_distance / target.object_speed);
@@ -86,12 +86,12 @@ namespace pelteRix {
 			double result;
 			// The step's dx/dy are added to the ship position to get a far end point along the
 			// current heading.
-			double maxX = (target.hit_drehung_ship.dx + cls_ship_Position.x_dbl);
-			double maxY = (target.hit_drehung_ship.dy + cls_ship_Position.y_dbl);
-			Punkt punkt_max = new Punkt(maxX, maxY);
-			Gerade max_Gerade = new Gerade(cls_ship_Position, punkt_max);
+			double x = (target.hit_drehung_ship.dx + cls_ship_Position.x_dbl);
+			double y = (target.hit_drehung_ship.dy + cls_ship_Position.y_dbl);
+			Punkt shipFluchtLinienPunkt = new Punkt(x, y);
+			Gerade shipFluchtLinie = new Gerade(cls_ship_Position, shipFluchtLinienPunkt);
 			Kreis object_circle = new Kreis(target.objectPosition_now, target.object_radius);
-			result = max_Gerade.schneidet_Kreis(object_circle);
+			result = shipFluchtLinie.schneidet_Kreis(object_circle);
 			// 1 when a shot along this heading misses the target circle now, -1 when it would hit.
 			if (result < 0) target.delta_hit_frame = 1; else target.delta_hit_frame = -1;
 		}
@@ -103,9 +103,7 @@ namespace pelteRix {
 			Drehungen drehung;
 			Target newtarget;
 			Kreis kreis;
-			double dist;
-			int w1, w2, delta_Winkel, rest, s1;
-			int n = target.hit_drehung_ship.Nummer;
+			int target_flugzeit, schuss_flugzeit, delta_Winkel, rest, alt_Drehung;
 
 			// Key 65 only mirrors step 1, so the loop stops at 64.
 			for (int i = 1; i < 65; i++) {		// jede der 64 Drehungen einzeln abarbeiten!
@@ -119,16 +117,16 @@ namespace pelteRix {
 						// The crossing must lie ahead of the target's motion and ahead of the ship
 						// along this heading.
 						if (target_gerade.Punkt_verlaengert_Gerade(point) && ship_gerade.Punkt_auf_Gerade(point)) {
-							// w1 is the frames the target needs to reach the crossing, and w2 the
-							// frames the shot needs; both are truncated.
-							w1 = (int)(Punkt.Distance(target.objectPosition_now, point) / target.object_speed);
-							w2 = (int)(Punkt.Distance(cls_ship_Position, point) / cls_shotSpeed);
+							// target_flugzeit is the frames the target needs to reach the crossing, and
+							// schuss_flugzeit the frames the shot needs; both are truncated.
+							target_flugzeit = (int)(Punkt.Distance(target.objectPosition_now, point) / target.object_speed);
+							schuss_flugzeit = (int)(Punkt.Distance(cls_ship_Position, point) / cls_shotSpeed);
 							// This is normalised to -32..31, e.g. step 2 with ship at 63 gives
 							// -61+64 = 3.
 							delta_Winkel = i - shipWinkelNumber;
 							while (delta_Winkel < -32) delta_Winkel += 64;
 							while (delta_Winkel > 31) delta_Winkel -= 64;
-							rest = w1 - w2;
+							rest = target_flugzeit - schuss_flugzeit;
 							if (rest > 0) {
 								// Spare frames must cover the steps to turn, whichever way.
 								if (rest >= Math.Abs(delta_Winkel)) {
@@ -140,10 +138,9 @@ namespace pelteRix {
 									newtarget.object_radius = target.object_radius;
 									newtarget.hit_point = point;
 									newtarget.delta_Drehung = delta_Winkel;
-									newtarget.asteroid_erreicht_Ziel = w1;
-									newtarget.shot_erreicht_Ziel = w2;
-									dist = Punkt.Distance(point, target.objectPosition_now);
-									newtarget.delta_hit_frame = w1 - w2;
+									newtarget.asteroid_erreicht_Ziel = target_flugzeit;
+									newtarget.shot_erreicht_Ziel = schuss_flugzeit;
+									newtarget.delta_hit_frame = target_flugzeit - schuss_flugzeit;
 									if (target.asteroidObject == AsteroidObject.Saucer) {
 										// The saucer takes a fixed key and ends the search at the
 										// first usable step; a second Add with 99999 before the
@@ -162,8 +159,8 @@ namespace pelteRix {
 										// For each hit-frame key, the entry with fewer steps to
 										// turn, either way, is kept, so 2 wins over -5.
 										if (cls_TargetObjects.ContainsKey(newtarget.delta_hit_frame)) {
-											s1 = ((Target)cls_TargetObjects[newtarget.delta_hit_frame]).delta_Drehung;
-											if (Math.Abs(newtarget.delta_Drehung) < Math.Abs(s1)) {
+											alt_Drehung = ((Target)cls_TargetObjects[newtarget.delta_hit_frame]).delta_Drehung;
+											if (Math.Abs(newtarget.delta_Drehung) < Math.Abs(alt_Drehung)) {
 												cls_TargetObjects.Remove(newtarget.delta_hit_frame);
 												cls_TargetObjects.Add(newtarget.delta_hit_frame, newtarget);
 											}
@@ -383,25 +380,25 @@ namespace pelteRix {
 		}
 
 		private static void setShipSpeed() {
-			double s = 0;
+			double distanz = 0;
 			if (cls_lastFrameNumber > 0) {
 				cls_frameRate = cls_actualFrameNumber - cls_lastFrameNumber;
 				// E.g. last frame 250, now 3: -247+256 = 9.
 				if (cls_frameRate < 0) cls_frameRate = cls_frameRate + 256;
 				if (cls_ship_x == cls_ship_x1 & cls_ship_y == cls_ship_y1) cls_shipSpeed = 0;
 				else if (cls_ship_x == cls_ship_x1) {
-					s = cls_ship_y - cls_ship_y1;
-					if (s < 0) s = s * -1;
-					cls_shipSpeed = s / cls_frameRate;
+					distanz = cls_ship_y - cls_ship_y1;
+					if (distanz < 0) distanz = distanz * -1;
+					cls_shipSpeed = distanz / cls_frameRate;
 				} else if (cls_ship_y == cls_ship_y1) {
-					s = cls_ship_x - cls_ship_x1;
-					if (s < 0) s = s * -1;
-					cls_shipSpeed = s / cls_frameRate;
+					distanz = cls_ship_x - cls_ship_x1;
+					if (distanz < 0) distanz = distanz * -1;
+					cls_shipSpeed = distanz / cls_frameRate;
 				} else {
 					double dx = cls_ship_x - cls_ship_x1;
 					double dy = cls_ship_y - cls_ship_y1;
-					s = Math.Sqrt((dx * dx) + (dy * dy));
-					cls_shipSpeed = s / cls_frameRate;
+					distanz = Math.Sqrt((dx * dx) + (dy * dy));
+					cls_shipSpeed = distanz / cls_frameRate;
 				}
 			}
 		}
@@ -443,20 +440,20 @@ namespace pelteRix {
 
 		private static Drehungen getTargetDrehung(ref Target target) {
 			Drehungen drehung = new Drehungen();
-			double dx, dy, v, w, ds;
-			double Winkelmax = 360;
+			double dx, dy, shipWinkel, w, diff;
+			double winkelDiff = 360;
 			dx = target.object_x - cls_ship_x;
 			dy = target.object_y - cls_ship_y;
-			v = Math.Atan2(dy, dx) * cls_bogenmass;
-			if (v <= 90) v = 90 - v;
-			else v = 450 - v;
+			shipWinkel = Math.Atan2(dy, dx) * cls_bogenmass;
+			if (shipWinkel <= 90) shipWinkel = 90 - shipWinkel;
+			else shipWinkel = 450 - shipWinkel;
 			w = Winkel(cls_ship_Position, target.objectPosition_now);
 			// Diagnostic only; it compares the angle from object_x/y with the one from
 			// objectPosition_now.
-			if (v != w) Console.WriteLine(string.Format("<getTargetDrehung> Winkel: {0:#.000} - {1:#.000}", v, w));
+			if (shipWinkel != w) Console.WriteLine(string.Format("<getTargetDrehung> Winkel: {0:#.000} - {1:#.000}", shipWinkel, w));
 
 			// E.g. 90 degrees gives 16+1 = 17.
-			int i = (int)(v / 360 * 64) + 1;
+			int i = (int)(shipWinkel / 360 * 64) + 1;
 			if (!cls_DrehungHash.ContainsKey(i)) Console.WriteLine("Fehler in getTargetDrehung: Winkel {0} nicht gefunden", i);
 			else {
 				int k = i;
@@ -466,10 +463,10 @@ namespace pelteRix {
 				if (i < 1) i += 64;
 				for (int j = 0; j < (cls_winkel_step * 2); j++) {
 					drehung = (Drehungen)cls_DrehungHash[i];
-					ds = Math.Abs(v - drehung.Winkel);
-					if (ds > 180) ds = 360 - ds;
-					if (ds < Winkelmax) {
-						Winkelmax = ds;
+					diff = Math.Abs(shipWinkel - drehung.Winkel);
+					if (diff > 180) diff = 360 - diff;
+					if (diff < winkelDiff) {
+						winkelDiff = diff;
 						k = i;
 					} else {
 						break;
