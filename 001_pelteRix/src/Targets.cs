@@ -7,7 +7,7 @@ namespace pelteRix
 	/// </summary>
 	public class CTargets
 	{
-		static CompareCollisionHit compareCollsionHit = new CompareCollisionHit();
+		static CompareCollisionHit compareCollisionHit = new CompareCollisionHit();
 		static CompareAsteroidGroesse compareAsteroidGroesse = new CompareAsteroidGroesse();
 		static CompareAsteroidEntfernung compareAsteroidEntfernung = new CompareAsteroidEntfernung();
 		static CompareAsteroidHitDrehung compareAsteroidHitDrehung = new CompareAsteroidHitDrehung();
@@ -63,13 +63,13 @@ namespace pelteRix
 			CPunkt tmpPunkt;
 			CShot tmpShot = null;
 			double dist = 0;
-			double fehler = 2*1024*1024;
+			double fehler;
 			
 			// Sorts Shots so that Shots[nummer] can be compared with the index the shot had in the
 			// frame list.
 			Shots.Sort();
 
-			// The 2*1024*1024 starting value is never used; the match tolerance is 5 units.
+			// The match tolerance is 5 units.
 			fehler = 5;
 			if (Shots.Count > nummer) {
 				// Herausfiltern des passenden Schusses anhand der Nummer
@@ -227,7 +227,7 @@ namespace pelteRix
 			CPunkt tmpPunkt;
 			CShot tmpShot = null;
 			double dist = 0;
-			double fehler = 2*1024*1024;
+			double fehler;
 			
 			Shots.Sort();
 			fehler = 5;
@@ -378,7 +378,7 @@ namespace pelteRix
 			CPunkt position = new CPunkt(x, y);
 			CPunkt tmpPunkt;
 			double dist = 0;
-			double fehler = 2*1024*1024;
+			double fehler;
 
 			Asteroids.Sort();
 
@@ -847,7 +847,7 @@ namespace pelteRix
 				HitList.Add(asteroid);
 			}
 			tmpList = getCollisionObjects();
-			tmpList.Sort(compareCollsionHit);
+			tmpList.Sort(compareCollisionHit);
 			// Walks the sorted list backwards and inserts each item at index 0, so the list keeps
 			// the comparer's order at the front of HitList.
 			for (int i = tmpList.Count-1; i > -1; i--)

@@ -28,7 +28,6 @@ namespace pelteRix{
 
 		#region public static Set-Methoden
 		public static void setShip(int x, int y, int dx, int dy, int frameNumber){
-			string drehung = dx.ToString() + " " + dy.ToString(); 
 			Ship.SetPosition(x,y,frameNumber); 
 			Ship.Drehung = CDrehung.getDrehung(dx,dy);
 		}
@@ -55,7 +54,7 @@ namespace pelteRix{
 			CPunkt FuturePos;
 			CShot FutureShot = null;
 			double dist;
-			double distTreffer = 2097151; //0x1fffff
+			double distTreffer;
 
 
 			// Sorting comes before the index lookup, so Shots[nummer] is read by its position
@@ -231,7 +230,7 @@ namespace pelteRix{
 			CPunkt FuturePos;
 			CShot FutureShot = null;
 			double dist;
-			double distTreffer = 2097151; //0x1fffff
+			double distTreffer;
 
 
 			Shots.Sort(); // Nach Frame sortieren
@@ -382,7 +381,7 @@ namespace pelteRix{
 			CPunkt p = new CPunkt(x,y);
 			CPunkt FuturePos;
 			double dist;
-			double distTreffer = 2097151; //0x1fffff
+			double distTreffer;
 
 
 			Asteroids.Sort();  
@@ -558,7 +557,6 @@ namespace pelteRix{
 						}
 					} else {
 						// Abstand - Soll etliches unter UnterkanteFluchtlinie liegen.
-						dist = p.Entfernung_XY(aktuellerFelsen.Startposition);
 						dist = p.Entfernung(aktuellerFelsen.Startposition);
 						if (dist < 10) {
 							// naechste naechste Position
@@ -661,7 +659,7 @@ namespace pelteRix{
 		private static void checkTarget(CShot checkShot) {
 			CPunkt p, q;
 			CAsteroid Getroffener = null;
-			int dist=0;
+			int actDist=0;
 			int treffer = 1000;
 
 			checkShot.Hit_Serialnummer = 0;
@@ -682,7 +680,7 @@ namespace pelteRix{
 
 					if (aktuellerFelsen.FuturePositions.Count <2) continue;
 
-					dist = aktuellerFelsen.Radius/2;
+					actDist = aktuellerFelsen.Radius/2;
 					// Rocks with fewer than ten predicted positions are not considered for a hit.
 					if (aktuellerFelsen.FuturePositions.Count  < 10) continue;
 
@@ -692,8 +690,8 @@ namespace pelteRix{
 					for (z =0; z<checkShot.FuturePositions.Count;z++) {
 						p = checkShot.FuturePositions[z] as CPunkt;
 						q = aktuellerFelsen.FuturePositions[z] as CPunkt;
-						int remember = (int)p.Entfernung_XY(q);
-						if (remember < dist) {
+						int dist = (int)p.Entfernung_XY(q);
+						if (dist < actDist) {
 							if (treffer > z) {
 								treffer = z;
 								Getroffener=aktuellerFelsen;
@@ -725,16 +723,16 @@ namespace pelteRix{
 			int min = 0x1fffff;
 
 			TargetData.ConsoleWriteLine("Kollision ??");
-			int win;
+			int nextFrame;
 			ArrayList ForResult = getCollisionObjects();
 			CAsteroid tmpAsteroid = null;
 			foreach(int snr in ForResult) {
 				if (AsteroidsHash.ContainsKey(snr)) {
 					tmpAsteroid = (AsteroidsHash[snr] as CAsteroid);
-					win=tmpAsteroid.HitShip;
-					if (win>0) {
-						if (win < min) {
-							min=win;
+					nextFrame=tmpAsteroid.HitShip;
+					if (nextFrame>0) {
+						if (nextFrame < min) {
+							min=nextFrame;
 							returnValue=tmpAsteroid.Serialnummer;
 							TargetData.ConsoleWriteLine("Kollision: [{0}]-{1}",returnValue,min);
 						}
@@ -762,7 +760,6 @@ namespace pelteRix{
 			return SNR;
 		}
 
-		private int tmpInt=0;
 	}
 
 	
