@@ -132,7 +132,7 @@ namespace pelteRix
             Punkt_new schnittpunkt1, schnittpunkt2;
             Punkt_new helpPunkt1, helpPunkt2, helpPunkt3, helpPunkt4;
             Punkt shipPoint = TargetData.shipPosition;
-            Punkt_new passendesSchiff = getClossedPoint(objectRoute, shipPoint);
+            Punkt_new lotfusspunkt = getClossedPoint(objectRoute, shipPoint);
             Drehung_Target saucerDrehung = new Drehung_Target();
             Drehungen drehung;
             double distanz1, distanz2, shotDistanz1, shotDistanz2, objektDistanz;
@@ -144,10 +144,10 @@ namespace pelteRix
             int min_Dauer;
             // Start value for the best saucer wait time; any real min_Dauer is smaller, so the
             // first usable turn is accepted.
-            int zielDistanz = 2097151;
+            int min_Wartezeit = 2097151;
 
             // Pruefung auf passendes Schiff des Objektes
-            CollisionCourse = passendesSchiff.Distance( shipPoint ) < (TargetData.ship_radius + radius);
+            CollisionCourse = lotfusspunkt.Distance( shipPoint ) < (TargetData.ship_radius + radius);
 
             // Hitlist is rebuilt on every update; stale turns from earlier frames never survive.
             Hitlist.Clear();
@@ -257,13 +257,13 @@ namespace pelteRix
                         case FLUGOBJECT.Saucer:
                             // Saucer: prefer the shortest wait; a turn that allows firing now
                             // replaces one that does not.
-                            if ((min_Dauer < zielDistanz))
+                            if ((min_Dauer < min_Wartezeit))
                             {
                                 if ((!saucerDrehung.Feuer_frei) || (feuerFrei))
                                 {
                                     if ((!saucerDrehung.Feuer_frei) || (feuerFrei == false) || (saucerDrehung.Zieldauer <= dauer))
                                     {
-                                        zielDistanz = min_Dauer;
+                                        min_Wartezeit = min_Dauer;
                                         saucerDrehung.Feuer_frei = deltaFrames1 < 0 || deltaFrames2 < 0;
                                         saucerDrehung.Drehung_Nummer = ix;
                                         saucerDrehung.P1_hit_P1 = deltaFrames;

@@ -110,9 +110,9 @@ namespace pelteRix{
       #region "Zugriffsvariablen"
       //Allgemein
       Gerade_new G1;
-      Punkt_new G2;
+      Punkt_new schnittpunkt2;
       int feuer_frei_frames=0;
-      int help;
+      int min_Dauer;
       bool do_Analyse=false;
       bool feuer_frei=false;
       
@@ -125,12 +125,12 @@ namespace pelteRix{
       Punkt shipPos=TargetData.shipPosition;
       lotfusspunkt=getClossedPoint(flugbahn, shipPos);
       Drehungen drehung;
-      double D1, D2, D3, D4, P1_Pos_Flugpos, DeltaP1P4, DeltaP1P5, NullDistanz1, NullDistanz2, NullDistanz3;
+      double D1, D2, D3, D4, P1_Pos_Flugpos, DeltaP1P4, DeltaP1P5, P1_Schusszeit, P4_Schusszeit, P5_Schusszeit;
       double P1_Flugzeit, P4_Flugzeit, P5_Flugzeit;
       int P1_Zielzeit, P4_Zielzeit, P5_Zielzeit;
       // Starting value that any real waiting time must be below for the first saucer candidate to
       // be taken.
-      int hit_friendly_frames=2097151;
+      int min_Wartezeit=2097151;
       CollisionCourse=(lotfusspunkt.Distance(shipPos)<(TargetData.ship_radius+radius));
       // Hitlist holds only the result of the latest position.
       Hitlist.Clear();
@@ -146,7 +146,6 @@ namespace pelteRix{
         #region Drehung G1, G2, Wartezeit
         //Geraden G1 und Folgegerade G2 der Drehungen sollten ermittelt werden
         drehung=(Drehungen)TargetData.DrehungHash[i];
-        double dR1=flugbahn.m/drehung.G1.m;
         
         G1=drehung.G1;
 
@@ -159,22 +158,22 @@ namespace pelteRix{
         if ((drehmittelpunkt.x_dbl/drehung.G1.dx)<0) continue;
 
         //Wenn wir die Senkrechten nicht schneiden, dann kann ausgeschlossen werden
-        double ddy=drehmittelpunkt.delta_x(cls_Flugbahn.Aktuelleposition);
-        // Keeps the point only when ddy and the path's dx agree in sign. A dx of 0 goes with
-        // ddy<=0.
-        if (ddy>0 && flugbahn.dx<=0 || ddy<=0 && flugbahn.dx>0){
+        double flug_dx=drehmittelpunkt.delta_x(cls_Flugbahn.Aktuelleposition);
+        // Keeps the point only when flug_dx and the path's dx agree in sign. A dx of 0 goes with
+        // flug_dx<=0.
+        if (flug_dx>0 && flugbahn.dx<=0 || flug_dx<=0 && flugbahn.dx>0){
           continue;
         }
         
-        G2=flugbahn.schneidet_Gerade(drehung.G2);
-        if (G2==null){
+        schnittpunkt2=flugbahn.schneidet_Gerade(drehung.G2);
+        if (schnittpunkt2==null){
           continue;
         }
         #endregion
 
         #region Return-Point-Distance P1, P4, P5
         D1=drehmittelpunkt.Distance(shipPos);
-        D2=G2.Distance(shipPos);
+        D2=schnittpunkt2.Distance(shipPos);
 
         //Zeit-Berechung P1, P4, P5        
         P1_Pos_Flugpos=drehmittelpunkt.Distance(cls_Flugbahn.Aktuelleposition);
@@ -184,21 +183,21 @@ namespace pelteRix{
         // (110,55).
         double faktor=radius/D2;
         double ddx=drehmittelpunkt.x_dbl*faktor;
-        double ddy2=drehmittelpunkt.y_dbl*faktor;
-        p1L=new Punkt_new(drehmittelpunkt.x_dbl-ddx, drehmittelpunkt.y_dbl-ddy2);
-        p1R=new Punkt_new(drehmittelpunkt.x_dbl+ddx, drehmittelpunkt.y_dbl+ddy2);
+        double ddy=drehmittelpunkt.y_dbl*faktor;
+        p1L=new Punkt_new(drehmittelpunkt.x_dbl-ddx, drehmittelpunkt.y_dbl-ddy);
+        p1R=new Punkt_new(drehmittelpunkt.x_dbl+ddx, drehmittelpunkt.y_dbl+ddy);
         
         D3=p1L.Distance(shipPos);
         D4=p1R.Distance(shipPos);
         
-        // p2L and p2R use the offset between the meeting point and G2. Their distances from the
-        // current position set the P4 and P5 flight times.
-        ddx=drehmittelpunkt.delta_x(G2)*faktor;
-        ddy2=drehmittelpunkt.delta_y(G2)*faktor;
+        // p2L and p2R use the offset between the meeting point and schnittpunkt2. Their distances
+        // from the current position set the P4 and P5 flight times.
+        ddx=drehmittelpunkt.delta_x(schnittpunkt2)*faktor;
+        ddy=drehmittelpunkt.delta_y(schnittpunkt2)*faktor;
         
 
-        p2L=new Punkt_new(drehmittelpunkt.x_dbl-ddx, drehmittelpunkt.y_dbl-ddy2);
-        p2R=new Punkt_new(drehmittelpunkt.x_dbl+ddx, drehmittelpunkt.y_dbl+ddy2);
+        p2L=new Punkt_new(drehmittelpunkt.x_dbl-ddx, drehmittelpunkt.y_dbl-ddy);
+        p2R=new Punkt_new(drehmittelpunkt.x_dbl+ddx, drehmittelpunkt.y_dbl+ddy);
         
         DeltaP1P4=p2L.Distance(cls_Flugbahn.Aktuelleposition);
         DeltaP1P5=p2R.Distance(cls_Flugbahn.Aktuelleposition);
@@ -210,24 +209,24 @@ namespace pelteRix{
         P5_Flugzeit=DeltaP1P5/cls_Flugbahn.Geschwindigkeit;
 
         // Shot travel is counted 20 units short. Example: D1 220 with shotSpeed 8 gives
-        // NullDistanz1 25 frames.
+        // P1_Schusszeit 25 frames.
         D1-=20;
         D3-=20;
         D4-=20;
-        NullDistanz1=D1/TargetData.shotSpeed;
-        NullDistanz2=D3/TargetData.shotSpeed;
-        NullDistanz3=D4/TargetData.shotSpeed;
+        P1_Schusszeit=D1/TargetData.shotSpeed;
+        P4_Schusszeit=D3/TargetData.shotSpeed;
+        P5_Schusszeit=D4/TargetData.shotSpeed;
         // Target time minus shot time, truncated toward zero. A positive value is the number of
-        // frames to wait. Example: P4_Flugzeit 40 minus NullDistanz2 25 gives 15.
-        P1_Zielzeit=(int)(P1_Flugzeit-NullDistanz1);
-        P4_Zielzeit=(int)(P4_Flugzeit-NullDistanz2);
-        P5_Zielzeit=(int)(P5_Flugzeit-NullDistanz3);
+        // frames to wait. Example: P4_Flugzeit 40 minus P4_Schusszeit 25 gives 15.
+        P1_Zielzeit=(int)(P1_Flugzeit-P1_Schusszeit);
+        P4_Zielzeit=(int)(P4_Flugzeit-P4_Schusszeit);
+        P5_Zielzeit=(int)(P5_Flugzeit-P5_Schusszeit);
 
 
         // At least one of P4 and P5 must still lie ahead.
         if (!(P4_Zielzeit>0 || P5_Zielzeit>0))continue;
         
-        help=(P4_Zielzeit<P5_Zielzeit)?P4_Zielzeit:P5_Zielzeit;
+        min_Dauer=(P4_Zielzeit<P5_Zielzeit)?P4_Zielzeit:P5_Zielzeit;
         // One negative side means the window is already open. feuer_frei_frames is the gap between
         // the two sides.
         feuer_frei=(P4_Zielzeit<0 || P5_Zielzeit<0);
@@ -244,7 +243,7 @@ namespace pelteRix{
             Drehung_Target tmp_Drehung=new Drehung_Target();
 
             tmp_Drehung.Feuer_frei=feuer_frei;
-            tmp_Drehung.Wartezeit=help;
+            tmp_Drehung.Wartezeit=min_Dauer;
             tmp_Drehung.Drehung_Nummer=i;
             tmp_Drehung.P1_hit_P1=P1_Zielzeit;
             tmp_Drehung.P4_hit_P6=P4_Zielzeit;
@@ -262,13 +261,13 @@ namespace pelteRix{
           case FLUGOBJECT.Saucer:{
             // Lower waits replace the stored saucer choice. A stored fire-now choice is kept over
             // one that isn't fire-now, or when its Zieldauer exceeds the new feuer_frei_frames.
-            if (help<hit_friendly_frames){
+            if (min_Dauer<min_Wartezeit){
               if (hit_Drehung.Feuer_frei && !feuer_frei){
                 //Feuer frei hat Priorität
               }else if (hit_Drehung.Feuer_frei && feuer_frei && hit_Drehung.Zieldauer>feuer_frei_frames){
                 //Feuer-frei-Frame < alt
               }else{
-                hit_friendly_frames=help;
+                min_Wartezeit=min_Dauer;
                 hit_Drehung.Feuer_frei=((P4_Zielzeit<0 || P5_Zielzeit<0));
                 hit_Drehung.Drehung_Nummer=i;
                 hit_Drehung.P1_hit_P1=P1_Zielzeit;
