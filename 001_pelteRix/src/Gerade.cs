@@ -252,8 +252,7 @@ namespace pelteRix
 		 * ---------------------------------------------------------------------------*/
         public double x( int y )
 		{
-			double double_y = y;		
-			return x( double_y );
+			return x( (double)y );
 		}
         /* -----------------------------------------------------------------------------
 		 * Funktion:	X( y )
@@ -276,8 +275,7 @@ namespace pelteRix
 		 * ---------------------------------------------------------------------------*/
         public double y( int x )
 		{
-			double double_x = x;		
-			return y( double_x );
+			return y( (double)x );
 		}
         /* -----------------------------------------------------------------------------
 		 * Funktion:	Y( differenz_ab_Y-Achse )

@@ -159,7 +159,7 @@ namespace pelteRix
                 // around the ship.
                 cls_shots[shotNumber].hit_ship = cls_shots[shotNumber].Fluglinie.schneidet_Kreis(new Kreis(TargetData.shipPosition, 20)) >= 0;
                 // Frames to impact: distance to ship minus 27, divided by speed.
-                cls_shots[shotNumber].hit_frame = (int)(( cls_shots[shotNumber].now_position.Distance(TargetData.shipPosition) - 27)
+                cls_shots[shotNumber].hit_frame = (int)(( cls_shots[shotNumber].now_position.Distance(TargetData.shipPosition) - TargetData.ship_radius)
                                                               / cls_shots[shotNumber].speed);
 
                 if ((cls_shots[shotNumber].hit_ship))

@@ -114,7 +114,7 @@ namespace pelteRix{
         // The shot line must cross a circle of radius 20 around the ship. hit_frame counts frames
         // to within 27 of the ship. Example: distance 107 at speed 8 gives 10.
         cls_shots[shotNumber].hit_ship=cls_shots[shotNumber].Fluglinie.schneidet_Kreis(new Kreis(TargetData.shipPosition, 20))>=0;
-        cls_shots[shotNumber].hit_frame=(int)((cls_shots[shotNumber].now_position.Distance(TargetData.shipPosition)-27)/cls_shots[shotNumber].speed);
+        cls_shots[shotNumber].hit_frame=(int)((cls_shots[shotNumber].now_position.Distance(TargetData.shipPosition)-TargetData.ship_radius)/cls_shots[shotNumber].speed);
         if (cls_shots[shotNumber].hit_ship){
           // A hit counts only while the shot gets closer. This must run before last_Position is
           // updated below.
