@@ -199,11 +199,10 @@ namespace pelteRix
 		{
 			Punkt result;
 			double nmzaehler, nmnenner, x, y;
-			// A line along the y axis (dx 0, dy not 0) has no m; it meets any other line at its x.
-			bool senkrecht = parallele_Y_Achse && !parallele_X_Achse, gerade_senkrecht = gerade.parallele_Y_Achse && !gerade.parallele_X_Achse;
+			// A line along the y axis has no m; it meets any other line at its x.
 			nmzaehler = this.cls_b - gerade.b;
 			nmnenner = gerade.m - this.cls_m;
-			if( senkrecht != gerade_senkrecht )
+			if( senkrecht != gerade.senkrecht )
 				x = senkrecht ? this.cls_fxy : gerade.cls_fxy;
 			// Parallel lines have equal slopes and no single crossing, so null is returned.
 			else if( nmnenner == 0 )
@@ -234,7 +233,7 @@ namespace pelteRix
         public static double Diskriminante( Gerade gerade, Kreis kreis )
 		{
 			// A line along the y axis has m 0; its gap to the centre is taken along x.
-			double fxa = ( gerade.parallele_Y_Achse && !gerade.parallele_X_Achse ) ? gerade.cls_fxy - kreis.mittelpunkt.x_dbl
+			double fxa = gerade.senkrecht ? gerade.cls_fxy - kreis.mittelpunkt.x_dbl
 				: ( gerade.y( kreis.mittelpunkt.x_dbl ) - kreis.mittelpunkt.y_dbl );
 			double fxab = fxa * fxa;
 			double ebene = 1 + ( gerade.m * gerade.m );
@@ -303,6 +302,8 @@ namespace pelteRix
         public double dx{ get { return cls_dx; } }
         // ------------------------------------------------------------------------
         public double dy{ get { return cls_dy; } }
+        // ------------------------------------------------------------------------
+        private bool senkrecht { get { return parallele_Y_Achse && !parallele_X_Achse; } }	// entlang der y-Achse (dx 0, dy nicht 0)
 
         // ------------------------------------------------------------------------
         /* -----------------------------------------------------------------------------

@@ -19,6 +19,12 @@ namespace pelteRix{
     
     private bool parallele_X_Achse;
     private bool parallele_Y_Achse;
+    // Along the y axis: dx 0, dy not 0.
+    private bool senkrecht{
+      get{
+        return parallele_Y_Achse && !parallele_X_Achse;
+      }
+    }
 
     /// <summary>
     /// The points are copied, so later changes to the arguments do not move the line.
@@ -176,9 +182,8 @@ namespace pelteRix{
       double schnittPunkt_x, schnittPunkt_y;
       double deltaB=b-gerade.b;
       double deltaM=gerade.m-m;
-      // A line along the y axis (dx 0, dy not 0) has no m; it meets any other line at its x.
-      bool senkrecht=parallele_Y_Achse && !parallele_X_Achse, gerade_senkrecht=gerade.parallele_Y_Achse && !gerade.parallele_X_Achse;
-      if (senkrecht!=gerade_senkrecht) schnittPunkt_x=senkrecht ? cls_fxy : gerade.cls_fxy;
+      // A line along the y axis has no m; it meets any other line at its x.
+      if (senkrecht!=gerade.senkrecht) schnittPunkt_x=senkrecht ? cls_fxy : gerade.cls_fxy;
       else if (deltaM==0)return null;
       else schnittPunkt_x=deltaB/deltaM;
       schnittPunkt_y=senkrecht ? gerade.y(schnittPunkt_x) : y(schnittPunkt_x);
@@ -195,7 +200,7 @@ namespace pelteRix{
     /// </summary>
     static public double Diskriminante(Gerade gerade, Kreis kreis){
       // A line along the y axis has m 0; its gap to the centre is taken along x.
-      double y1=(gerade.parallele_Y_Achse && !gerade.parallele_X_Achse) ? gerade.cls_fxy-kreis.mittelpunkt.x_dbl
+      double y1=gerade.senkrecht ? gerade.cls_fxy-kreis.mittelpunkt.x_dbl
         : gerade.y(kreis.mittelpunkt.x_dbl)-kreis.mittelpunkt.y_dbl;
       double yq=y1*y1;
       
