@@ -274,8 +274,10 @@ namespace pelteRix {
 
             // Returns the discriminant alone, without the crossing points; callers only test its
             // sign. A vertical line (m NaN) meets the circle where its x lies within the radius.
-            if (double.IsNaN(gerade.m))
-                return kreis.radius * kreis.radius - (gerade.cls_fxy - kreis.mittelpunkt.x_dbl) * (gerade.cls_fxy - kreis.mittelpunkt.x_dbl);
+            if (double.IsNaN(gerade.m)) {
+                double xDelta = gerade.cls_fxy - kreis.mittelpunkt.x_dbl;
+                return kreis.radius * kreis.radius - xDelta * xDelta;
+            }
             yDelta = gerade.y(kreis.mittelpunkt.x_dbl) - kreis.mittelpunkt.y_dbl;
             yDeltaP2 = (yDelta * yDelta);
             PowM = 1 + (gerade.m * gerade.m);

@@ -197,8 +197,10 @@ namespace pelteRix {
 
 		public static double Diskriminante(Gerade_new gerade, Kreis kreis) {
 			// A vertical line (m NaN) meets the circle where its x lies within the radius.
-			if (double.IsNaN(gerade.m))
-				return kreis.radius * kreis.radius - (gerade.cls_fxy - kreis.mittelpunkt.x_dbl) * (gerade.cls_fxy - kreis.mittelpunkt.x_dbl);
+			if (double.IsNaN(gerade.m)) {
+				double xDelta = gerade.cls_fxy - kreis.mittelpunkt.x_dbl;
+				return kreis.radius * kreis.radius - xDelta * xDelta;
+			}
 			double yDiff = gerade.y(kreis.mittelpunkt.x_dbl) - kreis.mittelpunkt.y_dbl;
 			double ydsquare = yDiff * yDiff;
 			double factor = 1 + (gerade.m * gerade.m);
