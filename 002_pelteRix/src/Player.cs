@@ -28,7 +28,7 @@ namespace pelteRix
 			KeysPacket my_packet = new KeysPacket();
 
 			GameStatus ACTUAL_GAMESTATUS = new GameStatus();
-			CDrehung shipDrehung = new CDrehung(1, 1);
+			CDrehung shipDrehung;
 			CAsteroid al_asteroid = null;
 			CAsteroidTarget al_target;
 			ArrayList collisionAsteroids = new ArrayList(128);
