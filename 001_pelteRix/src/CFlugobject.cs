@@ -257,12 +257,12 @@ namespace pelteRix
 			if (Delta_x > 500)
 				Delta_x -= 1024;
 			else if (Delta_x < -500)
-				Delta_x += 1023;
+				Delta_x += 1024;
 
 			if (Delta_y > 500)
 				Delta_y -= 768;
 			else if (Delta_y < -500)
-				Delta_y += 767;
+				Delta_y += 768;
 
 			cls_position.x = Position_01.x + Delta_x;
 			cls_position.y = Position_01.y + Delta_y;
@@ -271,12 +271,12 @@ namespace pelteRix
 			if (cls_position.x > 1023)
 				cls_position.x -= 1024;
 			else if (cls_position.x < 0)
-				cls_position.x += 1023;
+				cls_position.x += 1024;
 
 			if (cls_position.y > 895)
 				cls_position.y -= 768;
 			else if (cls_position.y < 128)
-				cls_position.y += 767;
+				cls_position.y += 768;
 
 			return cls_position;
 		}
@@ -317,12 +317,12 @@ namespace pelteRix
 			if (Delta_x > 500)
 				Delta_x -= 1024;
 			else if (Delta_x < -500)
-				Delta_x += 1023;
+				Delta_x += 1024;
 
 			if (Delta_y > 500)
 				Delta_y -= 768;
 			else if (Delta_y < -500)
-				Delta_y += 767;
+				Delta_y += 768;
 
 			cls_position.x = Aktuelleposition.x + Delta_x;
 			cls_position.y = Aktuelleposition.y + Delta_y;
@@ -331,12 +331,12 @@ namespace pelteRix
 			if (cls_position.x > 1023)
 				cls_position.x -= 1024;
 			else if (cls_position.x < 0)
-				cls_position.x += 1023;
+				cls_position.x += 1024;
 
 			if (cls_position.y > 895)
 				cls_position.y -= 768;
 			else if (cls_position.y < 128)
-				cls_position.y += 767;
+				cls_position.y += 768;
 
 			return cls_position;
 		}

@@ -83,12 +83,12 @@ namespace pelteRix
 			if (Delta_x > 500)
 				Delta_x -= 1024;
 			else if (Delta_x < -500)
-				Delta_x += 1023;
+				Delta_x += 1024;
 
 			if (Delta_y > 500)
 				Delta_y -= 768;
 			else if (Delta_y < -500)
-				Delta_y += 767;
+				Delta_y += 768;
 
 			Position_P1 = new CPunkt(0, 0);
 			Position_P1.x = Position_01.x + Delta_x;
@@ -98,12 +98,12 @@ namespace pelteRix
 			if (Position_P1.x > 1023)
 				Position_P1.x -= 1024;
 			else if (Position_P1.x < 0)
-				Position_P1.x += 1023;
+				Position_P1.x += 1024;
 
 			if (Position_P1.y > 895)
 				Position_P1.y -= 768;
 			else if (Position_P1.y < 128)
-				Position_P1.y += 767;
+				Position_P1.y += 768;
 
 			return Position_P1;
 		}

@@ -240,13 +240,13 @@ namespace pelteRix
 			if(delta_x > 500) 
 				delta_x -= 1024;
 			else if(delta_x < -500) 
-				delta_x += 1023; //Abweichung beim Rundlauf verhindern!!
+				delta_x += 1024; //Abweichung beim Rundlauf verhindern!!
 			if(delta_y > 500)
 			{
 				delta_y -= 768;}
 			else if(delta_y < -500)
 			{
-				delta_y += 767; //Abweichung beim Rundlauf verhindern!!
+				delta_y += 768; //Abweichung beim Rundlauf verhindern!!
 			}
 
 			cls_position.x = position_2.x + delta_x;
@@ -255,12 +255,12 @@ namespace pelteRix
 			// Keeps x within 0..1023 and y within 128..895, e.g. x 1030 becomes 6 and y 900
 			// becomes 132.
 			if(cls_position.x > 1023) cls_position.x -= 1024;
-			else if(cls_position.x < 0) cls_position.x += 1023; //Abweichung beim Rundlauf verhindern!!
+			else if(cls_position.x < 0) cls_position.x += 1024; //Abweichung beim Rundlauf verhindern!!
 			if(cls_position.y > 895)
 			{
 				cls_position.y -= 768;}
 			else if(cls_position.y < 128)
-				cls_position.y += 767; //Abweichung beim Rundlauf verhindern!!
+				cls_position.y += 768; //Abweichung beim Rundlauf verhindern!!
 
 			return cls_position;
 		}
@@ -293,25 +293,25 @@ namespace pelteRix
 			if(delta_x > 500) 
 				delta_x -= 1024;
 			else if(delta_x < -500) 
-				delta_x += 1023; //Abweichung beim Rundlauf verhindern!!
+				delta_x += 1024; //Abweichung beim Rundlauf verhindern!!
 			if(delta_y > 500)
 			{
 				delta_y -= 768;}
 			else if(delta_y < -500)
 			{
-				delta_y += 767; //Abweichung beim Rundlauf verhindern!!
+				delta_y += 768; //Abweichung beim Rundlauf verhindern!!
 			}
 
 			cls_position.x = Aktuelleposition.x + delta_x;
 			cls_position.y = Aktuelleposition.y + delta_y;
 
 			if(cls_position.x > 1023) cls_position.x -= 1024;
-			else if(cls_position.x < 0) cls_position.x += 1023; //Abweichung beim Rundlauf verhindern!!
+			else if(cls_position.x < 0) cls_position.x += 1024; //Abweichung beim Rundlauf verhindern!!
 			if(cls_position.y > 895)
 			{
 				cls_position.y -= 768;}
 			else if(cls_position.y < 128)
-				cls_position.y += 767; //Abweichung beim Rundlauf verhindern!!
+				cls_position.y += 768; //Abweichung beim Rundlauf verhindern!!
 
 			return cls_position;
 		}

@@ -68,12 +68,12 @@ namespace pelteRix
 			   if (dx > 500)
 				   dx -= 1024;
 			   else if (dx < -500)
-				   dx += 1023;
+				   dx += 1024;
 			   if (dy > 500)
 			   {    dy -= 768;
 			   }
 			   else if (dy < -500)
-				   dy += 767;
+				   dy += 768;
 
 
 			   pos = new CPunkt(0, 0);
@@ -83,13 +83,13 @@ namespace pelteRix
 			   if (pos.x > 1023)
 				   pos.x -= 1024;
 			   else if (pos.x < 0)
-				   pos.x += 1023;
+				   pos.x += 1024;
 
 			   if (pos.y > 895)
 			   {    pos.y -= 768;
 			   }
 			   else if (pos.y < 128)
-				   pos.y += 767;
+				   pos.y += 768;
 
 			   return pos;
 			}

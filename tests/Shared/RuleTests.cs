@@ -278,7 +278,7 @@ namespace pelteRix.Tests
 			Assert.Equal(16, p.x);
 			Assert.Equal(520, p.y);
 			p = Gesehen(500, 140, 0, -5, 10, 11, 12).Berechneposition(2);
-			Assert.Equal(120 + 767, p.y);
+			Assert.Equal(120 + 768, p.y);
 		}
 
 		[Fact]
