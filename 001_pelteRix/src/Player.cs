@@ -762,7 +762,7 @@ namespace pelteRix
 			int vx, vy;
 			int dx = 0, dy = 0;
 			int state = 0;
-			int i, temp = 0, brightness;
+			int i, sf = 0, brightness;
 			int pframeno = packet.frameno;
 			game.clear();
 			// Only frames whose second vector-RAM word is 0xE0 or 0xE2 are decoded; any other
@@ -773,19 +773,18 @@ namespace pelteRix
 			for(i = 1; i < 513; i++)
 			{
 				// Shift binds tighter than &, so this masks with 15 << 12 and keeps only the top
-				// four bits of the word; r is that opcode value, 0 to 15.
-				int scale = ((screen[i] & 15 << 12));
-				int r = scale >> 12;
+				// four bits of the word; opcode is that value, 0 to 15.
+				int opcode = (screen[i] & 15 << 12) >> 12;
 				
 
-				switch(r)
+				switch(opcode)
 				{
-					// Opcode 10 sets the beam position; temp keeps the top four bits of the second
-					// word, and the next opcode 12 stores it as the asteroid type or saucer size.
+					// Opcode 10 sets the beam position; sf keeps the top four bits of the second
+					// word, and the next opcode 12 stores it as the asteroid's sf or the saucer size.
 					case 10:
 						y = screen[i] & 0x3FF;
 						x = screen[i + 1] & 0x3FF;
-						temp = screen[i + 1] >> 12;
+						sf = screen[i + 1] >> 12;
 						break;
 					case 11:
 						return;
@@ -800,28 +799,28 @@ namespace pelteRix
 								// game.nasteroids never exceeds game.asteroids.Length.
 								if (game.nasteroids < game.asteroids.Length)
 								{
-									game.asteroids[game.nasteroids].set(x, y, 1, temp,pframeno,game.nasteroids);
+									game.asteroids[game.nasteroids].set(x, y, 1, sf,pframeno,game.nasteroids);
 									game.nasteroids++;
 								}
 								break;
 							case 2303: // medium asteroids
 								if (game.nasteroids < game.asteroids.Length)
 								{
-									game.asteroids[game.nasteroids].set(x, y, 2, temp,pframeno,game.nasteroids);
+									game.asteroids[game.nasteroids].set(x, y, 2, sf,pframeno,game.nasteroids);
 									game.nasteroids++;
 								}
 								break;
 							case 2317: // large asteroid 
 								if (game.nasteroids < game.asteroids.Length)
 								{
-									game.asteroids[game.nasteroids].set(x, y, 3, temp,pframeno,game.nasteroids);
+									game.asteroids[game.nasteroids].set(x, y, 3, sf,pframeno,game.nasteroids);
 									game.nasteroids++;
 								}
 								break;
 							case 2330: // huge asteroid 
 								if (game.nasteroids < game.asteroids.Length)
 								{
-									game.asteroids[game.nasteroids].set(x, y, 4, temp,pframeno,game.nasteroids);
+									game.asteroids[game.nasteroids].set(x, y, 4, sf,pframeno,game.nasteroids);
 									game.nasteroids++;
 								}
 								break;
@@ -829,7 +828,7 @@ namespace pelteRix
 								game.saucer_present = true; 
 								game.saucer_x = x;
 								game.saucer_y = y;
-								game.saucer_size = temp; 
+								game.saucer_size = sf; 
 								break;
 						}
 						break;
@@ -839,7 +838,7 @@ namespace pelteRix
 					case 15:
 						break;
 				}
-				if(r < 10)
+				if(opcode < 10)
 				{
 					vy = screen[i] & 0x3FF; if((screen[i] & 0x400) != 0) vy = -vy;
 					vx = screen[i + 1] & 0x3FF; if((screen[i + 1] & 0x400) != 0) vx = -vx;
@@ -853,7 +852,7 @@ namespace pelteRix
 					// The ship is taken from two back-to-back opcode-6 vectors at brightness 0xC
 					// with both components nonzero. The first stores its delta, and the second
 					// sets the position and the direction as the difference of the two deltas.
-					if(r == 6 && brightness == 0xC && vx != 0 && vy != 0)
+					if(opcode == 6 && brightness == 0xC && vx != 0 && vy != 0)
 					{
 						switch(state)
 						{
@@ -880,8 +879,8 @@ namespace pelteRix
 					}
 				}
 				// Opcodes up to 10 take two words, so the second word is skipped here; this is
-				// also why case 10 and the r < 10 branch read screen[i + 1].
-				if(r <= 10) i++;
+				// also why case 10 and the opcode < 10 branch read screen[i + 1].
+				if(opcode <= 10) i++;
 			}
 		}
 

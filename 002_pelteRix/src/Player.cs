@@ -521,7 +521,7 @@ namespace pelteRix
 			ushort[] regs = packet.vectorram2;
 
 			int x=0, y=0;
-			int type_race=0;
+			int sf=0;
 			int shipdy=0,shipdx=0;
 			int ship_data = 0;
 			int frame_number = packet.frameno;
@@ -532,14 +532,14 @@ namespace pelteRix
 			if(packet.vectorram[1] != 224 && packet.vectorram[1] != 226) return;
 			for(int PC = 1; PC < 513; PC++)
 			{
-				int data = regs[PC] >> 12;
-				switch(data)
+				int opcode = regs[PC] >> 12;
+				switch(opcode)
 				{
 //XY
 					case 10:
 						y = regs[PC]&1023;
 						x = regs[PC + 1]&1023;
-						type_race = regs[PC + 1] >> 12;
+						sf = regs[PC + 1] >> 12;
 						break;
 //STOP
 					case 11:
@@ -553,25 +553,25 @@ namespace pelteRix
 								//
 								//	Groesster Asteroid
 								//
-								game.asteroids[game.nasteroids].set(x, y,1,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,1,sf,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 							case 0x8FF:
 								//
 								//	Mittlerer Asteroid
 								//
-								game.asteroids[game.nasteroids].set(x, y,2,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,2,sf,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 							case 0x90D:
 								//
 								//	Kleiner Asteroid
 								//
-								game.asteroids[game.nasteroids].set(x, y,3,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,3,sf,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 							case 0x91A:
-								game.asteroids[game.nasteroids].set(x, y,4,type_race,frame_number,game.nasteroids);
+								game.asteroids[game.nasteroids].set(x, y,4,sf,frame_number,game.nasteroids);
 								game.nasteroids++;
 								break;
 
@@ -582,7 +582,7 @@ namespace pelteRix
 								game.saucer_present=true;
 								game.saucer_x=x;						
 								game.saucer_y=y;						
-								game.saucer_size=type_race;
+								game.saucer_size=sf;
 								break;
 						}
 
@@ -613,7 +613,7 @@ namespace pelteRix
 							game.nshots++;
 						}
 
-						if(data == 6 && brightness ==12  && sx !=0 && sy != 0)
+						if(opcode == 6 && brightness ==12  && sx !=0 && sy != 0)
 						{
 							switch(ship_data)
 							{
@@ -650,7 +650,7 @@ namespace pelteRix
 
 
 
-				if(data<=10) PC++;
+				if(opcode<=10) PC++;
 
 			} //	Schleifenende
 			return;
