@@ -276,7 +276,7 @@ namespace pelteRix
 
         public void setParameter(int new_x, int new_y, char frameNumber)
         {
-            bool rotated = false;
+            bool resetStartPosition = false;
 
             dx += new_x - x;
             dy += new_y - y;
@@ -289,29 +289,29 @@ namespace pelteRix
             if (new_x - x > 500)
             {
                 dx -= 1024;
-                rotated = true;
+                resetStartPosition = true;
             }
             else if (new_x - x < -500)
             {
                 dx += 1024;
-                rotated = true;
+                resetStartPosition = true;
             }
 
             // Same wrap rule for y on a 768-high screen, with 350 as the jump threshold.
             if (new_y - y > 350)
             {
                 dy -= 768;
-                rotated = true;
+                resetStartPosition = true;
             }
             else if (new_y - y < -350)
             {
                 dy += 768;
-                rotated = true;
+                resetStartPosition = true;
             }
 
             // After a wrap the start point is moved to the new position, so a line from start to
             // now never spans the screen edge.
-            if (rotated && start_Position != null)
+            if (resetStartPosition && start_Position != null)
             {
                 start_Position.x_dbl = new_x;
                 start_Position.y_dbl = new_y;

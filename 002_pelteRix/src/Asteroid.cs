@@ -95,7 +95,7 @@ namespace pelteRix{
       target.MoveTarget(new_x, new_y, frameNumber);
       TargetData.NewTargetObjects.Add(TargetData.NewTargetObjects.Keys.Count, target);
 
-      bool testit=false;
+      bool startPointChange=false;
       
       dx+=new_x-x;
       dy+=new_y-y;
@@ -107,22 +107,22 @@ namespace pelteRix{
       // going from 1020 to 4 adds -1016+1024=8 to dx.
       if (new_x-x>500){
         dx-=1024;
-        testit=true;
+        startPointChange=true;
       }else if (new_x-x<-500){
         dx+=1024;
-        testit=true;
+        startPointChange=true;
       }
 
       if (new_y-y>350){
         dy-=768;
-        testit=true;
+        startPointChange=true;
       }else if (new_y-y<-350){
         dy+=768;
-        testit=true;
+        startPointChange=true;
       }
 
       // After a wrap, the start position moves to the new point.
-      if (testit){
+      if (startPointChange){
         start_Position.x_dbl=new_x;
         start_Position.y_dbl=new_y;
       }
