@@ -181,22 +181,22 @@ namespace pelteRix
 			// itself.
 			CPunkt cls_temp_punkt = new CPunkt(0, 0);
 
-			double temp;
+			double entfernung;
 			// Start value above any distance on the field; a point farther than this is never
 			// picked.
-			double entfernungTemp = 2097151;
+			double kleinsteEntfernung = 2097151;
 			bool found = false;
 
 			foreach (CPunkt cls_punkt in punkteliste)
 			{
-				temp = Entfernung(cls_punkt);
+				entfernung = Entfernung(cls_punkt);
 				
-				if (temp < entfernungTemp)
+				if (entfernung < kleinsteEntfernung)
 				{
 					found = true;
 
 					cls_punkt.CopyTo(ref cls_temp_punkt); 
-					entfernungTemp = temp;
+					kleinsteEntfernung = entfernung;
 				}
 			}
 

@@ -149,29 +149,28 @@ namespace pelteRix
 		public CPunkt geringsteEntfernung(ArrayList punkteliste)
 		{
 			CPunkt result;
-			double erstePunktEntfernung;
+			double entfernung;
 			double kleinsteEntfernung;
-			bool init_true;
+			bool found;
 
 			result = new CPunkt(0, 0);
-			erstePunktEntfernung = 0;
 			// Starting value sits above any distance on the field. An empty list returns null;
 			// otherwise the result is a new point holding the nearest one's coordinates.
 			kleinsteEntfernung = 2.097151E+06;
-			init_true = false;
+			found = false;
 
 			foreach (CPunkt referenzpunkt in punkteliste)
 			{
-				erstePunktEntfernung = Entfernung(referenzpunkt);
-				if (erstePunktEntfernung < kleinsteEntfernung)
+				entfernung = Entfernung(referenzpunkt);
+				if (entfernung < kleinsteEntfernung)
 				{
-					init_true = true;
+					found = true;
 					referenzpunkt.CopyTo(ref result);
-					kleinsteEntfernung = erstePunktEntfernung;
+					kleinsteEntfernung = entfernung;
 				}
 			}
 
-			if (!init_true)
+			if (!found)
 				return null;
 
 			return result;

@@ -92,13 +92,13 @@ namespace pelteRix
 		/// </summary>
 		public static bool _PunkteInReihenfolge(Punkt point1, Punkt point2, Punkt point3)
 		{
-			bool result_x_xylast_x, result_y_xylast_y, result_x_x2last_x, result_y_x2last_y;
-			result_x_xylast_x = (point2.x_dbl-point1.x_dbl) >= 0;
-			result_y_xylast_y = (point2.y_dbl-point1.y_dbl) >= 0;
-			result_x_x2last_x = (point3.x_dbl-point2.x_dbl) >= 0;
-			result_y_x2last_y = (point3.y_dbl-point2.y_dbl) >= 0;
+			bool xteil1, yteil1, xteil2, yteil2;
+			xteil1 = (point2.x_dbl-point1.x_dbl) >= 0;
+			yteil1 = (point2.y_dbl-point1.y_dbl) >= 0;
+			xteil2 = (point3.x_dbl-point2.x_dbl) >= 0;
+			yteil2 = (point3.y_dbl-point2.y_dbl) >= 0;
 
-			return ((result_x_xylast_x == result_x_x2last_x) && (result_y_xylast_y == result_y_x2last_y));
+			return ((xteil1 == xteil2) && (yteil1 == yteil2));
 
 		}
 	
