@@ -799,8 +799,8 @@ namespace pelteRix
 			CAsteroid tmpAsteroid = null;
 			CAsteroid childAsteroid = null;
 			max_shots = 4;
-			int hitShip = 0;
-			int actHitShip = 0;
+			int saucerDeltaDrehung = 0;
+			int asteroidDeltaDrehung = 0;
 			int tmpIndex = -1;
 			int actSerial = 0;
 			int actParent = 0;
@@ -861,16 +861,16 @@ namespace pelteRix
 			{
 				if (collidingAsteroid != null)
 				{
-					hitShip = Saucer.HitDrehung - Ship.Drehung;
-					hitShip = (int)(hitShip*1.5);
-					actHitShip = collidingAsteroid.HitDrehung - Ship.Drehung;
-					actHitShip = (int)(actHitShip*1.5);
+					saucerDeltaDrehung = Saucer.HitDrehung - Ship.Drehung;
+					saucerDeltaDrehung = (int)(saucerDeltaDrehung*1.5);
+					asteroidDeltaDrehung = collidingAsteroid.HitDrehung - Ship.Drehung;
+					asteroidDeltaDrehung = (int)(asteroidDeltaDrehung*1.5);
 
 					// With exactly one threat, the saucer goes first when the rock's HitShip is
 					// larger than 1.5 times the saucer's rotation offset from the ship. The
 					// reasoning is that the turn and shot at the saucer finish before that rock
 					// arrives.
-					if ((tmpList.Count == 1)&&(collidingAsteroid.HitShip > Math.Abs(hitShip)))
+					if ((tmpList.Count == 1)&&(collidingAsteroid.HitShip > Math.Abs(saucerDeltaDrehung)))
 						HitList.Insert(0,Saucer);
 				}
 				else

@@ -657,7 +657,7 @@ namespace pelteRix{
 		// bei der naechsten Position (ersetze bestehendes Schussobjekt)
 		// oder das erste Mal durch Checkmode
 		private static void checkTarget(CShot checkShot) {
-			CPunkt p, q;
+			CPunkt shotPos, astPos;
 			CAsteroid Getroffener = null;
 			int actDist=0;
 			int treffer = 1000;
@@ -688,9 +688,9 @@ namespace pelteRix{
 					// half the rock's radius in integer division, so Radius 17 gives 8. A later
 					// rock replaces the current hit only when its hit comes at an earlier frame.
 					for (z =0; z<checkShot.FuturePositions.Count;z++) {
-						p = checkShot.FuturePositions[z] as CPunkt;
-						q = aktuellerFelsen.FuturePositions[z] as CPunkt;
-						int dist = (int)p.Entfernung_XY(q);
+						shotPos = checkShot.FuturePositions[z] as CPunkt;
+						astPos = aktuellerFelsen.FuturePositions[z] as CPunkt;
+						int dist = (int)shotPos.Entfernung_XY(astPos);
 						if (dist < actDist) {
 							if (treffer > z) {
 								treffer = z;
@@ -724,9 +724,9 @@ namespace pelteRix{
 
 			TargetData.ConsoleWriteLine("Kollision ??");
 			int nextFrame;
-			ArrayList ForResult = getCollisionObjects();
+			ArrayList objects = getCollisionObjects();
 			CAsteroid tmpAsteroid = null;
-			foreach(int snr in ForResult) {
+			foreach(int snr in objects) {
 				if (AsteroidsHash.ContainsKey(snr)) {
 					tmpAsteroid = (AsteroidsHash[snr] as CAsteroid);
 					nextFrame=tmpAsteroid.HitShip;
