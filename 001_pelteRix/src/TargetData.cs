@@ -489,7 +489,7 @@ namespace pelteRix {
         /// <param name="Winkel1"></param>
         /// <returns></returns>
         public static Drehungen getDrehung(double Winkel1) {
-            Drehungen d = new Drehungen();
+            Drehungen d;
             double oldWinkel, deltaWinkel = 360;
             // Starts two numbers below the estimated rotation and walks upward while the angular
             // difference keeps shrinking; e.g. 90 degrees gives 16 - 2 = 14.
@@ -724,13 +724,13 @@ namespace pelteRix {
             cls_ship_dy1 = cls_ship_dy;
             cls_ship_dy = ship_dy;
 
-            string h = cls_ship_dx.ToString() + " " + cls_ship_dy.ToString();
+            string drehpaar_str = cls_ship_dx.ToString() + " " + cls_ship_dy.ToString();
             // The direction has to match a "dx dy" key from the table exactly; otherwise the
             // number and angle of the previous frame stay in place.
-            if (cls_DrehungHash.ContainsKey(h) == false) {
+            if (cls_DrehungHash.ContainsKey(drehpaar_str) == false) {
                 Console.WriteLine("Hashvalue in 'Drehung' nicht gefunden!! ");
             } else {
-                cls_drehung = (Drehungen)cls_DrehungHash[h];
+                cls_drehung = (Drehungen)cls_DrehungHash[drehpaar_str];
                 cls_shipWinkelNumber = cls_drehung.Nummer;
                 cls_shipWinkel      = cls_drehung.Winkel;
             }

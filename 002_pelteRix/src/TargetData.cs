@@ -213,7 +213,7 @@ namespace pelteRix {
 		/// It returns the last step that improved, and needs init first.
 		/// </summary>
 		public static Drehungen getDrehung(double Winkel1) {
-			Drehungen drehung = new Drehungen();
+			Drehungen drehung;
 			bool naeher;
 			double ds_last;
 			double ds = 360;
@@ -344,7 +344,7 @@ namespace pelteRix {
 			cls_ship_Position = new Punkt(0, 0);
 			cls_saucer_Position = new Punkt_new(0, 0);
 			cls_saucer_present = false;
-			string S;
+			string drehpaar_str;
 			double dx, dy;
 			for (int i = 0; i < 64; i++) {
 				Drehungen drehung = new Drehungen();
@@ -353,7 +353,7 @@ namespace pelteRix {
 				drehung.dy = cls_DrehPaare[1, i];
 				// The key uses the raw table values before the zero replacement below, matching
 				// the key built in setShipDirection.
-				S = drehung.dx.ToString() + " " + drehung.dy.ToString();
+				drehpaar_str = drehung.dx.ToString() + " " + drehung.dy.ToString();
 				dx = drehung.dx;
 				dy = drehung.dy;
 				// A zero component becomes 1 so the lines get a finite slope; no table pair has
@@ -369,7 +369,7 @@ namespace pelteRix {
 				// (1536,0) gives 90.
 				if (i <= 47) drehung.Winkel = 90 - drehung.Winkel;
 				else drehung.Winkel = 450 - drehung.Winkel;
-				cls_DrehungHash.Add(S, drehung);
+				cls_DrehungHash.Add(drehpaar_str, drehung);
 				cls_DrehungHash.Add(drehung.Nummer, drehung);
 				// Key 65 aliases step 1 so that an index computed from an angle near 360 still
 				// resolves.
@@ -424,11 +424,11 @@ namespace pelteRix {
 			cls_ship_dx = ship_dx;
 			cls_ship_dy1 = cls_ship_dy;
 			cls_ship_dy = ship_dy;
-			string S = cls_ship_dx.ToString() + " " + cls_ship_dy.ToString();
+			string drehpaar_str = cls_ship_dx.ToString() + " " + cls_ship_dy.ToString();
 			// An unknown "dx dy" pair leaves the previous heading in place.
-			if (!cls_DrehungHash.ContainsKey(S)) Console.WriteLine("Hashvalue in 'Drehung' nicht gefunden!! ");
+			if (!cls_DrehungHash.ContainsKey(drehpaar_str)) Console.WriteLine("Hashvalue in 'Drehung' nicht gefunden!! ");
 			else {
-				cls_drehung = (Drehungen)cls_DrehungHash[S];
+				cls_drehung = (Drehungen)cls_DrehungHash[drehpaar_str];
 				cls_shipWinkelNumber = cls_drehung.Nummer;
 				cls_shipWinkel = cls_drehung.Winkel;
 			}
