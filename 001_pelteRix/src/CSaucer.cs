@@ -9,8 +9,7 @@ namespace pelteRix
 
 		public int HitFrame(CDrehung hit_drehung)
 		{
-			int ret = 0;
-			return ret;
+			return 0;
 		}
 
 		/// <summary>

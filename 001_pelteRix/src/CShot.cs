@@ -34,9 +34,7 @@ namespace pelteRix
 				if (HitPunkt == null || Fluggeschwindigkeit < 0.01)
 					return -1;
 			
-				int delta;
-				delta = (int)(HitPunkt.Entfernung_XY(Position) / Mittlerefluggeschwindigkeit);
-				return delta;
+				return (int)(HitPunkt.Entfernung_XY(Position) / Mittlerefluggeschwindigkeit);
 			}
 		}
 

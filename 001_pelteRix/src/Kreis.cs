@@ -47,8 +47,7 @@ namespace pelteRix
         public double Diskriminante()
 		{
 			// Always returns 0; the line-circle test is Gerade.Diskriminante.
-			double result = 0;
-			return result;
+			return 0;
 		}
         // ------------------------------------------------------------------------
         public double radius

@@ -22,8 +22,7 @@ namespace pelteRix
 				if (HitPunkt == null  || Fluggeschwindigkeit < 0.01)
 					return -1;
 				else
-				{    int min =  (int)(HitPunkt.Entfernung_XY(Position)/Mittlerefluggeschwindigkeit);
-					return min;
+				{    return (int)(HitPunkt.Entfernung_XY(Position)/Mittlerefluggeschwindigkeit);
 				}
 			  }
 			}

@@ -23,7 +23,7 @@ namespace pelteRix
 
 		public void Run()
 		{
-			FramePacket packet = new FramePacket();
+			FramePacket packet;
 
 			KeysPacket my_packet = new KeysPacket();
 
@@ -74,9 +74,7 @@ namespace pelteRix
 
 				frames++;
 
-				char frnummer = packet.frameno;
-
-				if(frnummer != ++last_framenumber || my_packet.ping-packet.ping>2) 
+				if(packet.frameno != ++last_framenumber || my_packet.ping-packet.ping>2) 
 				{
 					last_framenumber=packet.frameno;
 				}

@@ -291,9 +291,7 @@ namespace pelteRix{
     /// Always returns 0.
     /// </summary>
     public double Diskriminante(){
-      double rtc=0;
-
-      return rtc;
+      return 0;
     }
 
     public double radius{
