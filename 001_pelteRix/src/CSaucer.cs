@@ -13,8 +13,8 @@ namespace pelteRix
 		}
 
 		/// <summary>
-		/// Uses the same 8-units-per-frame match as the rock version, but keeps looping and returns
-		/// the heading of the last matching step, not the first.
+		/// Uses the same 8-units-per-frame match as the rock version and returns the heading at the
+		/// first matching step.
 		/// </summary>
 		public CDrehung HitDrehung	// experimentell
 		{
