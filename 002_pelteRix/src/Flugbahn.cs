@@ -79,10 +79,10 @@ namespace pelteRix{
       
       
       if (sprungErkannt){
-        int help_dx=cls_now.x-cls_tmp.x;
-        int help_dy=cls_now.y-cls_tmp.y;
-        cls_last.Move(help_dx, help_dy);
-        cls_start.Move(help_dx, help_dy);
+        int delta_now_pos_x=cls_now.x-cls_tmp.x;
+        int delta_now_pos_y=cls_now.y-cls_tmp.y;
+        cls_last.Move(delta_now_pos_x, delta_now_pos_y);
+        cls_start.Move(delta_now_pos_x, delta_now_pos_y);
         cls_last.CopyToPoint(cls_tmp);
       }else{
         cls_tmp.CopyToPoint(cls_last);
@@ -101,10 +101,10 @@ namespace pelteRix{
         cls_Flugroute.Set(cls_start, cls_now);
         switch (cls_flugobject){
           case FLUGOBJECT.Asteroid:{
-            int help=cls_nowFrame-cls_lastFrame;
+            int flugzeit=cls_nowFrame-cls_lastFrame;
             // Frame counter wrap, the same as for shots.
-            if (help<0) help+=256;
-            cls_flugzeit+=help;
+            if (flugzeit<0) flugzeit+=256;
+            cls_flugzeit+=flugzeit;
             break;
           }
           case FLUGOBJECT.Saucer:
