@@ -28,17 +28,17 @@ namespace pelteRix
 				// counts passes that only graze the ship.
 				HitKreis.Radius = HitKreis.Radius + (int)groesse;
 				HitPunkt = TrifftGebiet(HitKreis);
-				CPunkt Next_Ship_Position = Berechneposition(2);
-				if (Next_Ship_Position==null)
+				CPunkt Position2 = Berechneposition(2);
+				if (Position2==null)
 					return -1;
-				else if (Next_Ship_Position.Entfernung_XY(CTargets.Ship.Berechneposition(2))>Position.Entfernung_XY(CTargets.Ship.Position))
+				else if (Position2.Entfernung_XY(CTargets.Ship.Berechneposition(2))>Position.Entfernung_XY(CTargets.Ship.Position))
 					return -1;
 				else if (HitPunkt == null  || Fluggeschwindigkeit < 0.01)
 					return -1;
 				else
-				{	int min = (int)HitPunkt.Entfernung_XY(Aktuelleposition) -(CShip.Shipradius + Radius);
-					min = (int)(min / Mittlerefluggeschwindigkeit);
-					return min;
+				{	int delta = (int)HitPunkt.Entfernung_XY(Aktuelleposition) -(CShip.Shipradius + Radius);
+					delta = (int)(delta / Mittlerefluggeschwindigkeit);
+					return delta;
 				}
 			  }
 			}
@@ -50,9 +50,9 @@ namespace pelteRix
 		/// </summary>
 		public int ShipDistance
 		{ get
-			{ int   min = -(CShip.Shipradius + Radius);
-			  min += (int)Position.Entfernung_XY(CTargets.Ship.Position);
-			  return min;
+			{ int   delta = -(CShip.Shipradius + Radius);
+			  delta += (int)Position.Entfernung_XY(CTargets.Ship.Position);
+			  return delta;
 			}
 									 
 		}
