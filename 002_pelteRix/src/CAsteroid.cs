@@ -71,7 +71,7 @@ namespace pelteRix
 		{ get
 			{ CDrehung Drehung = null;
 
-			  double delta_y = 8.0;      // 1/60s * 8 Meilen/s
+			  double max_delta = 8.0;    // 1/60s * 8 Meilen/s
 			  double delta_weite_mid, delta_weite;
 			  int i = 1;
 
@@ -89,7 +89,7 @@ namespace pelteRix
 			  // 10: the shot has gone 80, so a rock 76 away with radius 5 matches.
 			  while (Drehung == null && i < 80)
 			  {	delta_weite_mid = AstroPos.Entfernung_XY(ShipPos); 
-				delta_weite     = Math.Abs(delta_weite_mid - delta_y*i);
+				delta_weite     = Math.Abs(delta_weite_mid - max_delta*i);
 				if (delta_weite < Radius)
 				{   Drehung =  CDrehung.getDrehung(CDrehung.berechneWinkel(ShipPos,AstroPos)); 
 					break;
@@ -106,7 +106,7 @@ namespace pelteRix
 
 			  CDrehung Drehung = null;
 
-			  double delta_y = 8.0;      // 1/60s * 8 Meilen/s
+			  double max_delta = 8.0;    // 1/60s * 8 Meilen/s
 			  double delta_weite_mid, delta_weite;
 			  int i = 1;
 
@@ -121,8 +121,8 @@ namespace pelteRix
 		
 			  while (Drehung == null && i < 80)
 			  {	delta_weite_mid = AstroPos.Entfernung_XY(ShipPos); 
-				delta_weite     = Math.Abs(delta_weite_mid - delta_y*i);
-				if (delta_weite < Mittlerefluggeschwindigkeit + delta_y)
+				delta_weite     = Math.Abs(delta_weite_mid - max_delta*i);
+				if (delta_weite < Mittlerefluggeschwindigkeit + max_delta)
 				{   Drehung =  CDrehung.getDrehung(CDrehung.berechneWinkel(ShipPos,AstroPos)); 
 				}
 

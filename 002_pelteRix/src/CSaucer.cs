@@ -24,30 +24,30 @@ namespace pelteRix
 
 			  CDrehung Drehung = null;
 
-			  double delta_y = 8.0;      // 1/60s * 8 Meilen/s
+			  double max_delta = 8.0;    // 1/60s * 8 Meilen/s
 			  double delta_weite_mid, delta_weite;
 
 			  int i = 1;
 						
 
 			  CPunkt ShipPos   = CTargets.Ship.Position;
-			  CPunkt AstroPos  = Berechneposition(i);
+			  CPunkt SaucerPos = Berechneposition(i);
 
 				  // Es gibt KEINEN Schnittpunkt
-			  if (AstroPos == null)
+			  if (SaucerPos == null)
 				  return null;
 		
 			  // Stops at the first frame where the shot's 8 units per frame come within mean speed
 			  // plus 8 of the saucer's distance, or after 79 frames.
 			  while (Drehung == null && i < 80)
-			  {	delta_weite_mid = AstroPos.Entfernung_XY(ShipPos); 
-				delta_weite     = Math.Abs(delta_weite_mid - delta_y*i);
-				if (delta_weite < Mittlerefluggeschwindigkeit + delta_y)
-				{   Drehung =  CDrehung.getDrehung(CDrehung.berechneWinkel(ShipPos,AstroPos)); 
+			  {	delta_weite_mid = SaucerPos.Entfernung_XY(ShipPos); 
+				delta_weite     = Math.Abs(delta_weite_mid - max_delta*i);
+				if (delta_weite < Mittlerefluggeschwindigkeit + max_delta)
+				{   Drehung =  CDrehung.getDrehung(CDrehung.berechneWinkel(ShipPos,SaucerPos)); 
 				}
 
 				i++ ;
-				AstroPos  = Berechneposition(i);
+				SaucerPos  = Berechneposition(i);
 			  }
 			  return Drehung;
 			}
